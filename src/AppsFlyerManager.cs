@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AppsFlyerManager : MonoBehaviour 
+{
+    void Start()
+    {
+        AppsFlyer.setAppsFlyerKey( "YOUR_APPSFLYER_DEV_KEY" );
+        AppsFlyer.setAppID( "YOUR_APP_ID" );
+        AppsFlyer.init( "YOUR_APPSFLYER_DEV_KEY" , "AppsFlyerTrackerCallbacks");
+    }
+}
