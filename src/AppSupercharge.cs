@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Numerics;
+using BigNum2;
 
 using UnityEngine.Purchasing;
 

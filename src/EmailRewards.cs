@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 using System.Collections;
 using System.Collections.Generic;
 using System;
@@ -357,7 +358,7 @@ public class EmailRewards : MonoBehaviour
         return true;
     }
 
-    public void SpawnQueueShare(float fDelay, bool bSkipTimeCheck)
+    public void SpawnQueueShare(float fDelay, bool bSkipTimeCheck = false)
     {
         //don't spawn email before version 1.5
         if (PanelMain.Instance._softwareVersion.Version < 1.5f)
@@ -665,7 +666,7 @@ public class EmailRewards : MonoBehaviour
         yield return new WaitForSeconds(.5f);
         // Waits in half-second steps until no random event, tap buff or IAP purchase is active, so
         // the reward popup does not clash with them.
-        while (RandomEvent.Instance.isVisible || PanelMain.Instance._currentTapBuff != TapBuffType.none || MyUnityIAP._isProcessing)
+        while (RandomEvent.Instance.isVisible || PanelMain.Instance._currentTapBuff != BuffTapType.none || MyUnityIAP._isProcessing)
         {
             yield return new WaitForSeconds(.5f);
         }

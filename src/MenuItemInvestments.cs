@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Numerics;
+using BigNum2;
 
 /// <summary>
 /// Row for one investment: quantity, price, income and progress toward the next achievement tier.

@@ -1,4 +1,5 @@
 using System.Numerics;
+using BigNum2;
 using UnityEngine;
 
 // Refactored into editor prefabs

@@ -279,7 +279,7 @@ public class MyUnityIAP : MonoBehaviour, IStoreListener {
 		// Null when the store is not connected. The localized price then stays 0.
 		Product product = MyUnityIAP.GetItemDetailsById(pid);
 		if (product != null) { 
-			price = product.metadata.localizedPrice;
+			price = (double)product.metadata.localizedPrice;
 		}
 	
 		IAPsku sku = SkuLookup(pid);

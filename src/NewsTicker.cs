@@ -535,7 +535,7 @@ public class NewsTicker : MonoBehaviour
         if (TaskSystem.Instance.isTutorialComplete())
         {
             // Don't allow while in Hyperbit mode
-            if (PanelMain.Instance._currentTapBuff != TapBuffTypes.None)
+            if (PanelMain.Instance._currentTapBuff != BuffTapType.none)
             {
                 return;
             }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Numerics;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 using URandom;
 
 public partial class PanelMain : MonoBehaviour
@@ -651,7 +652,7 @@ public partial class PanelMain : MonoBehaviour
 		BuffPassiveUpdate(true);
 	}
 
-	public void BuffPassiveUpdate(bool bStart)
+	public void BuffPassiveUpdate(bool bStart = false)
 	{
 		if (_currentPassiveBuff == BuffPassiveType.none)
 			return;
@@ -781,7 +782,7 @@ public partial class PanelMain : MonoBehaviour
 		}
 	}
 
-	private void TapStatusHide(bool hide)
+	private void TapStatusHide(bool hide = true)
 	{
 		if (hide)
 		{
@@ -837,7 +838,7 @@ public partial class PanelMain : MonoBehaviour
 		PopupWindow.Instance.ShowNext();
 	}
 
-	void BuffTapStatusUpdate(bool bStart)
+	void BuffTapStatusUpdate(bool bStart = false)
 	{
 		_LabelTopStatus.text = string.Format("TAP FAST NOW!\n{0}x Tap - {1:F2}s", _currentTapBuffModifier, _timeBuffTapFinished - Time.time);
 	}

@@ -2,6 +2,8 @@ using System;
 using System.Numerics;
 using GameAnalyticsSDK;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
+using Vector3 = UnityEngine.Vector3;
 using Holoville.HOTween;
 using PathologicalGames;
 
@@ -23,7 +25,7 @@ public partial class PanelMain : MonoBehaviour
     }
 
     /////////////////////////////////////////////////////
-    public void EventEnsureTime(float minTime)
+    public void EventEnsureTime(float minTime = 10f)
     {
         if (GameVars.Instance.DebugNoSpawns)
             return;
@@ -62,7 +64,7 @@ public partial class PanelMain : MonoBehaviour
             return;
 
         // Nothing here moves the timer, so the event shows as soon as these states clear.
-        if (_currentTapBuff != BuffTapType.None || ShippingBox.isHolding
+        if (_currentTapBuff != BuffTapType.none || ShippingBox.isHolding
          || Avatar.Instance.isCustomizerOpen  || RandomEvent.Instance.isVisible 
          || TimeTravelSequence.isTraveling || MapSystem.isMapOpen || BoostPanel.isActive)
         {
@@ -102,7 +104,7 @@ public partial class PanelMain : MonoBehaviour
         if (SmartPhone.Instance == null || PopupWindow.Instance == null || RandomEvent.Instance == null || Avatar.Instance == null || TaskSystem.Instance == null) 
             return false;
 
-        if (SmartPhone.Instance.isPhoneOpen || _currentTapBuff != BuffTapType.None || PopupWindow.Instance.isVisible 
+        if (SmartPhone.Instance.isPhoneOpen || _currentTapBuff != BuffTapType.none || PopupWindow.Instance.isVisible 
             || RandomEvent.Instance.isVisible || Avatar.Instance.isCustomizerOpen || TaskSystem.Instance.AllowItems() == false || TimeTravelSequence.isTraveling)
         {
             return false;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -732,7 +733,7 @@ public partial class PanelMain : MonoBehaviour
         // A reset counts as a reinvest only at software version 25 or above, which raises the
         // permanent bonus. Earlier resets only add to _StatResets.
         if (_softwareVersion.Version >= 25) {
-            MySettings.Save(SaveKeys.statReinvests, ++_StatReinvests);
+            MySettings.Save(SaveKeys.statResetsWithBonus, ++_StatReinvests);
             SpinDaily(true);
 
             MyAnalytics.DesignEvent(string.Format("{0}:Reinvests", EraManager.currentEra), _StatReinvests);

@@ -287,17 +287,17 @@ public partial class PanelMain
             _biTapTaskValue = 0;
         }
 
-        int softwareVersion = MySettings.Load<int>(SaveKeys.softwareVersion, 0);
+        int softwareVersion = MySettings.Load(SaveKeys.softwareVersion, 0);
         // An out-of-range stored index falls back to version 0 so the list lookup cannot throw.
         if (softwareVersion < 0 || softwareVersion >= _ControllerGameDB._dbVersions.Count)
             softwareVersion = 0;
 
         _softwareVersion = _ControllerGameDB._dbVersions[softwareVersion];
-        _StatLoseInvestment = MySettings.Load<int>(SaveKeys.statLoseInvestment, 0);
+        _StatLoseInvestment = MySettings.Load(SaveKeys.statLoseInvestment, 0);
 
-        _StatResets = MySettings.Load<int>(SaveKeys.statResets, 0);
-        _StatReinvests = MySettings.Load<int>(SaveKeys.statResetsWithBonus, 0);
-        _StatUnboxedHbAllTime = MySettings.Load<long>(SaveKeys.statUnboxedHbAllTime, 0);
+        _StatResets = MySettings.Load(SaveKeys.statResets, 0);
+        _StatReinvests = MySettings.Load(SaveKeys.statResetsWithBonus, 0);
+        _StatUnboxedHbAllTime = MySettings.Load(SaveKeys.statUnboxedHbAllTime, 0L);
 
         // Owning the welcome bundle marks its offer as expired and presented so it is not offered
         // again.
@@ -371,11 +371,11 @@ public partial class PanelMain
 
     public void SettingsBalanceLoadNew()
     {
-        _currentBTC = MySettings.Load<BigInteger>(SaveKeys.currentBTC, _currentBTC);
+        _currentBTC = MySettings.Load(SaveKeys.currentBTC, _currentBTC);
 
-        _StatTimeOnlinePlayed = MySettings.Load<double>(SaveKeys.statTimeOnlinePlayed, _StatTimeOnlinePlayed);
-        _StatTimeOnlineThisEra = MySettings.Load<double>(SaveKeys.statTimeOnlineThisEra, _StatTimeOnlineThisEra);
-        _StatTimeOnlineThisEraReinvest = MySettings.Load<double>(SaveKeys.statTimeOnlineThisEraReinvest, _StatTimeOnlineThisEraReinvest);
+        _StatTimeOnlinePlayed = MySettings.Load(SaveKeys.statTimeOnlinePlayed, _StatTimeOnlinePlayed);
+        _StatTimeOnlineThisEra = MySettings.Load(SaveKeys.statTimeOnlineThisEra, _StatTimeOnlineThisEra);
+        _StatTimeOnlineThisEraReinvest = MySettings.Load(SaveKeys.statTimeOnlineThisEraReinvest, _StatTimeOnlineThisEraReinvest);
         
         // Sync time of this era if it comes in as zero
         if (_StatTimeOnlineThisEra == 0d && EraManager.currentEra == GameEra.Modern)
@@ -385,12 +385,12 @@ public partial class PanelMain
         if (_StatTimeOnlineThisEraReinvest == 0d)
             _StatTimeOnlineThisEraReinvest = _StatTimeOnlineThisEra;
 
-        _StatBoxesOpen = MySettings.Load<long>(SaveKeys.statBoxOpens, _StatBoxesOpen);
+        _StatBoxesOpen = MySettings.Load(SaveKeys.statBoxOpens, _StatBoxesOpen);
 
-        _StatMiningTapsAllTime = MySettings.Load<long>(SaveKeys.statMiningTaps, _StatMiningTapsAllTime);
-        _StatMiningTapsThisSession = MySettings.Load<long>(SaveKeys.statMiningTapsSession, _StatMiningTapsThisSession);
-        _StatTasksCompleted = MySettings.Load<long>(SaveKeys.statTasksCompleted, _StatTasksCompleted);
-        _biTapTaskValue = MySettings.Load<BigInteger>(SaveKeys.currentBTCTaskTap, _biTapTaskValue);
+        _StatMiningTapsAllTime = MySettings.Load(SaveKeys.statMiningTaps, _StatMiningTapsAllTime);
+        _StatMiningTapsThisSession = MySettings.Load(SaveKeys.statMiningTapsSession, _StatMiningTapsThisSession);
+        _StatTasksCompleted = MySettings.Load(SaveKeys.statTasksCompleted, _StatTasksCompleted);
+        _biTapTaskValue = MySettings.Load(SaveKeys.currentBTCTaskTap, _biTapTaskValue);
 
         // Hyperbits come from the encrypted prefs, separate from the other balance values.
         _currentHyperbit = this.SettingLoadPrefsEnc<long>(SaveKeys.currentHyperbit, _currentHyperbit);

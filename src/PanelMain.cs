@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Numerics;
 using UnityEngine;
+using Vector2 = UnityEngine.Vector2;
+using Vector3 = UnityEngine.Vector3;
 using Debug = UnityEngine.Debug;
 using UnityEngine.Analytics;
 using Holoville.HOTween;
@@ -551,12 +553,12 @@ public partial class PanelMain : MonoBehaviour
 	// Track winky buff status
 	float _timeBuffPassiveFinished = 0;
 	[NonSerialized]
-	public BuffPassiveType _currentPassiveBuff = BuffPassiveType.None;
+	public BuffPassiveType _currentPassiveBuff = BuffPassiveType.none;
 
 	// Track tap buff status
 	float _timeBuffTapFinished = 0;
 	[NonSerialized]
-	public BuffTapType _currentTapBuff = BuffTapType.None;
+	public BuffTapType _currentTapBuff = BuffTapType.none;
 
 	// Track android buff stats (sim mining)
 	public static float _timeBuffTurboMinerFinished = 0;
@@ -713,7 +715,7 @@ public partial class PanelMain : MonoBehaviour
 			PopupWindow.Instance.Show(PopupWindowStyle.Phone, "WELCOME NEW PLAYER", strMessage, "ExchangeCoin4", "", "OK!", "",
 				new Action<int, string>((int btnId, string btnStr) =>
 				{
-					Avatar.Instance.StartCustomizer(true);
+					Avatar.Instance.StartCustomizer(true, false);
 				}), "", "", "");
 		}
 		else
@@ -724,7 +726,7 @@ public partial class PanelMain : MonoBehaviour
             ReimbursePermOfflineIAP();
 
             // Offline awards will update hb (delayed) and also set new computer level if needed
-            OfflineAward(_bComputerMagic: true, _callerName: "OnBitcoinWarningDone");
+            OfflineAward(true, false, "OnBitcoinWarningDone");
 
 			// check for new and needed nov 2017 verifications
 			MyIAPValidation.Instance.OnStartupCheck();
@@ -877,7 +879,7 @@ public partial class PanelMain : MonoBehaviour
 
 		// Nov 21, 2017
 		// check if we already did this. note... if they have multiple accounts, we will reimburse them on all their accounts, oh well.
-		if(MySettings.Load(SaveKeys.offlineIAPReimbursed)==false)
+		if(MySettings.Load(SaveKeys.offlineIAPReimbursed, false)==false)
 		{
 
 			int totalHbReward = 0;

@@ -124,7 +124,7 @@ public class PopupWindow : MonoBehaviour
 	}
 
 	// Full form command for showing a window popup
-	public void Show(PopupWindowStyle style, string title, string content, string icon, string btn1, string btn2, string btn3, System.Action<int, string> action, string param1 = "", string param2 = "", string param3 = "")
+	public void Show(PopupWindowStyle style, string title, string content, string icon, string btn1, string btn2, string btn3 = "", System.Action<int, string> action = null, string param1 = "", string param2 = "", string param3 = "")
 	{
 		// If the random event is active, and it's not a reward.. queue it up but not at the end
 		// (usually the random event has triggered an event that gives a reward, and the reward still has to show 
@@ -153,7 +153,7 @@ public class PopupWindow : MonoBehaviour
 		if(RandomEvent.Instance.isVisible && style == PopupWindowStyle.Reward) { return; }
 
 		// If Auto-tap is active, leave it alone until the user can see it
-		if(PanelMain.Instance._currentTapBuff != TapBuffType.none) { return; }
+		if(PanelMain.Instance._currentTapBuff != BuffTapType.none) { return; }
 
 		// Queue it up and show it
 		ShowNext();
@@ -738,7 +738,7 @@ public class PopupWindow : MonoBehaviour
 			}
 		}
 
-		if(PanelMain.Instance._DebugFastMode) { PanelMain.Instance.Invoke("DiceSpawnCheck", 0.1f); }
+		if(PanelMain.Instance._DebugFastMode) { PanelMain.Instance.Invoke("BoxSpawnCheck", 0.1f); }
 	}
 
 	// Button-press handlers

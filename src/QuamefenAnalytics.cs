@@ -28,7 +28,7 @@ public class QuamefenAnalytics : Singleton<QuamefenAnalytics> {
 
     public float LoadingTimeTracker(QuamefenLoadingState state)
     {
-        if (state == QuamefenLoadingState.START)
+        if (state == QuamefenLoadingState.Start)
         {
             this.isLoading = true;
             this.loadingTime = 0f;
@@ -108,7 +108,7 @@ public class QuamefenAnalytics : Singleton<QuamefenAnalytics> {
         OnDrone(era, state, rewardType, rewardAmount);
     }
 
-    public void TrackAdInteract(GameEra era, MyAdLocation source, MyAdState state, QuamefenRewardType rewardType, float rewardAmount, float timeOffline)
+    public void TrackAdInteract(GameEra era, MyAdLocation source, MyAdState state, QuamefenRewardType rewardType, float rewardAmount = 0f, float timeOffline = 0f)
     {
         OnAdInteract(era, source, state, rewardType, rewardAmount, timeOffline);
     }

@@ -412,7 +412,7 @@ public class SmartPhone : MonoBehaviour {
     public void OpenExternalApp(BBAppSelection openApp, int param1 = -1, GameObject appSender = null, bool fromHUD = false)
     {
         // External launches are ignored while any auto tap buff is active.
-        if (PanelMain.Instance._currentTapBuff != SkillTreeManager.BuffAuto.None) {
+        if (PanelMain.Instance._currentTapBuff != BuffTapType.none) {
             return;
         }
 
@@ -710,7 +710,7 @@ public class SmartPhone : MonoBehaviour {
     {
         AppOpen(BBAppSelection.StoreBundle, sender);
 
-        if (AppStoreBundle.bundleAvailable != BundleBetaProgram.none) { 
+        if (AppStoreBundle.bundleAvailable != WelcomeBundleManager.SpecialBundles.None) { 
             WelcomeBundleManager.Instance.OpenActions();
         }
     }

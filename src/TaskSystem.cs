@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Numerics;
 using Holoville.HOTween;
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 
 public class TaskSystem : MonoBehaviour
 {
@@ -1788,7 +1789,7 @@ public class TaskSystem : MonoBehaviour
 
             BadgeEnable(true);
             
-            if (PanelMain.Instance._currentTapBuff == PanelMain.TapBuffMode.none){
+            if (PanelMain.Instance._currentTapBuff == BuffTapType.none){
 				if(SmartPhone.Instance.isPhoneOpen)
                	AchievementSystem.Instance.ShowTask(_LabelTask.text.Replace("\n", " "));
 

@@ -63,7 +63,7 @@ public class TimeTravelSequence : MonoBehaviour {
         AchievementSystem.Instance.ClearQueueAndClose();
 
         // The skip label is hidden on the very first travel only. Debug mode always shows it.
-        if (MySettings.Load(SaveKeys.firstTimeTravel, defaultValue: true))
+        if (MySettings.Load(SaveKeys.firstTimeTravel, def: true))
         {
             MySettings.Save(SaveKeys.firstTimeTravel, false);
             lblSkip.gameObject.SetActive(false);
@@ -247,7 +247,7 @@ public class TimeTravelSequence : MonoBehaviour {
 
         UISprite naked;
         
-        if (avatar.Gender == Gender.Male)
+        if (avatar.Gender == AvatarGender.male)
             naked = avatar._NakedMan;
         else
             naked = avatar._NakedWoman;

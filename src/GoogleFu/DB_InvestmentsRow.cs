@@ -1,34 +1,34 @@
 using System;
 using UnityEngine;
 
-namespace GoogleFu
+namespace Google2u
 {
 	/// <summary>
 	/// One investment's text for a given era and level. The id, era and level columns are parsed to
 	/// int, and the rest stay as text.
 	/// </summary>
 	[System.Serializable]
-	public class DB_InvestmentsRow : IGoogleFuRow
+	public class DB_InvestmentsRow : IGoogle2uRow
 	{
-	public int _id;
-	public int _era;
-	public int _level;
-	public string _name;
-	public string _iconname;
-	public string _flavorline;
-	public string _newsline;
+	public int _ID;
+	public int _Era;
+	public int _Level;
+	public string _Name;
+	public string _IconName;
+	public string _FlavorLine;
+	public string _NewsLine;
 
 
 	/// <summary>
 	/// If a numeric cell fails int.TryParse, the failure is logged and the field is left at 0. A
 	/// blank level therefore reads as level 0 rather than as missing.
 	/// </summary>
-	public DB_InvestmentsRow(string __id, string __era, string __level, string __name, string __iconname, string __flavorline, string __newsline)
+	public DB_InvestmentsRow(string __Key, string __id, string __era, string __level, string __name, string __iconname, string __flavorline, string __newsline)
 	{
 		int id_parsed = 0;
 		if(int.TryParse(__id, out id_parsed))
 		{
-			_id = id_parsed;
+			_ID = id_parsed;
 		}
 		else
 		{
@@ -37,7 +37,7 @@ namespace GoogleFu
 		int era_parsed = 0;
 		if(int.TryParse(__era, out era_parsed))
 		{
-			_era = era_parsed;
+			_Era = era_parsed;
 		}
 		else
 		{
@@ -46,16 +46,16 @@ namespace GoogleFu
 		int level_parsed = 0;
 		if(int.TryParse(__level, out level_parsed))
 		{
-			_level = level_parsed;
+			_Level = level_parsed;
 		}
 		else
 		{
 			Debug.LogError("Failed To Convert level string: " + __level + " to int");
 		}
-		_name = __name;
-		_iconname = __iconname;
-		_flavorline = __flavorline;
-		_newsline = __newsline;
+		_Name = __name;
+		_IconName = __iconname;
+		_FlavorLine = __flavorline;
+		_NewsLine = __newsline;
 	}
 	
 	/// <summary>
@@ -87,25 +87,25 @@ namespace GoogleFu
 		switch(index)
 		{
 			case 0:
-				data = _id.ToString();
+				data = _ID.ToString();
 				break;
 			case 1:
-				data = _era.ToString();
+				data = _Era.ToString();
 				break;
 			case 2:
-				data = _level.ToString();
+				data = _Level.ToString();
 				break;
 			case 3:
-				data = _name.ToString();
+				data = _Name.ToString();
 				break;
 			case 4:
-				data = _iconname.ToString();
+				data = _IconName.ToString();
 				break;
 			case 5:
-				data = _flavorline.ToString();
+				data = _FlavorLine.ToString();
 				break;
 			case 6:
-				data = _newsline.ToString();
+				data = _NewsLine.ToString();
 				break;
 		}
 		
@@ -120,25 +120,25 @@ namespace GoogleFu
 		switch(colID.ToLower())
 		{
 			case "id":
-				data = _id.ToString();
+				data = _ID.ToString();
 				break;
 			case "era":
-				data = _era.ToString();
+				data = _Era.ToString();
 				break;
 			case "level":
-				data = _level.ToString();
+				data = _Level.ToString();
 				break;
 			case "name":
-				data = _name.ToString();
+				data = _Name.ToString();
 				break;
 			case "iconname":
-				data = _iconname.ToString();
+				data = _IconName.ToString();
 				break;
 			case "flavorline":
-				data = _flavorline.ToString();
+				data = _FlavorLine.ToString();
 				break;
 			case "newsline":
-				data = _newsline.ToString();
+				data = _NewsLine.ToString();
 				break;
 		}
 		
@@ -147,13 +147,13 @@ namespace GoogleFu
 	public override string ToString()
    {
       string ret = string.Empty;
-      ret += "{" + "id : " + _id.ToString() + "} ";
-      ret += "{" + "era : " + _era.ToString() + "} ";
-      ret += "{" + "level : " + _level.ToString() + "} ";
-      ret += "{" + "name : " + _name.ToString() + "} ";
-      ret += "{" + "iconname : " + _iconname.ToString() + "} ";
-      ret += "{" + "flavorline : " + _flavorline.ToString() + "} ";
-      ret += "{" + "newsline : " + _newsline.ToString() + "} ";
+      ret += "{" + "id : " + _ID.ToString() + "} ";
+      ret += "{" + "era : " + _Era.ToString() + "} ";
+      ret += "{" + "level : " + _Level.ToString() + "} ";
+      ret += "{" + "name : " + _Name.ToString() + "} ";
+      ret += "{" + "iconname : " + _IconName.ToString() + "} ";
+      ret += "{" + "flavorline : " + _FlavorLine.ToString() + "} ";
+      ret += "{" + "newsline : " + _NewsLine.ToString() + "} ";
       return ret;
    }
 	}

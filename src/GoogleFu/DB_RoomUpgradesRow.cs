@@ -1,33 +1,35 @@
 using System;
 using UnityEngine;
-namespace GoogleFu
+namespace Google2u
 {
 /// <summary>
-/// A single spreadsheet row. Column order 0 to 14 must stay the same in the constructor parameters,
+/// A single spreadsheet row. Column order 0 to 15 must stay the same in the constructor parameters,
 /// GetStringDataByIndex and Length, or index lookups return the wrong column.
 /// </summary>
-[Serializable]public class DB_RoomUpgradesRow : IGoogleFuRow 
+[Serializable]public class DB_RoomUpgradesRow : IGoogle2uRow 
 {
 #region Variables
- public int _id;
-public int _era;
-public int _level;
-public string  _name;
-public string  _slotname;
-public string  _iconname;
-public float _version;
-public string  _data;
-public int _oldid;
-public int _id2;
-public int _hbcost;
-public string  _text1;
-public string  _charactercomment;
-public string  _newslineitem;
-public string  _newslineprogress;
+ public int _ID;
+public int _Era;
+public int _Level;
+public string  _Name;
+public string  _SlotName;
+public string  _IconName;
+public float _Version;
+public string  _Data;
+public int _OldID;
+public int _ID2;
+public int _HbCost;
+public int _Era2;
+public string  _Text1;
+public string  _CharacterComment;
+public string  _NewsLineItem;
+public string  _NewsLineProgress;
 
 #endregion
 	//Convert String Constructor
 	public DB_RoomUpgradesRow(
+			string __Key,
 			string __id,
 			string __era,
 			string __level,
@@ -39,6 +41,7 @@ public string  _newslineprogress;
 			string __oldid,
 			string __id2,
 			string __hbcost,
+			string __era2,
 			string __text1,
 			string __charactercomment,
 			string __newslineitem,
@@ -49,70 +52,75 @@ public string  _newslineprogress;
 // constructor never throws on bad numeric text, so a row with a typo still loads.
 int tempid; 
 if(int.TryParse(__id,out tempid)){
-	 _id = tempid;
+	 _ID = tempid;
 }else{
     Debug.LogError("Failed To Convert id string: " + __id +" to int");
 }
 int tempera; 
 if(int.TryParse(__era,out tempera)){
-	 _era = tempera;
+	 _Era = tempera;
 }else{
     Debug.LogError("Failed To Convert era string: " + __era +" to int");
 }
 int templevel; 
 if(int.TryParse(__level,out templevel)){
-	 _level = templevel;
+	 _Level = templevel;
 }else{
     Debug.LogError("Failed To Convert level string: " + __level +" to int");
 }
  // Text columns are stored as given. A null here makes the later ToString calls on this field
  // throw.
- _name =  __name;
- _slotname =  __slotname;
- _iconname =  __iconname;
-// float.TryParse uses the current culture, so on a machine whose decimal separator is a comma,
-// "1.5" fails or parses differently than "1,5".
+ _Name =  __name;
+ _SlotName =  __slotname;
+ _IconName =  __iconname;
+// Parsed with the invariant culture, so "1.5" reads the same on every machine.
 float tempversion; 
-if(float.TryParse(__version,out tempversion)){
-	 _version = tempversion;
+if(float.TryParse(__version,System.Globalization.NumberStyles.Float,System.Globalization.CultureInfo.InvariantCulture,out tempversion)){
+	 _Version = tempversion;
 }else{
     Debug.LogError("Failed To Convert version string: " + __version +" to float");
 }
- _data =  __data;
+ _Data =  __data;
 int tempoldid; 
 if(int.TryParse(__oldid,out tempoldid)){
-	 _oldid = tempoldid;
+	 _OldID = tempoldid;
 }else{
     Debug.LogError("Failed To Convert oldid string: " + __oldid +" to int");
 }
 int tempid2; 
 if(int.TryParse(__id2,out tempid2)){
-	 _id2 = tempid2;
+	 _ID2 = tempid2;
 }else{
     Debug.LogError("Failed To Convert id2 string: " + __id2 +" to int");
 }
 int temphbcost; 
 if(int.TryParse(__hbcost,out temphbcost)){
-	 _hbcost = temphbcost;
+	 _HbCost = temphbcost;
 }else{
     Debug.LogError("Failed To Convert hbcost string: " + __hbcost +" to int");
 }
- _text1 =  __text1;
- _charactercomment =  __charactercomment;
- _newslineitem =  __newslineitem;
- _newslineprogress =  __newslineprogress;
+int tempera2; 
+if(int.TryParse(__era2,out tempera2)){
+	 _Era2 = tempera2;
+}else{
+    Debug.LogError("Failed To Convert era2 string: " + __era2 +" to int");
+}
+ _Text1 =  __text1;
+ _CharacterComment =  __charactercomment;
+ _NewsLineItem =  __newslineitem;
+ _NewsLineProgress =  __newslineprogress;
 #endregion----------------------------do the actual conversions----------------------------------
 	}
 
 	/// <summary>
-	/// Fixed at 15, the number of columns. Update it together with the index switch when a column
+	/// Fixed at 16, the number of columns. Update it together with the index switch when a column
 	/// is added or removed.
 	/// </summary>
 	public int Length
 	{
 		get
 		{
-			return 15;
+			return 16;
 		}
 	}
 
@@ -127,7 +135,7 @@ if(int.TryParse(__hbcost,out temphbcost)){
 	}
 
 	/// <summary>
-	/// An index outside 0 to 14 matches no case and returns an empty string rather than throwing.
+	/// An index outside 0 to 15 matches no case and returns an empty string rather than throwing.
 	/// </summary>
 	public  string GetStringDataByIndex(int index)
         {
@@ -136,51 +144,54 @@ if(int.TryParse(__hbcost,out temphbcost)){
             switch (index)
             {
                 case 0:
-                    retStr = _id.ToString();
+                    retStr = _ID.ToString();
                     break;
                 case 1:
-                    retStr = _era.ToString();
+                    retStr = _Era.ToString();
                     break;
                 case 2:
-                    retStr = _level.ToString();
+                    retStr = _Level.ToString();
                     break;
                 case 3:
                     // String.ToString returns the same string but throws when the field is null.
-                    retStr = _name.ToString();
+                    retStr = _Name.ToString();
                     break;
                 case 4:
-                    retStr = _slotname.ToString();
+                    retStr = _SlotName.ToString();
                     break;
                 case 5:
-                    retStr = _iconname.ToString();
+                    retStr = _IconName.ToString();
                     break;
                 case 6:
                     // Formatted with the current culture, so 1.5 may come out as "1,5".
-                    retStr = _version.ToString();
+                    retStr = _Version.ToString();
                     break;
                 case 7:
-                    retStr = _data.ToString();
+                    retStr = _Data.ToString();
                     break;
                 case 8:
-                    retStr = _oldid.ToString();
+                    retStr = _OldID.ToString();
                     break;
                 case 9:
-                    retStr = _id2.ToString();
+                    retStr = _ID2.ToString();
                     break;
                 case 10:
-                    retStr = _hbcost.ToString();
+                    retStr = _HbCost.ToString();
                     break;
                 case 11:
-                    retStr = _text1.ToString();
+                    retStr = _Era2.ToString();
                     break;
                 case 12:
-                    retStr = _charactercomment.ToString();
+                    retStr = _Text1.ToString();
                     break;
                 case 13:
-                    retStr = _newslineitem.ToString();
+                    retStr = _CharacterComment.ToString();
                     break;
                 case 14:
-                    retStr = _newslineprogress.ToString();
+                    retStr = _NewsLineItem.ToString();
+                    break;
+                case 15:
+                    retStr = _NewsLineProgress.ToString();
                     break;
             }
             return retStr;
@@ -198,49 +209,52 @@ if(int.TryParse(__hbcost,out temphbcost)){
             switch (colID)
             {
                 case "id":
-                    retStr = _id.ToString();
+                    retStr = _ID.ToString();
                     break;
                 case "era":
-                    retStr = _era.ToString();
+                    retStr = _Era.ToString();
                     break;
                 case "level":
-                    retStr = _level.ToString();
+                    retStr = _Level.ToString();
                     break;
                 case "name":
-                    retStr = _name.ToString();
+                    retStr = _Name.ToString();
                     break;
                 case "slotname":
-                    retStr = _slotname.ToString();
+                    retStr = _SlotName.ToString();
                     break;
                 case "iconname":
-                    retStr = _iconname.ToString();
+                    retStr = _IconName.ToString();
                     break;
                 case "version":
-                    retStr = _version.ToString();
+                    retStr = _Version.ToString();
                     break;
                 case "data":
-                    retStr = _data.ToString();
+                    retStr = _Data.ToString();
                     break;
                 case "oldid":
-                    retStr = _oldid.ToString();
+                    retStr = _OldID.ToString();
                     break;
                 case "id2":
-                    retStr = _id2.ToString();
+                    retStr = _ID2.ToString();
                     break;
                 case "hbcost":
-                    retStr = _hbcost.ToString();
+                    retStr = _HbCost.ToString();
+                    break;
+                case "era2":
+                    retStr = _Era2.ToString();
                     break;
                 case "text1":
-                    retStr = _text1.ToString();
+                    retStr = _Text1.ToString();
                     break;
                 case "charactercomment":
-                    retStr = _charactercomment.ToString();
+                    retStr = _CharacterComment.ToString();
                     break;
                 case "newslineitem":
-                    retStr = _newslineitem.ToString();
+                    retStr = _NewsLineItem.ToString();
                     break;
                 case "newslineprogress":
-                    retStr = _newslineprogress.ToString();
+                    retStr = _NewsLineProgress.ToString();
                     break;
             }
             return retStr;
@@ -253,23 +267,24 @@ if(int.TryParse(__hbcost,out temphbcost)){
         public override string ToString()
         {
 			string retStr = string.Empty;
-            retStr += "{id : " + _id.ToString()+ "} ";
-            retStr += "{era : " + _era.ToString()+ "} ";
-            retStr += "{level : " + _level.ToString()+ "} ";
-            retStr += "{name : " + _name.ToString()+ "} ";
-            retStr += "{slotname : " + _slotname.ToString()+ "} ";
-            retStr += "{iconname : " + _iconname.ToString()+ "} ";
-            retStr += "{version : " + _version.ToString()+ "} ";
-            retStr += "{data : " + _data.ToString()+ "} ";
-            retStr += "{oldid : " + _oldid.ToString()+ "} ";
-            retStr += "{id2 : " + _id2.ToString()+ "} ";
-            retStr += "{hbcost : " + _hbcost.ToString()+ "} ";
-            retStr += "{text1 : " + _text1.ToString()+ "} ";
-            retStr += "{charactercomment : " + _charactercomment.ToString()+ "} ";
-            retStr += "{newslineitem : " + _newslineitem.ToString()+ "} ";
-            retStr += "{newslineprogress : " + _newslineprogress.ToString()+ "} ";
+            retStr += "{id : " + _ID.ToString()+ "} ";
+            retStr += "{era : " + _Era.ToString()+ "} ";
+            retStr += "{level : " + _Level.ToString()+ "} ";
+            retStr += "{name : " + _Name.ToString()+ "} ";
+            retStr += "{slotname : " + _SlotName.ToString()+ "} ";
+            retStr += "{iconname : " + _IconName.ToString()+ "} ";
+            retStr += "{version : " + _Version.ToString()+ "} ";
+            retStr += "{data : " + _Data.ToString()+ "} ";
+            retStr += "{oldid : " + _OldID.ToString()+ "} ";
+            retStr += "{id2 : " + _ID2.ToString()+ "} ";
+            retStr += "{hbcost : " + _HbCost.ToString()+ "} ";
+            retStr += "{era2 : " + _Era2.ToString()+ "} ";
+            retStr += "{text1 : " + _Text1.ToString()+ "} ";
+            retStr += "{charactercomment : " + _CharacterComment.ToString()+ "} ";
+            retStr += "{newslineitem : " + _NewsLineItem.ToString()+ "} ";
+            retStr += "{newslineprogress : " + _NewsLineProgress.ToString()+ "} ";
        		return retStr;
 		}
 	}
 
-}//end of namespace GoogleFu
+}//end of namespace Google2u

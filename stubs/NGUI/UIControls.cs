@@ -1,0 +1,35 @@
+// Stand-in for NGUI's UIProgressBar, UIToggle and UIInput: each holds its value (a 0-1 fill, an on/off
+// state, the input's validator); no drawing, no typing device.
+using UnityEngine;
+
+public class UIProgressBar : MonoBehaviour
+{
+	[SerializeField] float mValue = 1f;
+
+	/// <summary>The fill, 0 to 1.</summary>
+	public float value
+	{
+		get { return mValue; }
+		set { mValue = Mathf.Clamp01(value); }
+	}
+}
+
+public class UIToggle : MonoBehaviour
+{
+	[SerializeField] bool mIsActive = true;
+
+	public bool value
+	{
+		get { return mIsActive; }
+		set { mIsActive = value; }
+	}
+}
+
+public class UIInput : MonoBehaviour
+{
+	/// <summary>Checks a typed character: text so far, caret position, the character; answers the
+	/// character to insert, or (char)0 to reject it.</summary>
+	public delegate char OnValidate(string text, int charIndex, char addedChar);
+
+	public OnValidate onValidate;
+}

@@ -1,0 +1,27 @@
+// Stand-in for Unity's Resources and ScriptableObject: there are no packed assets, so Load finds
+// nothing; FindObjectsOfTypeAll lists the scene's objects of a type, inactive ones included.
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		/// <summary>Every live object of the type in the scene, active or not. The array's element type
+		/// is the type asked for, so callers may cast it to that array type, as in Unity.</summary>
+		public static Object[] FindObjectsOfTypeAll(Type type)
+		{
+			var found = PlayerLoop.AllObjects(type, true).ToList();
+			Array result = Array.CreateInstance(type, found.Count);
+			for (int i = 0; i < found.Count; i++) result.SetValue(found[i], i);
+			return (Object[])result;
+		}
+
+		public static T[] FindObjectsOfTypeAll<T>() where T : Object => PlayerLoop.AllObjects(typeof(T), true).Cast<T>().ToArray();
+
+		/// <summary>No asset is packed with the stand-in: always null.</summary>
+		public static Object Load(string path) => null;
+	}
+
+	public class ScriptableObject : Object { }
+}
