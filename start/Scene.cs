@@ -15,8 +15,8 @@ namespace Start
 		// The scene's root behaviours, in load order.
 		static readonly Type[] roots =
 		{
-			typeof(GameVars), typeof(PanelMain), typeof(SmartPhone), typeof(TaskSystem), typeof(GameDB), typeof(EraManager),
-			typeof(PopupWindow), typeof(SpeechBubble), typeof(AchievementSystem), typeof(Avatar), typeof(NewsTicker),
+			typeof(GameVars), typeof(PanelMain), typeof(GameDB), typeof(EraManager), typeof(TaskSystem), typeof(AchievementSystem),
+			typeof(PopupWindow), typeof(SpeechBubble), typeof(Avatar), typeof(NewsTicker),
 			typeof(OfflineRewards), typeof(EmailRewards), typeof(WelcomeBundleManager), typeof(TimeTravelSequence),
 			typeof(SoundManager), typeof(GDPRAccept), typeof(BitcoinDisclaimer), typeof(CoinSpawnCollider),
 			typeof(ShippingBox), typeof(RandomEvent), typeof(RandomCardsIcon), typeof(BundleIcon), typeof(BoostPanel),
@@ -24,7 +24,7 @@ namespace Start
 			typeof(VideoMediation), typeof(AppNotifications), typeof(MyAnalytics), typeof(MyFlurry),
 			typeof(AmplitudeAnalyticsAdapter), typeof(FlurryAnalyticsAdapter), typeof(AdBoost), typeof(BottomBarHUD),
 			typeof(PlayFabLogin), typeof(PlayFabManager), typeof(QuamefenAnalytics), typeof(ReceiptValidater),
-			typeof(TimerManager), typeof(BadgeSelectorInvestments), typeof(BadgeSelectorUpgrades),
+			typeof(TimerManager), typeof(BadgeSelectorInvestments), typeof(BadgeSelectorUpgrades), typeof(SmartPhone),
 		};
 
 		// The phone's apps, one per BBAppSelection value after none, in that order (SmartPhone maps a
@@ -51,6 +51,9 @@ namespace Start
 			camera.AddComponent<UICamera>();
 			foreach (Type t in roots)
 				new GameObject(t.Name).AddComponent(t);
+			// The time-travel sequence and the disclaimer run when their objects are switched on.
+			Find<TimeTravelSequence>().gameObject.SetActive(false);
+			Find<BitcoinDisclaimer>().gameObject.SetActive(false);
 			var appObjects = new GameObject[apps.Length];
 			for (int i = 0; i < apps.Length; i++)
 			{
@@ -62,11 +65,88 @@ namespace Start
 			foreach (GameObject app in appObjects)
 				app.transform.SetParent(Find<SmartPhone>().goAppsParent.transform, false);
 			AddPrefabComponents();
+			PlayerLoop.FillReferences();
+			AddSceneParts();
 			PlayerLoop.EndLoad();
 			PlayerLoop.Frame();
 		}
 
 		static T Find<T>() where T : Component => (T)Commands.Component(typeof(T).Name);
+
+		static void Add<T>(params Component[] on) where T : Component
+		{
+			foreach (Component c in on) c.gameObject.AddComponent<T>();
+		}
+
+		/// <summary>What a field (public or not) names, as a component.</summary>
+		static Component Part(Component owner, string field)
+		{
+			object v = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+			return v is GameObject go ? go.transform : (Component)v;
+		}
+
+		/// <summary>Gives an array field that the code indexes that many blank elements (placeholder
+		/// objects, blank art), as the scene's lists hold them.</summary>
+		static void Elements(Component owner, string field, int count)
+		{
+			FieldInfo f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			Type t = f.FieldType.GetElementType();
+			Array a = Array.CreateInstance(t, count);
+			for (int i = 0; i < count; i++)
+				a.SetValue(t.IsValueType ? Activator.CreateInstance(t) : PlayerLoop.Placeholder(t, field + i, owner), i);
+			f.SetValue(owner, a);
+		}
+
+		// The parts that the code takes with GetComponent from the objects its fields name, and the
+		// lists it indexes, as the scene holds them.
+		static void AddSceneParts()
+		{
+			Add<BoxCollider>(Find<AchievementSystem>(), Find<Avatar>(), Find<OfflineRewards>(), Find<EmailRewards>(),
+				Find<RandomCardsIcon>(), Find<ShippingBox>());
+			foreach (Component c in PlayerLoop.Components)
+				if (c is AppBase app && app.ScrollView != null) Add<UIScrollView>(app.ScrollView);
+			PanelMain main = Find<PanelMain>();
+			Add<TweenAlpha>(main._LabelTopStatus);
+			Add<UIAnchor>(main._goTopBarPreview.transform, main._BottomAdBar.transform, Find<PopupWindow>().Icon);
+			Add<ParticleSystemRenderer>(main._particleCoinSpray);
+			Add<SetRenderQueue>(main._particleCoinSpray);
+			foreach (GameObject coin in new[] { main._pfCoinSpawn, main._pfHyperbit })
+			{
+				Add<UISprite>(coin.transform);
+				var label = new GameObject("Label");
+				label.transform.SetParent(coin.transform, false);
+				label.AddComponent<UILabel>();
+			}
+			// The tutorial's pointing hand sits in a container that the tutorial shows and hides.
+			TaskSystem tasks = Find<TaskSystem>();
+			var hand = new GameObject("HandPoint");
+			hand.transform.SetParent(tasks.transform, false);
+			tasks._sprHandPoint.transform.SetParent(hand.transform, false);
+			hand.SetActive(false);
+			var bubble = new GameObject("Bubble");
+			bubble.transform.SetParent(Find<SpeechBubble>().SpeechBubbleParent.transform, false);
+			bubble.AddComponent<UISprite>();
+			PopupWindow popup = Find<PopupWindow>();
+			Add<UISprite>(popup.Button1, popup.Button2, popup.Button3, popup.ButtonWide, Find<AppTasks>()._SkipButton,
+				Find<AppUpgrades>().PrefabRoomItem.transform, Find<AppUpgrades>().PrefabBackdrop.transform);
+			Add<UIButton>(popup.BGTint.transform, Find<SmartPhone>().sprPhoneHome);
+			Add<TweenScale>(Find<AppReinvest>().LabelButtonUnlock);
+			Add<UISprite>(Find<AppSupercharge>().goMenuItem.GetComponent<MenuItemStoreSupercharge>().ButtonPrice);
+			Add<UIInput>(Find<Avatar>()._LabelCharName);
+			Add<UISprite>(Part(Find<BundleIcon>(), "hand"), Find<SmartPhone>().goPhoneButton.transform);
+			Elements(Find<AppTimeTravel>(), "sprEraSelect", 4);
+			Avatar avatar = Find<Avatar>();
+			Elements(avatar, "Avatars", 2);
+			Elements(avatar, "ColorsHair", 16);
+			Elements(avatar, "ColorsShirt", 48);
+			Elements(avatar, "ColorsSkin", 8);
+			SoundManager sound = Find<SoundManager>();
+			foreach (string era in new[] { "Era1", "Era2", "Era3", "Era4" })
+			{
+				Elements(sound, era + "Clips", 1);
+				Elements(sound, era + "AmbientClips", 5);
+			}
+		}
 
 		// The game's own component on each prefab placeholder whose clone the code asks for it.
 		static void AddPrefabComponents()

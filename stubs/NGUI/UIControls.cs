@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIProgressBar, UIToggle and UIInput: each holds its value (a 0-1 fill, an on/off
-// state, the input's validator); no drawing, no typing device.
+// state, the input's validator); no drawing; typing comes through Type.
 using UnityEngine;
 
 public class UIProgressBar : MonoBehaviour
@@ -32,4 +32,16 @@ public class UIInput : MonoBehaviour
 	public delegate char OnValidate(string text, int charIndex, char addedChar);
 
 	public OnValidate onValidate;
+
+	/// <summary>Stand-in for the on-screen keyboard: types the text into the label on this object,
+	/// each character passed through onValidate as it is typed.</summary>
+	public void Type(string text)
+	{
+		UILabel label = GetComponent<UILabel>();
+		foreach (char c in text)
+		{
+			char added = onValidate == null ? c : onValidate(label.text, label.text.Length, c);
+			if (added != (char)0) label.text += added;
+		}
+	}
 }

@@ -74,6 +74,9 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>A blank placeholder of that type, as FillReferences makes one for a field.</summary>
+		public static object Placeholder(Type t, string name, Component owner) => Placeholder(t, name, owner, 0);
+
 		// A placeholder object is a child of the component that names it, as the widgets a prefab's
 		// script names are its children: a clone of the prefab gets its own copies.
 		static object Placeholder(Type t, string name, Component owner, int depth)
