@@ -57,6 +57,7 @@ namespace Start
 				.FirstOrDefault(x => Fits(x.GetParameters(), args.Count));
 			if (m == null) throw new ArgumentException("No method " + method + " on " + type.Name + " taking " + args.Count + " argument(s)");
 			object self = m.IsStatic ? null : Component(typeName);
+			Input.Touched();
 			ParameterInfo[] ps = m.GetParameters();
 			object[] values = ps.Select((p, i) => i < args.Count ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
 			object result = m.Invoke(self, values);

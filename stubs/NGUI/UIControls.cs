@@ -33,11 +33,12 @@ public class UIInput : MonoBehaviour
 
 	public OnValidate onValidate;
 
-	/// <summary>Stand-in for the on-screen keyboard: types the text into the label on this object,
-	/// each character passed through onValidate as it is typed.</summary>
+	/// <summary>Stand-in for the on-screen keyboard: the text typed replaces the label's text on this
+	/// object, each character passed through onValidate as it is typed.</summary>
 	public void Type(string text)
 	{
 		UILabel label = GetComponent<UILabel>();
+		label.text = "";
 		foreach (char c in text)
 		{
 			char added = onValidate == null ? c : onValidate(label.text, label.text.Length, c);

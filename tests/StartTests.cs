@@ -1,0 +1,58 @@
+using System.Numerics;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void NewGameLeadsThroughConsentAndWelcomeToTheFirstTask()
+		{
+			using (var game = new Game())
+			{
+				game.Do("wait 1", "send GDPRAccept.Click_Accept", "wait 20");
+				Assert.Equal("WELCOME NEW PLAYER", game.Get("PopupWindow.LabelTitle.text"));
+				game.Do("send PopupWindow.Click_Button2", "wait 3");
+				Assert.True((bool)game.Get("Avatar.isCustomizerOpen"));
+				game.Do("send UIInput.Type Satoshi", "send Avatar.Click_Save", "wait 10");
+				Assert.False((bool)game.Get("Avatar.isCustomizerOpen"));
+				Assert.Equal("Satoshi", PlayerPrefsName());
+				Assert.Contains("Tap", (string)game.Get("SpeechBubble.LabelSpeechBubble.text"));
+				Assert.Empty(PlayerLoop.Exceptions);
+			}
+		}
+
+		static string PlayerPrefsName() => MySettings.Load(SaveKeys.charName, "");
+
+		[Fact]
+		public void TappingMinesCoins()
+		{
+			using (var game = new Game().FirstPlay())
+			{
+				BigInteger before = game.BTC;
+				game.Do("send CoinSpawnCollider.OnPress true", "send CoinSpawnCollider.OnPress false", "wait 2");
+				Assert.True(game.BTC > before);
+				Assert.Equal(game.BTC.ToString(), game.Get("PanelMain._LabelBTC.text"));
+			}
+		}
+
+		[Fact]
+		public void MinutesOfPlayThenASecondStartContinueTheSavedGame()
+		{
+			using (var game = new Game().FirstPlay())
+			{
+				for (int i = 0; i < 5; i++)
+					game.Do("send CoinSpawnCollider.OnPress true", "send CoinSpawnCollider.OnPress false", "wait 1");
+				game.Do("wait 300");
+				BigInteger mined = game.BTC;
+				Assert.True(mined >= 5);
+				Assert.Empty(PlayerLoop.Exceptions);
+				game.Restart();
+				game.Do("wait 1");
+				Assert.Equal(mined, game.BTC);
+				Assert.Equal("Satoshi", game.Get("Avatar._LabelCharName.text"));
+			}
+		}
+	}
+}
