@@ -117,6 +117,7 @@ namespace Start
 			if (t.IsEnum) return Enum.Parse(t, arg, true);
 			if (t == typeof(bool)) return bool.Parse(arg);
 			if (t == typeof(System.Numerics.BigInteger)) return System.Numerics.BigInteger.Parse(arg, CultureInfo.InvariantCulture);
+			if (t == typeof(GameObject)) return Component(arg).gameObject;	// the tapped button's object, named by a component on it
 			if (typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(GameObject)) return Component(arg);
 			return System.Convert.ChangeType(arg, Nullable.GetUnderlyingType(t) ?? t, CultureInfo.InvariantCulture);
 		}

@@ -18,13 +18,14 @@ namespace Start
 			typeof(GameVars), typeof(PanelMain), typeof(GameDB), typeof(EraManager), typeof(TaskSystem), typeof(AchievementSystem),
 			typeof(PopupWindow), typeof(SpeechBubble), typeof(Avatar), typeof(NewsTicker),
 			typeof(OfflineRewards), typeof(EmailRewards), typeof(WelcomeBundleManager), typeof(TimeTravelSequence),
-			typeof(SoundManager), typeof(GDPRAccept), typeof(BitcoinDisclaimer), typeof(CoinSpawnCollider),
+			typeof(SoundManager), typeof(BitcoinDisclaimer), typeof(CoinSpawnCollider),
 			typeof(ShippingBox), typeof(RandomEvent), typeof(RandomCardsIcon), typeof(BundleIcon), typeof(BoostPanel),
 			typeof(AdBannerManager), typeof(ServerSettings), typeof(MyUnityIAP), typeof(MyIAPValidation), typeof(MySocial),
 			typeof(VideoMediation), typeof(AppNotifications), typeof(MyAnalytics), typeof(MyFlurry),
 			typeof(AmplitudeAnalyticsAdapter), typeof(FlurryAnalyticsAdapter), typeof(AdBoost), typeof(BottomBarHUD),
 			typeof(PlayFabLogin), typeof(PlayFabManager), typeof(QuamefenAnalytics), typeof(ReceiptValidater),
 			typeof(TimerManager), typeof(BadgeSelectorInvestments), typeof(BadgeSelectorUpgrades), typeof(SmartPhone),
+			typeof(GDPRAccept),
 		};
 
 		// The phone's apps, one per BBAppSelection value after none, in that order (SmartPhone maps a
@@ -146,6 +147,8 @@ namespace Start
 				Elements(sound, era + "Clips", 1);
 				Elements(sound, era + "AmbientClips", 5);
 			}
+			// The phone's music source holds its loop clip (the code matches it by name).
+			sound.MusicPhone.clip = new AudioClip("On the phone_loop", 60f);
 		}
 
 		// The game's own component on each prefab placeholder whose clone the code asks for it.

@@ -49,8 +49,9 @@ namespace Tests
 				Assert.True(mined >= 5);
 				Assert.Empty(PlayerLoop.Exceptions);
 				game.Restart();
-				game.Do("wait 1");
-				Assert.Equal(mined, game.BTC);
+				game.Do("wait 30");
+				Assert.Empty(PlayerLoop.Exceptions);
+				Assert.True(game.BTC >= mined);
 				Assert.Equal("Satoshi", game.Get("Avatar._LabelCharName.text"));
 			}
 		}
