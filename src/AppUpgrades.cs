@@ -79,7 +79,7 @@ public class AppUpgrades : AppBase
 				updateTimer = 0f;
 
 				SoftwareEntry nextversion = PanelMain.Instance._ControllerGameDB._dbVersions[PanelMain.Instance._softwareVersion.id + 1];
-				if (PanelMain.Instance.BitcoinCheck(nextversion.price) || GameVars.Instance.DebugAllFree)
+				if (PanelMain.Instance.BitcoinCheck(nextversion.price, true) || GameVars.Instance.DebugAllFree)
 					upgradeButton.isEnabled = true;
 				else
 					upgradeButton.isEnabled = false;

@@ -149,6 +149,22 @@ namespace Start
 			}
 			// The phone's music source holds its loop clip (the code matches it by name).
 			sound.MusicPhone.clip = new AudioClip("On the phone_loop", 60f);
+			// A list item's template names the app it sits in as its parent app.
+			foreach (Component c in PlayerLoop.Components)
+				if (c is MenuItemBase item && item.transform.parent != null && item.transform.parent.GetComponent<AppBase>() != null)
+					item.AppParent = item.transform.parent.GetComponent<AppBase>();
+			// The buttons that the tutorial's and the welcome bundle's hands point at.
+			TaskSystem tut = Find<TaskSystem>();
+			Add<UIButton>(tut._tutorialInvestmentsApp.transform, tut._tutorialUpgradesApp.transform, tut._tutorialUpgradesBitminer.transform,
+				tut._tutorialUpgradesUpgrade.transform, Find<AppInvestments>().goMenuItem.transform, Part(Find<WelcomeBundleManager>(), "bundleGO"));
+			// The debug app's grid holds its twenty buttons; its code field is a label with an input.
+			AppDebug debug = Find<AppDebug>();
+			for (int i = 0; i < 20; i++)
+				new GameObject("DebugButton" + i).transform.SetParent(debug._ButtonGrid.transform, false);
+			var codeInput = new GameObject("CodeInput");
+			codeInput.transform.SetParent(debug.transform, false);
+			codeInput.AddComponent<UILabel>();
+			codeInput.AddComponent<UIInput>();
 		}
 
 		// The game's own component on each prefab placeholder whose clone the code asks for it.

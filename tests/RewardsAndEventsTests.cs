@@ -1,0 +1,276 @@
+using System.IO;
+using System.Linq;
+using System.Numerics;
+using Start;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	public class RewardsAndEventsTests
+	{
+		static void Tap(Game game, int times)
+		{
+			for (int i = 0; i < times; i++)
+				game.Do("send CoinSpawnCollider.OnPress true", "send CoinSpawnCollider.OnPress false", "wait 0.1");
+			game.Do("wait 1");
+		}
+
+		static int Highest => TaskSystem._highestTaskCompleted;
+
+		/// <summary>Taps the task window until the task is collected (the reward text is typed, so a tap may only finish it).</summary>
+		static void CollectTutorialTask(Game game)
+		{
+			int before = Highest;
+			for (int i = 0; i < 10 && Highest == before; i++)
+				game.Do("send TaskSystem.Click_Window", "wait 2");
+			Assert.Equal(before + 1, Highest);
+		}
+
+		/// <summary>First play, the starting speech bubble dismissed, the first task shown.</summary>
+		static Game Started()
+		{
+			Game game = new Game().FirstPlay();
+			game.Do("send SpeechBubble.Click_Bubble", "send SpeechBubble.Click_Bubble", "wait 5");
+			return game;
+		}
+
+		/// <summary>The four tutorial tasks, played as the tutorial asks.</summary>
+		static Game TutorialDone()
+		{
+			Game game = Started();
+			game.Do("send TaskSystem.Click_Window", "wait 2", "send TaskSystem.Click_Window", "wait 2");
+			Tap(game, 60);
+			CollectTutorialTask(game);
+			// Buy a lottery ticket where the hand points.
+			game.Do("wait 2", "send TaskSystem.Click_Window", "wait 2", "send TaskSystem.Click_Window", "wait 2",
+				"send SmartPhone.Click_OpenApp_Investments null", "send TutorialClick.OnClick", "wait 2",
+				"send MenuItemInvestments#1.Clicked", "send TutorialClick.OnClick", "wait 2");
+			CollectTutorialTask(game);
+			game.Do("wait 2");
+			Tap(game, 150);
+			CollectTutorialTask(game);
+			// The push-notification offer after the first tasks.
+			game.Do("wait 2");
+			ConfirmIfShown(game);
+			game.Do("wait 3", "send TaskSystem.Click_Window", "wait 2",
+				"send TaskSystem.Click_Window", "wait 2", "send SmartPhone.Click_OpenApp_Upgrades null", "send TutorialClick.OnClick",
+				"wait 2", "send AppUpgrades.Click_Bitminer_Upgrade", "send TutorialClick.OnClick", "wait 2");
+			CollectTutorialTask(game);
+			Assert.True(TaskSystem.Instance.isTutorialComplete());
+			game.Do("wait 3");
+			ConfirmIfShown(game);
+			game.Do("wait 3");
+			return game;
+		}
+
+		/// <summary>Taps a popup's confirm button, if a popup is up (a hidden button can't be tapped).</summary>
+		static void ConfirmIfShown(Game game)
+		{
+			if ((bool)game.Get("PopupWindow.isVisible")) game.Do("send PopupWindow.Click_Button3");
+		}
+
+		[Fact]
+		public void TheFirstTaskCompletesAfterMiningAndPaysItsHyperbit()
+		{
+			using (Game game = Started())
+			{
+				Assert.Equal("Mine 50 Bitcoins", game.Get("TaskSystem._LabelTask.text"));
+				game.Do("send TaskSystem.Click_Window", "wait 2", "send TaskSystem.Click_Window", "wait 2");
+				long hb = game.Get<long>("PanelMain._currentHyperbit");
+				Tap(game, 60);
+				Assert.Equal(TaskWindowState.complete, game.Get("TaskSystem._windowState"));
+				CollectTutorialTask(game);
+				game.Do("wait 3");
+				Assert.Equal(0, MySettings.Load(SaveKeys.highestTaskCompleted, -1));
+				Assert.Equal(hb + 1, game.Get<long>("PanelMain._currentHyperbit"));
+				Assert.Equal("Buy 1 Investment in Lottery Tickets", game.Get("TaskSystem._LabelTask.text"));
+				Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
+			}
+		}
+
+		[Fact]
+		public void AfterTheTutorialATaskCanBeSkippedInTheTasksApp()
+		{
+			using (Game game = TutorialDone())
+			{
+				game.Do("send SmartPhone.Click_OpenApp_Tasks null", "wait 2");
+				TaskGoalType first = TaskSystem._goalType;
+				Assert.NotEqual(TaskGoalType.none, first);
+				game.Do("send AppTasks.Click_Skip", "wait 1");
+				string dbg = game.Get("PopupWindow.LabelContent.text") + "|" + game.Get("PopupWindow.isVisible") + "|" + first + "|" + game.Get("AppTasks._isCompleteMode") + "|" + game.Get("AppTasks.gameObject.activeInHierarchy");
+				game.Do("send PopupWindow.Click_Button3", "wait 4");
+				Assert.True(MySettings.Load(SaveKeys.taskSkipCount, 0) == 1, dbg);
+				Assert.Equal(1, MySettings.Load(SaveKeys.taskSkipCount, 0));
+				Assert.NotEqual(TaskGoalType.none, TaskSystem._goalType);
+				Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
+			}
+		}
+
+		[Fact]
+		public void CloudSaveWritesASavedGameThatCanBeRestoredAndDeleted()
+		{
+			using (Game game = TutorialDone())
+			{
+				// The save holds the balance as last stored (each minute and on pause).
+				game.Do("wait 61");
+				BigInteger saved = MySettings.Load(SaveKeys.currentBTC, BigInteger.Zero);
+				game.Do("send SmartPhone.Click_OpenApp_CloudSave null", "wait 2", "send AppCloudSave.Click_SaveCloud", "wait 1",
+					"send PopupWindow.Click_Button3", "wait 2");
+				string folder = Path.Combine(game.Folder, "savedgames");
+				Assert.Single(Directory.GetFiles(folder, "*.data"));
+				Assert.NotEqual(0L, MySettings.Load(SaveKeys.cloudSaveDate, 0L));
+				Assert.StartsWith("[ffff00]Last Cloud Save:[-]\nToday", (string)game.Get("AppCloudSave._LabelStatus.text"));
+
+				Tap(game, 20);
+				BigInteger before = game.BTC;
+				Send(game, "AppCloudSave.Click_LoadCloud", Button("Load"));
+				game.Do("wait 2");
+				Assert.False((bool)game.Get("AppCloudSave._LabelRestoreLoading.gameObject.activeSelf"));
+				Send(game, "AppCloudSave.CloudList_Restore", "MenuItemCloudSave#0");
+				game.Do("wait 1", "send PopupWindow.Click_Button3", "wait 3");
+				Assert.Equal("Restore Game", game.Get("PopupWindow.LabelTitle.text"));
+				Assert.Equal(saved, MySettings.Load(SaveKeys.currentBTC, BigInteger.Zero));
+				Assert.True(game.BTC < before);
+
+				game.Do("send PopupWindow.Click_Button2", "wait 1");
+				Send(game, "AppCloudSave.Click_LoadCloud", Button("Load"));
+				game.Do("wait 2");
+				Send(game, "AppCloudSave.CloudList_Delete", "MenuItemCloudSave#0");
+				game.Do("wait 1", "send PopupWindow.Click_Button3", "wait 2");
+				Assert.Empty(Directory.GetFiles(folder, "*.data"));
+				Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
+			}
+		}
+
+		[Fact]
+		public void OwningTenLotteryTicketsUnlocksAnAchievementWhoseBadgeIsCollectedInTheApp()
+		{
+			using (Game game = TutorialDone())
+			{
+				InvestmentEntry tickets = GameDB.Instance._dbInvestments[0];
+				game.Do("send SmartPhone.Click_OpenApp_Investments null", "wait 1");
+				for (int i = 0; i < 200 && tickets.qty < 10; i++)
+				{
+					Tap(game, 5);
+					game.Do("send MenuItemInvestments#1.Clicked");
+				}
+				Assert.Equal(10, tickets.qty);
+				MenuItemAchieve badge = AppAchievements.Instance.lItems.First(m => m.type == AchievementType.INV && m.level == 1);
+				MySettings.dbID = badge.rowID;
+				Assert.Equal(1, MySettings.Load(SaveKeys.achvUnlocked, 0));
+				Assert.Equal(1, MySettings.Load(SaveKeys.achvAlertOn, 0));
+				Assert.True(badge.goBadgeAlert.activeSelf);
+
+				game.Do("send SmartPhone.Click_OpenApp_Achievements null", "wait 1");
+				badge.Clicked();
+				game.Do("wait 1");
+				Assert.False(badge.goBadgeAlert.activeSelf);
+				MySettings.dbID = badge.rowID;
+				Assert.Equal(0, MySettings.Load(SaveKeys.achvAlertOn, 1));
+				Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
+			}
+		}
+
+		/// <summary>Plays (runs frames) until the condition holds or the time is up.</summary>
+		static bool WaitFor(Game game, System.Func<bool> condition, int seconds)
+		{
+			for (int i = 0; i < seconds && !condition(); i++)
+				game.Do("wait 1");
+			return condition();
+		}
+
+		[Fact]
+		public void ADroneBringsABoxThatOpensWhenTapped()
+		{
+			using (Game game = TutorialDone())
+			{
+				ShippingBox drone = (ShippingBox)Commands.Component("ShippingBox");
+				Assert.True(WaitFor(game, () => drone._state == ShippingBox.BoxState.waiting, 120));
+				game.Do("send ShippingBox.OnPress true", "wait 0.5");
+				Assert.NotEqual(ShippingBox.BoxState.waiting, drone._state);
+				Assert.Equal(1, MySettings.Load(SaveKeys.statBoxOpens, 0L));
+				Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
+			}
+		}
+
+		[Fact]
+		public void ARandomEventCardComesThroughItsIconAndIsAccepted()
+		{
+			using (Game game = TutorialDone())
+			{
+				var icon = (RandomCardsIcon)Commands.Component("RandomCardsIcon");
+				Assert.True(WaitFor(game, () => icon._goParent.activeInHierarchy, 900));
+				game.Do("wait 1", "send RandomCardsIcon.OnPress true", "wait 1");
+				Assert.True((bool)game.Get("RandomEvent.isVisible"));
+				Assert.Contains((string)game.Get("RandomEvent._LabelTitle.text"), new[] { "GOOD NEWS!", "BAD NEWS!" });
+				Assert.NotEqual("", game.Get("RandomEvent._LabelEffect.text"));
+				game.Do("send RandomEvent.Click_OK", "wait 2");
+				Assert.False((bool)game.Get("RandomEvent.isVisible"));
+				Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
+			}
+		}
+
+		[Fact]
+		public void TheNewsTickerRunsAndItsFeedOpensTheLatestNews()
+		{
+			using (Game game = TutorialDone())
+			{
+				game.Do("wait 60");
+				Assert.NotEqual("", game.Get("NewsTicker.Ticker.text"));
+				game.Do("send NewsTicker.Click_Feed", "wait 1");
+				Assert.Equal("LATEST NEWS", game.Get("PopupWindow.LabelTitle.text"));
+				Assert.True((bool)game.Get("PopupWindow.isVisible"));
+			}
+		}
+
+		[Fact]
+		public void TheLastHelpPageHidesAHyperbitFoundOnce()
+		{
+			using (Game game = TutorialDone())
+			{
+				long hb = game.Get<long>("PanelMain._currentHyperbit");
+				game.Do("send SmartPhone.Click_OpenApp_MoreHelp null", "wait 1");
+				for (int i = 0; i < 8; i++) game.Do("send AppHelp.Click_Next", "wait 0.5");
+				Assert.Equal("CONGRATULATIONS", game.Get("PopupWindow.LabelTitle.text"));
+				game.Do("send PopupWindow.Click_Button2", "wait 3");
+				Assert.Equal(hb + 1, game.Get<long>("PanelMain._currentHyperbit"));
+				Assert.False(MySettings.Load(SaveKeys.firstHelpLastPage, true));
+				for (int i = 0; i < 8; i++) game.Do("send AppHelp.Click_Prev", "send AppHelp.Click_Next", "wait 0.5");
+				Assert.Equal(hb + 1, game.Get<long>("PanelMain._currentHyperbit"));
+			}
+		}
+
+		[Fact]
+		public void WithoutServerTimeASecondStartPaysNoOfflineEarningsAndKeepsTheDay()
+		{
+			// Offline time and the day are measured by server time (PlayFab), which is never
+			// reached here: the game holds the offline award back and starts the daily counters once.
+			using (Game game = TutorialDone())
+			{
+				Assert.Equal(0L, MySettings.Load(SaveKeys.hbToday, -1L));
+				Assert.True(MySettings.Load(SaveKeys.hbMidnight, -1L) > 0);
+				game.Do("wait 5");
+				BigInteger btc = game.BTC;
+				game.Restart();
+				game.Do("wait 20");
+				Assert.False((bool)game.Get("PanelMain._hasOfflineBeenAwarded"));
+				Assert.False(OfflineRewards.Instance.gameObject.GetComponent<Collider>().enabled);
+				Assert.True(game.BTC >= btc);
+				Assert.Equal(0L, MySettings.Load(SaveKeys.hbToday, -1L));
+			}
+		}
+
+		/// <summary>A button's tap that hands the handler an object a typed command can't name: a list row, or the
+		/// tapped button's own GameObject.</summary>
+		static void Send(Game game, string handler, object arg)
+		{
+			string[] p = handler.Split('.');
+			Component app = Commands.Component(p[0]);
+			app.GetType().GetMethod(p[1]).Invoke(app, new[] { arg is string row ? Commands.Component(row) : arg });
+			game.Do("wait 0.1");
+		}
+
+		static GameObject Button(string name) => new GameObject(name);
+	}
+}
