@@ -429,6 +429,12 @@ public class EmailRewards : MonoBehaviour
         EmailTypes theType;
 
         List<EmailTypes> types = new List<EmailTypes>();
+        if (VideoOffersAvailable())
+            types.Add(EmailTypes.video);
+        if (BannerOffersAvailable())
+            types.Add(EmailTypes.banner);
+        if (AdOffersAvailable())
+            types.Add(EmailTypes.interstitial);
 
         if (_bVerboseLog)
             D.LogD("Types allowed: {0}", types.ToPrettyString());
