@@ -40,8 +40,7 @@ namespace UnityEngine
 		{
 			IEnumerable<GameObject> gos = objects.ToList().Where(g => !g.destroyed && (includeInactive || g.activeInHierarchy));
 			if (typeof(GameObject).IsAssignableFrom(type)) return gos.Where(type.IsInstanceOfType);
-			return gos.SelectMany(g => g.components.ToList()).Where(c => !c.destroyed && type.IsInstanceOfType(c)
-				&& (includeInactive || !(c is Behaviour b) || b.enabledField));
+			return gos.SelectMany(g => g.components.ToList()).Where(c => !c.destroyed && type.IsInstanceOfType(c));
 		}
 
 		// ---- scene loading ----
