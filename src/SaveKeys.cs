@@ -171,7 +171,6 @@ public enum SaveKeys
 	statLoseInvestment = 163,
 	statMiningTaps = 164,
 	statMiningTapsSession = 165,
-	statReinvests = 166,
 	statResets = 167,
 	statResetsWithBonus = 168,
 	statTasksCompleted = 169,

@@ -165,6 +165,8 @@ namespace Start
 			codeInput.transform.SetParent(debug.transform, false);
 			codeInput.AddComponent<UILabel>();
 			codeInput.AddComponent<UIInput>();
+			// The time-travel bolt animates its frames.
+			Add<CustomFrameAnimation>(Find<TimeTravelSequence>().sprBolt);
 		}
 
 		// The game's own component on each prefab placeholder whose clone the code asks for it.

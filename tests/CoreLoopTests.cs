@@ -30,7 +30,6 @@ namespace Tests
 				before = game.BTC;
 				Hold(game, 3);
 				Assert.InRange(game.BTC - before, 20, 40);	// 11 taps a second after the first half second
-				game.Do("wait 1800");	// the buff runs out (its end time is a static, kept into the next game)
 			}
 		}
 
