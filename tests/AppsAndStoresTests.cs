@@ -1,51 +1,28 @@
 // The phone's apps and stores: casino, reinvest, time travel, the Hb, supercharge, exchange,
 // character, pet, event, special, bundle and free-stuff stores.
 using System;
-using System.Linq;
 using System.Numerics;
 using Start;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 namespace Tests
 {
 	public class AppsAndStoresTests
 	{
-		// Opens the phone and an app, as the phone button and the app's icon do.
-		static void Open(Game game, string app, string icon)
-		{
-			game.Do("send SmartPhone.OnClick_PhoneButton", "wait 2", "send SmartPhone.Click_OpenApp_" + icon + " " + app, "wait 2");
-		}
-
-		// Hyperbits to spend, as the debug code's grant does (only where the job is spending them).
-		static void GiveHb(Game game, int hb) => game.Do("send PanelMain.HyperbitChange spend " + hb);
-
-		static long Hb(Game game) => game.Get<long>("PanelMain._currentHyperbit");
-		static string Popup(Game game) => (string)game.Get("PopupWindow.LabelContent.text");
-
-		// "Type#N" of the scene's list item of that type that matches.
-		static string Item<T>(Func<T, bool> match) where T : Component
-		{
-			var all = PlayerLoop.Components.Where(c => c.GetType() == typeof(T)).Cast<T>().ToList();
-			int n = all.FindIndex(c => c.gameObject.activeInHierarchy && match(c));
-			Assert.True(n >= 0, "no " + typeof(T).Name + " on screen");
-			return typeof(T).Name + "#" + n;
-		}
-
 		[Fact]
 		public void CasinoStandardSpinSpendsHbAndPaysAReward()
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				GiveHb(game, 5);
-				long hb = Hb(game);
-				Open(game, "AppCasino", "Casino");
+				game.GiveHb(5);
+				long hb = game.Hb;
+				game.OpenApp("Casino", "AppCasino");
 				game.Do("send AppCasino.Click_StandardSpin AppCasino", "wait 1", "send AppCasino.Click_Spin", "wait 1");
-				Assert.Equal("Spend 5 Hb on Spin?", Popup(game));
+				Assert.Equal("Spend 5 Hb on Spin?", game.PopupText);
 				BigInteger btc = game.BTC;
 				game.Do("send PopupWindow.Click_Button3", "wait 15");
-				Assert.True(Hb(game) == hb - 5 || Hb(game) == hb - 5 + GameVars.SpinHb);
+				Assert.True(game.Hb == hb - 5 || game.Hb == hb - 5 + GameVars.SpinHb);
 				bool won = (string)game.Get("AppCasino._LabelReward.text") != ""
 					|| (bool)game.Get("PopupWindow.isVisible");	// a buff is told in a popup
 				Assert.True(won);
@@ -58,13 +35,13 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				Open(game, "AppCasino", "Casino");
+				game.OpenApp("Casino", "AppCasino");
 				game.Do("send AppCasino.Click_StandardSpin AppCasino", "wait 1", "send AppCasino.Click_Spin", "wait 1");
-				Assert.Contains("more hyperbits", Popup(game));
-				Assert.Equal(1, Hb(game));
+				Assert.Contains("more hyperbits", game.PopupText);
+				Assert.Equal(1, game.Hb);
 				game.Do("send PopupWindow.Click_Button1", "wait 2",
 					"send AppCasino.Click_PremiumSpin AppCasino", "wait 1", "send AppCasino.Click_Spin", "wait 3");
-				Assert.Equal("PURCHASE ERROR", game.Get("PopupWindow.LabelTitle.text"));
+				Assert.Equal("PURCHASE ERROR", game.PopupTitle);
 				Assert.Equal(0, PanelMain.Instance.SettingLoadPrefsEnc<int>(SaveKeys.premiumSpinOwned, 0));
 			}
 		}
@@ -74,14 +51,12 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				for (int i = 0; i < 5; i++)
-					game.Do("send CoinSpawnCollider.OnPress true", "send CoinSpawnCollider.OnPress false", "wait 0.2");
-				game.Do("wait 2");
+				game.Mine(5);
 				Assert.True(game.BTC > 0);
 				int resets = MySettings.Load(SaveKeys.statResets, 0);
-				Open(game, "AppReinvest", "Reinvest");
+				game.OpenApp("Reinvest", "AppReinvest");
 				game.Do("send AppReinvest.Click_Reinvest", "wait 1");
-				Assert.Equal("CONFIRM REINVEST", game.Get("PopupWindow.LabelTitle.text"));
+				Assert.Equal("CONFIRM REINVEST", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button3", "wait 3");
 				Assert.Equal(BigInteger.Zero, game.BTC);
 				Assert.Equal(resets + 1, MySettings.Load(SaveKeys.statResets, 0));
@@ -94,11 +69,11 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				Open(game, "AppExchange", "StoreExchange");
-				string item = Item<MenuItemStoreExchange>(m => m.Hyperbits == 1);
+				game.OpenApp("StoreExchange", "AppExchange");
+				string item = Game.Item<MenuItemStoreExchange>(m => m.Hyperbits == 1);
 				BigInteger value = game.Get<BigInteger>(item + ".biValue");
 				game.Do("send " + item + ".Clicked", "wait 5");
-				Assert.Equal(0, Hb(game));
+				Assert.Equal(0, game.Hb);
 				Assert.Equal(value, game.BTC);
 				game.Do("send " + item + ".Clicked", "wait 2");	// no Hb left: nothing bought
 				Assert.Equal(value, game.BTC);
@@ -110,9 +85,9 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				Open(game, "AppTimeTravel", "TimeTravel");
+				game.OpenApp("TimeTravel", "AppTimeTravel");
 				game.Do("send AppTimeTravel.Click_Era_Prehistoric", "wait 2");
-				Assert.Contains("complete the tutorial", Popup(game));
+				Assert.Contains("complete the tutorial", game.PopupText);
 				Assert.Equal(GameEra.Modern, EraManager.currentEra);
 			}
 		}
@@ -122,14 +97,14 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				Open(game, "AppFreeStuff", "StoreFreeStuff");
-				string item = Item<MenuItemStoreFreeStuff>(m => m.type == StoreFreeItem.FacebookLike);
+				game.OpenApp("StoreFreeStuff", "AppFreeStuff");
+				string item = Game.Item<MenuItemStoreFreeStuff>(m => m.type == StoreFreeItem.FacebookLike);
 				var mi = (MenuItemStoreFreeStuff)Commands.Component(item);
-				long hb = Hb(game);
+				long hb = game.Hb;
 				game.Do("send " + item + ".Clicked", "wait 1", "send PopupWindow.Click_Button3", "wait 6");
-				Assert.Equal("CONGRATULATIONS", game.Get("PopupWindow.LabelTitle.text"));
+				Assert.Equal("CONGRATULATIONS", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button2", "wait 5");
-				Assert.Equal(hb + mi.HbReward, Hb(game));
+				Assert.Equal(hb + mi.HbReward, game.Hb);
 				Assert.Equal(1, MySettings.Load(mi.saveKey, 0));
 				Assert.False(mi.gameObject.activeSelf);
 				Assert.Empty(PlayerLoop.Exceptions);
@@ -141,10 +116,10 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				Open(game, "AppGetHyperbits", "StoreGetHyperbits");
-				game.Do("send " + Item<MenuItemStoreHyperbits>(m => m.sku == IAPsku.Sku_Hb50) + ".Clicked", "wait 5");
-				Assert.Equal("PURCHASE ERROR", game.Get("PopupWindow.LabelTitle.text"));
-				Assert.Equal(1, Hb(game));
+				game.OpenApp("StoreGetHyperbits", "AppGetHyperbits");
+				game.Do("send " + Game.Item<MenuItemStoreHyperbits>(m => m.sku == IAPsku.Sku_Hb50) + ".Clicked", "wait 5");
+				Assert.Equal("PURCHASE ERROR", game.PopupTitle);
+				Assert.Equal(1, game.Hb);
 			}
 		}
 
@@ -153,13 +128,13 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				GiveHb(game, 200);
-				Open(game, "AppSupercharge", "StoreSupercharge");
-				string item = Item<MenuItemStoreSupercharge>(m => m.type == StoreSuperchargeItem.InvestBuff);
+				game.GiveHb(200);
+				game.OpenApp("StoreSupercharge", "AppSupercharge");
+				string item = Game.Item<MenuItemStoreSupercharge>(m => m.type == StoreSuperchargeItem.InvestBuff);
 				int cost = Convert.ToInt32(game.Get(item + ".Hyperbits"));
-				long hb = Hb(game);
+				long hb = game.Hb;
 				game.Do("send " + item + ".Clicked", "wait 3");
-				Assert.Equal(hb - cost, Hb(game));
+				Assert.Equal(hb - cost, game.Hb);
 				Assert.NotEqual(0, MySettings.Load(SaveKeys.passiveBuffType, 0));
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
@@ -170,14 +145,14 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				GiveHb(game, 100);
-				Open(game, "AppStoreChar", "StoreCharacter");
-				string item = Item<MenuItemStoreChar>(m => m.type == StoreCharItem.CustomizeChar);
-				long hb = Hb(game);
+				game.GiveHb(100);
+				game.OpenApp("StoreCharacter", "AppStoreChar");
+				string item = Game.Item<MenuItemStoreChar>(m => m.type == StoreCharItem.CustomizeChar);
+				long hb = game.Hb;
 				game.Do("send " + item + ".Clicked", "wait 3");
 				Assert.True((bool)game.Get("Avatar.isCustomizerOpen"));
 				game.Do("send UIInput.Type Nakamoto", "send Avatar.Click_Save", "wait 3", "send PopupWindow.Click_Button3", "wait 5");
-				Assert.Equal(hb - GameVars.HbCostAvatarChange, Hb(game));
+				Assert.Equal(hb - GameVars.HbCostAvatarChange, game.Hb);
 				Assert.Equal("Nakamoto", MySettings.Load(SaveKeys.charName, ""));
 				Assert.Empty(PlayerLoop.Exceptions);
 			}

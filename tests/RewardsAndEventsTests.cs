@@ -9,13 +9,6 @@ namespace Tests
 {
 	public class RewardsAndEventsTests
 	{
-		static void Tap(Game game, int times)
-		{
-			for (int i = 0; i < times; i++)
-				game.Do("send CoinSpawnCollider.OnPress true", "send CoinSpawnCollider.OnPress false", "wait 0.1");
-			game.Do("wait 1");
-		}
-
 		static int Highest => TaskSystem._highestTaskCompleted;
 
 		/// <summary>Taps the task window until the task is collected (the reward text is typed, so a tap may only finish it).</summary>
@@ -35,41 +28,6 @@ namespace Tests
 			return game;
 		}
 
-		/// <summary>The four tutorial tasks, played as the tutorial asks.</summary>
-		static Game TutorialDone()
-		{
-			Game game = Started();
-			game.Do("send TaskSystem.Click_Window", "wait 2", "send TaskSystem.Click_Window", "wait 2");
-			Tap(game, 60);
-			CollectTutorialTask(game);
-			// Buy a lottery ticket where the hand points.
-			game.Do("wait 2", "send TaskSystem.Click_Window", "wait 2", "send TaskSystem.Click_Window", "wait 2",
-				"send SmartPhone.Click_OpenApp_Investments null", "send TutorialClick.OnClick", "wait 2",
-				"send MenuItemInvestments#1.Clicked", "send TutorialClick.OnClick", "wait 2");
-			CollectTutorialTask(game);
-			game.Do("wait 2");
-			Tap(game, 150);
-			CollectTutorialTask(game);
-			// The push-notification offer after the first tasks.
-			game.Do("wait 2");
-			ConfirmIfShown(game);
-			game.Do("wait 3", "send TaskSystem.Click_Window", "wait 2",
-				"send TaskSystem.Click_Window", "wait 2", "send SmartPhone.Click_OpenApp_Upgrades null", "send TutorialClick.OnClick",
-				"wait 2", "send AppUpgrades.Click_Bitminer_Upgrade", "send TutorialClick.OnClick", "wait 2");
-			CollectTutorialTask(game);
-			Assert.True(TaskSystem.Instance.isTutorialComplete());
-			game.Do("wait 3");
-			ConfirmIfShown(game);
-			game.Do("wait 3");
-			return game;
-		}
-
-		/// <summary>Taps a popup's confirm button, if a popup is up (a hidden button can't be tapped).</summary>
-		static void ConfirmIfShown(Game game)
-		{
-			if ((bool)game.Get("PopupWindow.isVisible")) game.Do("send PopupWindow.Click_Button3");
-		}
-
 		[Fact]
 		public void TheFirstTaskCompletesAfterMiningAndPaysItsHyperbit()
 		{
@@ -77,13 +35,13 @@ namespace Tests
 			{
 				Assert.Equal("Mine 50 Bitcoins", game.Get("TaskSystem._LabelTask.text"));
 				game.Do("send TaskSystem.Click_Window", "wait 2", "send TaskSystem.Click_Window", "wait 2");
-				long hb = game.Get<long>("PanelMain._currentHyperbit");
-				Tap(game, 60);
+				long hb = game.Hb;
+				game.Mine(60);
 				Assert.Equal(TaskWindowState.complete, game.Get("TaskSystem._windowState"));
 				CollectTutorialTask(game);
 				game.Do("wait 3");
 				Assert.Equal(0, MySettings.Load(SaveKeys.highestTaskCompleted, -1));
-				Assert.Equal(hb + 1, game.Get<long>("PanelMain._currentHyperbit"));
+				Assert.Equal(hb + 1, game.Hb);
 				Assert.Equal("Buy 1 Investment in Lottery Tickets", game.Get("TaskSystem._LabelTask.text"));
 				Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
 			}
@@ -92,9 +50,9 @@ namespace Tests
 		[Fact]
 		public void AfterTheTutorialATaskCanBeSkippedInTheTasksApp()
 		{
-			using (Game game = TutorialDone())
+			using (Game game = new Game().FirstPlay().PlayTutorial())
 			{
-				game.Do("send SmartPhone.Click_OpenApp_Tasks null", "wait 2");
+				game.OpenApp("Tasks");
 				TaskGoalType first = TaskSystem._goalType;
 				Assert.NotEqual(TaskGoalType.none, first);
 				game.Do("send AppTasks.Click_Skip", "wait 1");
@@ -110,26 +68,26 @@ namespace Tests
 		[Fact]
 		public void CloudSaveWritesASavedGameThatCanBeRestoredAndDeleted()
 		{
-			using (Game game = TutorialDone())
+			using (Game game = new Game().FirstPlay().PlayTutorial())
 			{
 				// The save holds the balance as last stored (each minute and on pause).
 				game.Do("wait 61");
 				BigInteger saved = MySettings.Load(SaveKeys.currentBTC, BigInteger.Zero);
-				game.Do("send SmartPhone.Click_OpenApp_CloudSave null", "wait 2", "send AppCloudSave.Click_SaveCloud", "wait 1",
-					"send PopupWindow.Click_Button3", "wait 2");
+				game.OpenApp("CloudSave");
+				game.Do("send AppCloudSave.Click_SaveCloud", "wait 1", "send PopupWindow.Click_Button3", "wait 2");
 				string folder = Path.Combine(game.Folder, "savedgames");
 				Assert.Single(Directory.GetFiles(folder, "*.data"));
 				Assert.NotEqual(0L, MySettings.Load(SaveKeys.cloudSaveDate, 0L));
 				Assert.StartsWith("[ffff00]Last Cloud Save:[-]\nToday", (string)game.Get("AppCloudSave._LabelStatus.text"));
 
-				Tap(game, 20);
+				game.Mine(20);
 				BigInteger before = game.BTC;
 				Send(game, "AppCloudSave.Click_LoadCloud", Button("Load"));
 				game.Do("wait 2");
 				Assert.False((bool)game.Get("AppCloudSave._LabelRestoreLoading.gameObject.activeSelf"));
 				Send(game, "AppCloudSave.CloudList_Restore", "MenuItemCloudSave#0");
 				game.Do("wait 1", "send PopupWindow.Click_Button3", "wait 3");
-				Assert.Equal("Restore Game", game.Get("PopupWindow.LabelTitle.text"));
+				Assert.Equal("Restore Game", game.PopupTitle);
 				Assert.Equal(saved, MySettings.Load(SaveKeys.currentBTC, BigInteger.Zero));
 				Assert.True(game.BTC < before);
 
@@ -146,13 +104,13 @@ namespace Tests
 		[Fact]
 		public void OwningTenLotteryTicketsUnlocksAnAchievementWhoseBadgeIsCollectedInTheApp()
 		{
-			using (Game game = TutorialDone())
+			using (Game game = new Game().FirstPlay().PlayTutorial())
 			{
 				InvestmentEntry tickets = GameDB.Instance._dbInvestments[0];
-				game.Do("send SmartPhone.Click_OpenApp_Investments null", "wait 1");
+				game.OpenApp("Investments");
 				for (int i = 0; i < 200 && tickets.qty < 10; i++)
 				{
-					Tap(game, 5);
+					game.Mine(5);
 					game.Do("send MenuItemInvestments#1.Clicked");
 				}
 				Assert.Equal(10, tickets.qty);
@@ -183,7 +141,7 @@ namespace Tests
 		[Fact]
 		public void ADroneBringsABoxThatOpensWhenTapped()
 		{
-			using (Game game = TutorialDone())
+			using (Game game = new Game().FirstPlay().PlayTutorial())
 			{
 				ShippingBox drone = (ShippingBox)Commands.Component("ShippingBox");
 				Assert.True(WaitFor(game, () => drone._state == ShippingBox.BoxState.waiting, 120));
@@ -197,7 +155,7 @@ namespace Tests
 		[Fact]
 		public void ARandomEventCardComesThroughItsIconAndIsAccepted()
 		{
-			using (Game game = TutorialDone())
+			using (Game game = new Game().FirstPlay().PlayTutorial())
 			{
 				var icon = (RandomCardsIcon)Commands.Component("RandomCardsIcon");
 				Assert.True(WaitFor(game, () => icon._goParent.activeInHierarchy, 900));
@@ -214,12 +172,12 @@ namespace Tests
 		[Fact]
 		public void TheNewsTickerRunsAndItsFeedOpensTheLatestNews()
 		{
-			using (Game game = TutorialDone())
+			using (Game game = new Game().FirstPlay().PlayTutorial())
 			{
 				game.Do("wait 60");
 				Assert.NotEqual("", game.Get("NewsTicker.Ticker.text"));
 				game.Do("send NewsTicker.Click_Feed", "wait 1");
-				Assert.Equal("LATEST NEWS", game.Get("PopupWindow.LabelTitle.text"));
+				Assert.Equal("LATEST NEWS", game.PopupTitle);
 				Assert.True((bool)game.Get("PopupWindow.isVisible"));
 			}
 		}
@@ -227,17 +185,17 @@ namespace Tests
 		[Fact]
 		public void TheLastHelpPageHidesAHyperbitFoundOnce()
 		{
-			using (Game game = TutorialDone())
+			using (Game game = new Game().FirstPlay().PlayTutorial())
 			{
-				long hb = game.Get<long>("PanelMain._currentHyperbit");
-				game.Do("send SmartPhone.Click_OpenApp_MoreHelp null", "wait 1");
+				long hb = game.Hb;
+				game.OpenApp("MoreHelp");
 				for (int i = 0; i < 8; i++) game.Do("send AppHelp.Click_Next", "wait 0.5");
-				Assert.Equal("CONGRATULATIONS", game.Get("PopupWindow.LabelTitle.text"));
+				Assert.Equal("CONGRATULATIONS", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button2", "wait 3");
-				Assert.Equal(hb + 1, game.Get<long>("PanelMain._currentHyperbit"));
+				Assert.Equal(hb + 1, game.Hb);
 				Assert.False(MySettings.Load(SaveKeys.firstHelpLastPage, true));
 				for (int i = 0; i < 8; i++) game.Do("send AppHelp.Click_Prev", "send AppHelp.Click_Next", "wait 0.5");
-				Assert.Equal(hb + 1, game.Get<long>("PanelMain._currentHyperbit"));
+				Assert.Equal(hb + 1, game.Hb);
 			}
 		}
 
@@ -246,7 +204,7 @@ namespace Tests
 		{
 			// Offline time and the day are measured by server time (PlayFab), which is never
 			// reached here: the game holds the offline award back and starts the daily counters once.
-			using (Game game = TutorialDone())
+			using (Game game = new Game().FirstPlay().PlayTutorial())
 			{
 				Assert.Equal(0L, MySettings.Load(SaveKeys.hbToday, -1L));
 				Assert.True(MySettings.Load(SaveKeys.hbMidnight, -1L) > 0);

@@ -1,21 +1,15 @@
 // The player's settings and the services: avatar, settings, saving, ads, purchases, leaderboards,
 // notifications, sharing, help/more/debug, navigation, popups, consent, rating and server settings.
-using System;
 using System.IO;
 using System.Linq;
 using Start;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 
 namespace Tests
 {
 	public class SettingsAndServicesTests
 	{
-		static long Hb(Game g) => g.Get<long>("PanelMain._currentHyperbit");
-		static string PopupText(Game g) => (bool)g.Get("PopupWindow.isVisible") ? (string)g.Get("PopupWindow.LabelContent.text") : null;
-		static string PopupTitle(Game g) => (bool)g.Get("PopupWindow.isVisible") ? (string)g.Get("PopupWindow.LabelTitle.text") : null;
-
 		/// <summary>Quits without OnApplicationPause/Quit (the app killed) and loads again on the same saves.</summary>
 		static void Crash(Game g)
 		{
@@ -23,9 +17,11 @@ namespace Tests
 			Scene.Load();
 		}
 
-		static void OpenCharacterStore(Game g) =>
-			g.Do("send SmartPhone.OnClick_PhoneButton", "wait 1", "send SmartPhone.Click_OpenApp_StoreCharacter null", "wait 1",
-				"send MenuItemStoreChar.Clicked", "wait 2");
+		static void OpenCharacterStore(Game g)
+		{
+			g.OpenApp("StoreCharacter");
+			g.Do("send MenuItemStoreChar.Clicked", "wait 2");
+		}
 
 		// 32
 		[Fact]
@@ -33,15 +29,15 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				game.Do("send PanelMain.HyperbitChange spend 20");
-				long hb = Hb(game);
+				game.GiveHb(20);
+				long hb = game.Hb;
 				OpenCharacterStore(game);
 				Assert.True((bool)game.Get("Avatar.isCustomizerOpen"));
 				game.Do("send Avatar.Click_Random", "send UIInput.Type Nakamoto", "send Avatar.Click_Save", "wait 1");
-				Assert.Contains("Cost: 10 Hb", PopupText(game));
+				Assert.Contains("Cost: 10 Hb", game.PopupText);
 				game.Do("send PopupWindow.Click_Button3", "wait 2");
 				Assert.False((bool)game.Get("Avatar.isCustomizerOpen"));
-				Assert.Equal(hb - 10, Hb(game));
+				Assert.Equal(hb - 10, game.Hb);
 				Assert.Equal("Nakamoto", MySettings.Load(SaveKeys.charName, ""));
 				Assert.Equal((int)game.Get("Avatar._HairType"), MySettings.Load(SaveKeys.charHairType, -1));
 				Assert.Equal((int)game.Get("Avatar._ShirtColor"), MySettings.Load(SaveKeys.charShirtColor, -1));
@@ -54,21 +50,21 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				long hb = Hb(game);
+				long hb = game.Hb;
 				Assert.True(hb < 10);
 				OpenCharacterStore(game);
 				Assert.False((bool)game.Get("Avatar.isCustomizerOpen"));
-				Assert.Contains("You need " + (10 - hb) + " more hyperbits", PopupText(game));
+				Assert.Contains("You need " + (10 - hb) + " more hyperbits", game.PopupText);
 				game.Do("send PopupWindow.Click_Button1", "wait 2");
 
-				game.Do("send PanelMain.HyperbitChange spend 20");
-				hb = Hb(game);
+				game.GiveHb(20);
+				hb = game.Hb;
 				OpenCharacterStore(game);
 				game.Do("send UIInput.Type Nakamoto", "send Avatar.Click_Cancel", "wait 1");
 				Assert.False((bool)game.Get("Avatar.isCustomizerOpen"));
 				Assert.Equal("Satoshi", game.Get("Avatar._LabelCharName.text"));
 				Assert.Equal("Satoshi", MySettings.Load(SaveKeys.charName, ""));
-				Assert.Equal(hb, Hb(game));
+				Assert.Equal(hb, game.Hb);
 			}
 		}
 
@@ -78,16 +74,17 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				game.Do("send SmartPhone.OnClick_PhoneButton", "wait 1", "send SmartPhone.Click_OpenApp_MoreSettings null", "wait 1");
+				game.OpenApp("MoreSettings");
 				Assert.True((bool)game.Get("AppSettings._ToggleSound.value"));
 				game.Do("send SoundManager.SoundToggle", "send SoundManager.MusicToggle", "send AppNotifications.SetEnable false",
 					"send AppSettings.Click_RestorePurchases", "wait 1");
 				Assert.True(MySettings.Load(SaveKeys.SoundMuted, false));
 				Assert.True(MySettings.Load(SaveKeys.MusicMuted, false));
 				Assert.False(MySettings.Load(SaveKeys.settingNotifications, true));
-				Assert.Null(PopupText(game));
+				Assert.Null(game.PopupText);
 				game.Restart();
-				game.Do("wait 2", "send SmartPhone.OnClick_PhoneButton", "wait 1", "send SmartPhone.Click_OpenApp_MoreSettings null", "wait 1");
+				game.Do("wait 2");
+				game.OpenApp("MoreSettings");
 				Assert.False((bool)game.Get("AppSettings._ToggleSound.value"));
 				Assert.False((bool)game.Get("AppSettings._ToggleMusic.value"));
 				Assert.False((bool)game.Get("AppSettings._ToggleNotifications.value"));
@@ -148,12 +145,12 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				long hb = Hb(game);
+				long hb = game.Hb;
 				BuyHyperbits(game);
-				Assert.Equal("PURCHASE ERROR", PopupTitle(game));
-				Assert.Contains("PaymentDeclined", PopupText(game));
+				Assert.Equal("PURCHASE ERROR", game.PopupTitle);
+				Assert.Contains("PaymentDeclined", game.PopupText);
 				game.Do("send PopupWindow.Click_Button2", "wait 2");
-				Assert.Equal(hb, Hb(game));
+				Assert.Equal(hb, game.Hb);
 				Assert.False(MyUnityIAP._isProcessing);
 			}
 		}
@@ -163,35 +160,35 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				long hb = Hb(game);
-				UnityPurchasing.TestPays = true;
-				try { BuyHyperbits(game); game.Do("wait 8"); }
-				finally { UnityPurchasing.TestPays = false; }
-				Assert.Equal("PURCHASE ERROR", PopupTitle(game));
+				long hb = game.Hb;
+				Game.Paid(() => { BuyHyperbits(game); game.Do("wait 8"); });
+				Assert.Equal("PURCHASE ERROR", game.PopupTitle);
 				Assert.Equal("RETRY", game.Get("PopupWindow.LabelButton3.text"));
 				Assert.NotEqual("", PendingReceipt());
 				game.Do("send PopupWindow.Click_Button3", "wait 10");
-				Assert.Equal("PURCHASE ERROR", PopupTitle(game));
-				Assert.Equal(hb, Hb(game));
+				Assert.Equal("PURCHASE ERROR", game.PopupTitle);
+				Assert.Equal(hb, game.Hb);
 
 				game.Do("send MenuItemStoreHyperbits#1.Clicked", "wait 1");
 				Assert.Equal("BUSY", Queued().Last());
 				game.Do("send PopupWindow.Click_Button1", "wait 2");
-				Assert.Equal("BUSY", PopupTitle(game));
+				Assert.Equal("BUSY", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button2", "wait 2");
-				Assert.Equal("FORFEIT PURCHASE", PopupTitle(game));
+				Assert.Equal("FORFEIT PURCHASE", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button3", "wait 2");
-				Assert.Contains("could not verify", PopupText(game));
+				Assert.Contains("could not verify", game.PopupText);
 				game.Do("send PopupWindow.Click_Button2", "wait 2");
-				Assert.Equal(hb, Hb(game));
+				Assert.Equal(hb, game.Hb);
 				Assert.False(MyUnityIAP._isProcessing);
 				Assert.Equal("", PendingReceipt());
 			}
 		}
 
-		static void BuyHyperbits(Game g) =>
-			g.Do("send SmartPhone.OnClick_PhoneButton", "wait 1", "send SmartPhone.Click_OpenApp_StoreGetHyperbits null", "wait 1",
-				"send MenuItemStoreHyperbits.Clicked", "wait 2");
+		static void BuyHyperbits(Game g)
+		{
+			g.OpenApp("StoreGetHyperbits");
+			g.Do("send MenuItemStoreHyperbits.Clicked", "wait 2");
+		}
 
 		static string PendingReceipt() => ((PanelMain)Commands.Component("PanelMain")).SettingLoadPrefsEnc(SaveKeys.ValidateREC, "");
 
@@ -206,10 +203,10 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				for (int i = 0; i < 5; i++)
-					game.Do("send CoinSpawnCollider.OnPress true", "send CoinSpawnCollider.OnPress false", "wait 1");
-				game.Do("wait 65", "send SmartPhone.OnClick_PhoneButton", "wait 1", "send SmartPhone.Click_OpenApp_Social null", "wait 1",
-					"send AppSocial.Click_MiningAllTime", "wait 2");
+				game.Mine(5);
+				game.Do("wait 65");
+				game.OpenApp("Social");
+				game.Do("send AppSocial.Click_MiningAllTime", "wait 2");
 				Assert.Equal("Mining Taps All-time", game.Get("AppSocial._LabelTitle.text"));
 				// The Play Games account keeps its best score (also from earlier games in this process).
 				var shown = System.Text.RegularExpressions.Regex.Match((string)game.Get("AppSocial._LabelScores.text"), @"1\. Player  ([\d,]+) ");
@@ -248,7 +245,7 @@ namespace Tests
 			using (var game = new Game().FirstPlay())
 			{
 				game.Do("send MySocial.ShareRoom Social null", "wait 1");
-				Assert.Contains("SNAP", PopupText(game));
+				Assert.Contains("SNAP", game.PopupText);
 				game.Do("send PopupWindow.Click_Button3", "wait 3");
 				Assert.Single(Directory.GetFiles(game.Folder, "shareRoom*.png"));
 				Assert.True(game.Get<UnityEngine.GameObject>("PanelMain._WidgetTaskParent.gameObject").activeSelf);
@@ -262,8 +259,8 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				long hb = Hb(game);
-				game.Do("send SmartPhone.OnClick_PhoneButton", "wait 1", "send SmartPhone.Click_OpenApp_MoreHelp null", "wait 1");
+				long hb = game.Hb;
+				game.OpenApp("MoreHelp");
 				Assert.Equal("BITCOIN BILLIONAIRE", game.Get("AppHelp._LabelTitle.text"));
 				game.Do("send AppHelp.Click_Next", "send AppHelp.Click_Next");
 				Assert.Equal("BITMINER UPGRADES", game.Get("AppHelp._LabelTitle.text"));
@@ -272,9 +269,9 @@ namespace Tests
 				for (int i = 0; i < 6; i++) game.Do("send AppHelp.Click_Next");
 				Assert.Equal("TIME TRAVEL", game.Get("AppHelp._LabelTitle.text"));
 				game.Do("wait 1");
-				Assert.Equal("CONGRATULATIONS", PopupTitle(game));
+				Assert.Equal("CONGRATULATIONS", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button2", "wait 5");
-				Assert.Equal(hb + 1, Hb(game));
+				Assert.Equal(hb + 1, game.Hb);
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}
@@ -284,7 +281,7 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				game.Do("send SmartPhone.OnClick_PhoneButton", "wait 1", "send SmartPhone.Click_OpenApp_More null", "wait 1");
+				game.OpenApp("More");
 				Assert.False(game.Get<UnityEngine.GameObject>("AppMore.goDebugApp").activeSelf);
 				game.Do("send SmartPhone.Click_OpenApp_MoreDebug null", "wait 1");
 				var debug = (AppDebug)Commands.Component("AppDebug");
@@ -344,7 +341,7 @@ namespace Tests
 				Assert.False(popup.isVisible);
 				popup.Show(PopupWindowStyle.Main, "[X]TITLE", "text", "", "ONE", "TWO", "THREE", (id, s) => got = id);
 				game.Do("wait 1");
-				Assert.Equal("TITLE", PopupTitle(game));
+				Assert.Equal("TITLE", game.PopupTitle);
 				game.Do("send PopupWindow.Click_ButtonX", "wait 2");
 				Assert.Equal(4, got);
 				popup.Show(PopupWindowStyle.Main, "T", "text", "", "ONE", "TWO", "THREE", (id, s) => got = id);
@@ -382,11 +379,11 @@ namespace Tests
 			using (var game = new Game().FirstPlay())
 			{
 				game.Do("send AppRater.StartRatingCheck false", "wait 1");
-				Assert.Null(PopupText(game));
+				Assert.Null(game.PopupText);
 				game.Do("send AppRater.StartRatingCheck true", "wait 1");
-				Assert.Contains("What do you think", PopupText(game));
+				Assert.Contains("What do you think", game.PopupText);
 				game.Do("send PopupWindow.Click_Button3", "wait 2");
-				Assert.Contains("review", PopupText(game));
+				Assert.Contains("review", game.PopupText);
 				game.Do("send PopupWindow.Click_Button3", "wait 2");
 				Assert.Equal(game.Get("PanelMain._bundleVersion"), MySettings.Load(SaveKeys.reviewVersionPromptNew, ""));
 				Assert.Empty(PlayerLoop.Exceptions);

@@ -12,7 +12,7 @@ namespace Tests
 			using (var game = new Game())
 			{
 				game.Do("wait 1", "send GDPRAccept.Click_Accept", "wait 20");
-				Assert.Equal("WELCOME NEW PLAYER", game.Get("PopupWindow.LabelTitle.text"));
+				Assert.Equal("WELCOME NEW PLAYER", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button2", "wait 3");
 				Assert.True((bool)game.Get("Avatar.isCustomizerOpen"));
 				game.Do("send UIInput.Type Satoshi", "send Avatar.Click_Save", "wait 10");
@@ -31,7 +31,7 @@ namespace Tests
 			using (var game = new Game().FirstPlay())
 			{
 				BigInteger before = game.BTC;
-				game.Do("send CoinSpawnCollider.OnPress true", "send CoinSpawnCollider.OnPress false", "wait 2");
+				game.Mine(1);
 				Assert.True(game.BTC > before);
 				Assert.Equal(game.BTC.ToString(), game.Get("PanelMain._LabelBTC.text"));
 			}
@@ -42,8 +42,7 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				for (int i = 0; i < 5; i++)
-					game.Do("send CoinSpawnCollider.OnPress true", "send CoinSpawnCollider.OnPress false", "wait 1");
+				game.Mine(5);
 				game.Do("wait 300");
 				BigInteger mined = game.BTC;
 				Assert.True(mined >= 5);
