@@ -139,6 +139,36 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FromVersionOnePointFiveAMailOffersAVideoWhoseRewardMailPays()
+		{
+			using (Game game = new Game().FirstPlay().PlayTutorial())
+			{
+				SoftwareEntry next = GameDB.Instance._dbVersions[2];
+				for (int i = 0; i < 200 && game.BTC < next.price; i++) game.Do("wait 10");
+				game.OpenApp("Upgrades");
+				game.Do("send AppUpgrades.Click_Bitminer_Upgrade", "wait 2", "send SmartPhone.ClosePhone", "wait 2");
+				Assert.True(game.Get<float>("PanelMain._softwareVersion.Version") >= 1.5f);
+				for (int i = 0; i < 60 && game.Get("EmailRewards._emailState").ToString() != "visible"; i++) game.Do("wait 10");
+				game.Do("wait 2", "send EmailRewards.OnPress true", "wait 2");
+				Assert.Equal("NEW EMAIL", game.PopupTitle);
+				Assert.Equal("Watch a Video", game.Get("EmailRewards._LabelTask.text"));
+				game.Do("send PopupWindow.Click_Button3", "wait 5");	// WATCH!: the video plays to the end
+				Assert.True(game.Get<bool>("EmailRewards._bRewardMode"));
+				Assert.Equal(1, MySettings.Load(SaveKeys.emailVideoCount, 0));
+				game.Do("wait 3", "send EmailRewards.OnPress true", "wait 3");
+				Assert.Equal("VIDEO REWARD", game.PopupTitle);
+				string prize = game.Get("EmailRewards._currentPrize").ToString();
+				long hb = game.Hb;
+				BigInteger btc = game.BTC, blast = PanelMain.Instance.GetHyperbitBTCConversion();
+				game.Do(prize == "tapbuff" ? "send PopupWindow.Click_Button3" : "send PopupWindow.Click_Button2", "wait 5");
+				if (prize == "tapbuff") Assert.Equal(BuffTapType.Tap, game.Get("PanelMain._currentTapBuff"));
+				else if (prize.StartsWith("hb")) Assert.True(game.Hb > hb);
+				else Assert.True(game.BTC - btc >= blast);
+				Assert.Empty(PlayerLoop.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void ADroneBringsABoxThatOpensWhenTapped()
 		{
 			using (Game game = new Game().FirstPlay().PlayTutorial())
