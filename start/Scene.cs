@@ -154,9 +154,8 @@ namespace Start
 				if (c is MenuItemBase item && item.transform.parent != null && item.transform.parent.GetComponent<AppBase>() != null)
 					item.AppParent = item.transform.parent.GetComponent<AppBase>();
 			// The buttons that the tutorial's and the welcome bundle's hands point at.
-			TaskSystem tut = Find<TaskSystem>();
-			Add<UIButton>(tut._tutorialInvestmentsApp.transform, tut._tutorialUpgradesApp.transform, tut._tutorialUpgradesBitminer.transform,
-				tut._tutorialUpgradesUpgrade.transform, Find<AppInvestments>().goMenuItem.transform, Part(Find<WelcomeBundleManager>(), "bundleGO"));
+			Add<UIButton>(tasks._tutorialInvestmentsApp.transform, tasks._tutorialUpgradesApp.transform, tasks._tutorialUpgradesBitminer.transform,
+				tasks._tutorialUpgradesUpgrade.transform, Find<AppInvestments>().goMenuItem.transform, Part(Find<WelcomeBundleManager>(), "bundleGO"));
 			// The debug app's grid holds its twenty buttons; its code field is a label with an input.
 			AppDebug debug = Find<AppDebug>();
 			for (int i = 0; i < 20; i++)

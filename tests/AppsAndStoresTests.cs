@@ -124,6 +124,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TheStoreFolderOpensAndItsPagesOpenOnTopOfIt()
+		{
+			using (var game = new Game().FirstPlay())
+			{
+				game.OpenApp("Store");
+				Assert.Equal(BBAppSelection.Store, game.Get("SmartPhone.currentApp"));
+				Assert.True(AppStore.Instance.gameObject.activeInHierarchy);
+				game.Do("send SmartPhone.Click_OpenApp_StoreSupercharge null", "wait 2");
+				Assert.Equal(BBAppSelection.StoreSupercharge, game.Get("SmartPhone.currentApp"));
+				Assert.Equal(BBAppSelection.Store, game.Get("SmartPhone.currentFolder"));
+				Assert.Empty(PlayerLoop.Exceptions);
+			}
+		}
+
+		[Fact]
 		public void SuperchargeInvestBuffSpendsHbAndStartsTheBuff()
 		{
 			using (var game = new Game().FirstPlay())
