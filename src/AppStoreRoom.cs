@@ -26,6 +26,9 @@ public class AppStoreRoom : AppBase
 		base.Init();
 		Instance = this;
 
+		MenuItemStoreRoom mi = QuameFen.ProperClone(goMenuItem, gridMenu.transform).GetComponent<MenuItemStoreRoom>();
+		mi.SetItem(StoreRoomItem.Cat);
+		lMenuItems.Add(mi);
 		goMenuItem.SetActive(false);
 		gridMenu.repositionNow = true;
 	}

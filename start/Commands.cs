@@ -119,6 +119,7 @@ namespace Start
 			if (t == typeof(System.Numerics.BigInteger)) return System.Numerics.BigInteger.Parse(arg, CultureInfo.InvariantCulture);
 			if (t == typeof(GameObject)) return Component(arg).gameObject;	// the tapped button's object, named by a component on it
 			if (typeof(UnityEngine.Object).IsAssignableFrom(t) && t != typeof(GameObject)) return Component(arg);
+			if (t == typeof(object) && arg.Contains('#')) return Component(arg);	// a list item, as Type#N
 			return System.Convert.ChangeType(arg, Nullable.GetUnderlyingType(t) ?? t, CultureInfo.InvariantCulture);
 		}
 

@@ -102,6 +102,12 @@ namespace Start
 		// lists it indexes, as the scene holds them.
 		static void AddSceneParts()
 		{
+			// The room's items sit in the room, outside the phone. The pet's sprites are blank ones
+			// (made before the scene's own sprites); its walks animate.
+			Find<AppUpgrades>().RoomItemsParent.transform.SetParent(Find<PanelMain>()._goRoomParent.transform, false);
+			PetWalk pet = Find<PetWalk>();
+			Elements(pet, "OtherAnims", 2);
+			Add<CustomSpriteAnimation>(pet.WalkNorth, pet.WalkSouth);
 			Add<BoxCollider>(Find<AchievementSystem>(), Find<Avatar>(), Find<OfflineRewards>(), Find<EmailRewards>(),
 				Find<RandomCardsIcon>(), Find<ShippingBox>());
 			foreach (Component c in PlayerLoop.Components)
@@ -182,8 +188,14 @@ namespace Start
 			Find<AppReinvest>().goMenuItem.AddComponent<MenuItemUpgrades>();
 			Find<AppStoreEvents>().goMenuItem.AddComponent<MenuItemUpgrades>();
 			Find<AppStorePets>().goMenuItem.AddComponent<MenuItemUpgrades>();
+			Find<AppStoreRoom>().goMenuItem.AddComponent<MenuItemStoreRoom>();
 			Find<AppStoreSpecial>().goMenuItem.AddComponent<MenuItemUpgrades>();
 			Find<AppUpgrades>().goMenuItem.AddComponent<MenuItemUpgrades>();
+			// The pets' prefab, which the room loads from Resources (blank art).
+			var pet = new GameObject("Pet");
+			pet.AddComponent<PetWalk>();
+			pet.SetActive(false);
+			Resources.Add("RoomItems/Pet", pet);
 		}
 	}
 }

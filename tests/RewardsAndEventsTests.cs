@@ -85,8 +85,7 @@ namespace Tests
 				Send(game, "AppCloudSave.Click_LoadCloud", Button("Load"));
 				game.Do("wait 2");
 				Assert.False((bool)game.Get("AppCloudSave._LabelRestoreLoading.gameObject.activeSelf"));
-				Send(game, "AppCloudSave.CloudList_Restore", "MenuItemCloudSave#0");
-				game.Do("wait 1", "send PopupWindow.Click_Button3", "wait 3");
+				game.Do("send AppCloudSave.CloudList_Restore MenuItemCloudSave#0", "wait 1", "send PopupWindow.Click_Button3", "wait 3");
 				Assert.Equal("Restore Game", game.PopupTitle);
 				Assert.Equal(saved, MySettings.Load(SaveKeys.currentBTC, BigInteger.Zero));
 				Assert.True(game.BTC < before);
@@ -94,8 +93,7 @@ namespace Tests
 				game.Do("send PopupWindow.Click_Button2", "wait 1");
 				Send(game, "AppCloudSave.Click_LoadCloud", Button("Load"));
 				game.Do("wait 2");
-				Send(game, "AppCloudSave.CloudList_Delete", "MenuItemCloudSave#0");
-				game.Do("wait 1", "send PopupWindow.Click_Button3", "wait 2");
+				game.Do("send AppCloudSave.CloudList_Delete MenuItemCloudSave#0", "wait 1", "send PopupWindow.Click_Button3", "wait 2");
 				Assert.Empty(Directory.GetFiles(folder, "*.data"));
 				Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
 			}
@@ -255,7 +253,7 @@ namespace Tests
 		{
 			string[] p = handler.Split('.');
 			Component app = Commands.Component(p[0]);
-			app.GetType().GetMethod(p[1]).Invoke(app, new[] { arg is string row ? Commands.Component(row) : arg });
+			app.GetType().GetMethod(p[1]).Invoke(app, new[] { arg });
 			game.Do("wait 0.1");
 		}
 

@@ -1,5 +1,5 @@
-// The tutorial, time travel between the eras, the pet, event, special and bundle stores, and the
-// free-stuff banner and push rows.
+// The tutorial, time travel between the eras, the pet, event, special and bundle stores, the
+// free-stuff banner and push rows, and the room store's cat and a pet in the room.
 using System.Linq;
 using Start;
 using UnityEngine;
@@ -147,6 +147,56 @@ namespace Tests
 				game.Do("send AppTimeTravel.Click_Era_Modern", "wait 2");
 				Assert.Equal("You are already in this era!", game.PopupText);
 				Assert.False(TimeTravelSequence.isTraveling);
+			}
+		}
+
+		// The room store's cat and a pet in the room.
+
+		[Fact]
+		public void CatIsAdoptedForHbOnlyAndComesIntoTheRoom()
+		{
+			using (var game = new Game().FirstPlay())
+			{
+				game.OpenApp("StoreRoom", "AppStoreRoom");
+				string cat = Game.Item<MenuItemStoreRoom>(m => m.type == StoreRoomItem.Cat);
+				game.Do("send AppStoreRoom.ClickedHb " + cat, "wait 2");
+				Assert.Contains("more hyperbits", game.PopupText);
+				game.Do("send PopupWindow.Click_Button1", "wait 2", "send AppStoreRoom.ClickedIAP " + cat, "wait 5");
+				Assert.Equal("PURCHASE ERROR", game.PopupTitle);
+				Assert.False(MySettings.Load(SaveKeys.IAPCat, false));
+				double bonus = PanelMain.Instance.GetBonusModifier();
+				game.Do("send PopupWindow.Click_Button2", "wait 2");
+				game.GiveHb(50);
+				long hb = game.Hb;
+				game.Do("send AppStoreRoom.ClickedHb " + cat, "wait 2", "send PopupWindow.Click_Button2", "wait 3");
+				Assert.Equal(hb - 50, game.Hb);
+				Assert.True(MySettings.Load(SaveKeys.IAPCat, false));
+				Assert.True(PanelMain.Instance.GetBonusModifier() > bonus);
+				var pet = (PetWalk)Commands.Component(Game.Item<PetWalk>(p => true));
+				Assert.Equal(PetWalk.PetType.Cat, pet.petType);
+				Assert.Empty(PlayerLoop.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void PetInTheRoomWalksAndATapOnItMinesWithThePhoneClosed()
+		{
+			using (var game = new Game().FirstPlay())
+			{
+				game.GiveHb(100);
+				game.OpenApp("StorePets", "AppStorePets");
+				string dog = Game.Item<MenuItemUpgrades>(m => m.AppParent is AppStorePets && m.ue.row._ID2 == (int)AppStorePets.PetIDs.Dog);
+				game.Do("send " + dog + ".Clicked", "wait 3", "send " + dog + ".Clicked", "wait 3", "send SmartPhone.ClosePhone", "wait 3");
+				var pet = (PetWalk)Commands.Component(Game.Item<PetWalk>(p => true));	// in the room, the phone closed
+				Vector3 at = pet.transform.localPosition;
+				game.Do("send " + Game.Ref(pet) + ".OnClick", "wait 0.1");
+				Assert.True(pet.WalkNorth.gameObject.activeSelf || pet.WalkSouth.gameObject.activeSelf);
+				game.Do("wait 4");
+				Assert.NotEqual(at, pet.transform.localPosition);
+				var btc = game.BTC;
+				game.Do("send " + Game.Ref(pet) + ".OnPress true", "send " + Game.Ref(pet) + ".OnPress false", "wait 2");
+				Assert.True(game.BTC > btc);
+				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}
 	}

@@ -1,6 +1,8 @@
 // Stand-in for Unity's Resources and ScriptableObject: there are no packed assets, so Load finds
-// nothing; FindObjectsOfTypeAll lists the scene's objects of a type, inactive ones included.
+// only what the start registered (blank placeholder prefabs); FindObjectsOfTypeAll lists the scene's
+// objects of a type, inactive ones included.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -19,8 +21,13 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object => PlayerLoop.AllObjects(typeof(T), true).Cast<T>().ToArray();
 
-		/// <summary>No asset is packed with the stand-in: always null.</summary>
-		public static Object Load(string path) => null;
+		static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+		/// <summary>Makes an object loadable under the path, as a packed asset (the start's blank prefabs).</summary>
+		public static void Add(string path, Object asset) { assets[path] = asset; }
+
+		/// <summary>The object added under the path, else null.</summary>
+		public static Object Load(string path) => assets.TryGetValue(path, out Object asset) ? asset : null;
 	}
 
 	public class ScriptableObject : Object { }
