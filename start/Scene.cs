@@ -3,6 +3,7 @@
 // PlayerLoop). It only creates objects, adds the game's components and parents them; it sets no
 // game value.
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 
@@ -43,6 +44,9 @@ namespace Start
 		public static void Load()
 		{
 			PlayerLoop.Unload();
+			// The game's settings server is a file: stubs/GameSettings/settings.json, or the one SERVER_SETTINGS_FILE names.
+			string settings = Environment.GetEnvironmentVariable("SERVER_SETTINGS_FILE");
+			ServerSettings.URL = new Uri(Path.GetFullPath(string.IsNullOrEmpty(settings) ? Path.Combine(AppContext.BaseDirectory, "settings.json") : settings)).AbsoluteUri;
 			PlayerLoop.BeginLoad();
 			var ui = new GameObject("UI Root");
 			ui.AddComponent<UIRoot>();

@@ -230,22 +230,21 @@ namespace Tests
 		}
 
 		[Fact]
-		public void WithoutServerTimeASecondStartPaysNoOfflineEarningsAndKeepsTheDay()
+		public void ASecondStartAfterTimeAwayOffersTheOfflineEarningsAndTheVideoDoublesThem()
 		{
-			// Offline time and the day are measured by server time (PlayFab), which is never
-			// reached here: the game holds the offline award back and starts the daily counters once.
+			// Server time is this machine's clock; the saved quit time is moved ten minutes back in place of waiting.
 			using (Game game = new Game().FirstPlay().PlayTutorial())
 			{
-				Assert.Equal(0L, MySettings.Load(SaveKeys.hbToday, -1L));
-				Assert.True(MySettings.Load(SaveKeys.hbMidnight, -1L) > 0);
-				game.Do("wait 5");
-				BigInteger btc = game.BTC;
 				game.Restart();
+				MySettings.Save(SaveKeys.lastServerDate, System.DateTime.FromBinary(MySettings.Load(SaveKeys.lastServerDate, 0L)).AddMinutes(-10).ToBinary());
 				game.Do("wait 20");
-				Assert.False((bool)game.Get("PanelMain._hasOfflineBeenAwarded"));
-				Assert.False(OfflineRewards.Instance.gameObject.GetComponent<Collider>().enabled);
-				Assert.True(game.BTC >= btc);
-				Assert.Equal(0L, MySettings.Load(SaveKeys.hbToday, -1L));
+				for (int i = 0; i < 3 && game.PopupTitle != "WELCOME BACK!"; i++)
+					game.Do("send PopupWindow.Click_Button1", "wait 3");	// the startup's other popups
+				Assert.Equal("WELCOME BACK!", game.PopupTitle);
+				BigInteger btc = game.BTC;
+				game.Do("send PopupWindow.Click_Button3", "wait 5");
+				Assert.InRange(game.BTC - btc, 2 * 1200, 2 * 1300 + 40);	// a lottery ticket's 4/s, half paid offline, doubled
+				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}
 

@@ -356,20 +356,14 @@ namespace Tests
 
 		// 43
 		[Fact]
-		public void AcceptedConsentIsNotAskedAgainAndServerSettingsKeepTheirDefaultsOffline()
+		public void AcceptedConsentIsNotAskedAgain()
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				int weight = GameVars.WeightVungle;
 				Assert.True(MySettings.Load(SaveKeys.GDPRAccepted, false));
-				for (int i = 0; i < 100 && ServerSettings.isUpdating; i++) { System.Threading.Thread.Sleep(200); game.Do("wait 0.1"); }
-				game.Do("wait 1");
-				Assert.False(ServerSettings.isUpdating);
-				Assert.False(MySettings.HasKey(SaveKeys.lastServerSettingUpdate));
 				game.Restart();
 				game.Do("wait 2");
 				Assert.False(game.Get<UnityEngine.GameObject>("GDPRAccept.gameObject").activeSelf);
-				Assert.Equal(weight, GameVars.WeightVungle);
 			}
 		}
 
@@ -388,6 +382,36 @@ namespace Tests
 				Assert.Equal(game.Get("PanelMain._bundleVersion"), MySettings.Load(SaveKeys.reviewVersionPromptNew, ""));
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
+		}
+
+		[Fact]
+		public void ASettingsFileSetsTheValuesLightsTheSaleOnceAndAsksForTheNewVersion()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "settings-" + System.Guid.NewGuid().ToString("N") + ".json");
+			File.WriteAllText(file, ("{ 'WeightVungle': 7, 'NoSuchKey': 1, 'LatestVersion': '9.9', 'StoreBadgeSale': { 'enabled': true, 'id': 1, 'skipNewbs': false, " +
+				"'storeBadge': 2, 'title': 'SALE', 'content': '', 'icon': '', 'btn1': 'OK', 'btn2': '', 'btn1Action': 'close', 'btn2Action': '' } }").Replace('\'', '"'));
+			System.Environment.SetEnvironmentVariable("SERVER_SETTINGS_FILE", file);
+			try
+			{
+				using (var game = new Game().FirstPlay().PlayTutorial())
+				{
+					Assert.Equal(7, GameVars.WeightVungle);
+					game.Restart();
+					game.Do("wait 20");
+					var titles = new System.Collections.Generic.List<string>();
+					for (int i = 0; i < 4 && game.PopupTitle != null; i++) { titles.Add(game.PopupTitle); game.Do("send PopupWindow.Click_Button1", "wait 3"); }
+					Assert.Contains("NEW VERSION AVAILABLE", titles);
+					Assert.True(AppStore.Instance.isBadgeVisible && AppSupercharge.Instance.isBadgeVisible);
+					for (int i = 0; i < 2; i++)	// the sale shows once
+					{
+						game.OpenApp("Store");
+						game.Do("send SmartPhone.Click_OpenApp_StoreSupercharge null", "wait 2");
+						Assert.Equal(i == 0 ? "SALE" : null, game.PopupTitle);
+						game.Do("send PopupWindow.Click_Button1", "wait 2", "send SmartPhone.ClosePhone", "wait 2");
+					}
+				}
+			}
+			finally { System.Environment.SetEnvironmentVariable("SERVER_SETTINGS_FILE", null); File.Delete(file); }
 		}
 	}
 }

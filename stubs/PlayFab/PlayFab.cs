@@ -1,5 +1,6 @@
-// Stand-in for the PlayFab client SDK: there is no PlayFab service here, so the client is never
-// logged in and every request ends in its error callback with a PlayFabError.
+// Stand-in for the PlayFab client SDK (the game's own server, not here): the device login succeeds
+// and from then on GetTime answers this machine's clock in UTC; before the login it ends in its
+// error callback with a PlayFabError.
 using System;
 using PlayFab.ClientModels;
 
@@ -26,20 +27,24 @@ namespace PlayFab
 
 	public static class PlayFabClientAPI
 	{
-		const string NoService = "Cannot reach the PlayFab service";
+		static bool loggedIn;
 
-		public static bool IsClientLoggedIn() => false;
+		public static bool IsClientLoggedIn() => loggedIn;
 
 		public static void LoginWithAndroidDeviceID(LoginWithAndroidDeviceIDRequest request, Action<LoginResult> resultCallback,
 			Action<PlayFabError> errorCallback, object customData = null)
 		{
-			errorCallback?.Invoke(new PlayFabError("/Client/LoginWithAndroidDeviceID", NoService));
+			loggedIn = true;
+			resultCallback?.Invoke(new LoginResult());
 		}
 
 		public static void GetTime(GetTimeRequest request, Action<GetTimeResult> resultCallback,
 			Action<PlayFabError> errorCallback, object customData = null)
 		{
-			errorCallback?.Invoke(new PlayFabError("/Client/GetTime", IsClientLoggedIn() ? NoService : "Must be logged in to call this method"));
+			if (loggedIn)
+				resultCallback?.Invoke(new GetTimeResult { Time = DateTime.UtcNow });
+			else
+				errorCallback?.Invoke(new PlayFabError("/Client/GetTime", "Must be logged in to call this method"));
 		}
 	}
 }
