@@ -37,7 +37,7 @@ public enum UpgradeSlot
 }
 
 /// <summary>
-/// Each name is a sound group name (SoundManager plays snd.ToString()). talkingSounds_1 to
+/// Each name is a sound group name (SoundManager plays snd.ToString()). talkingSounds_8 to
 /// talkingSounds_13 must stay in number order with nothing between them: SpeechBubble picks a
 /// random value from talkingSounds_8 up to talkingSounds_13 by number.
 /// </summary>
@@ -68,12 +68,8 @@ public enum SoundName
 	PowerDown,
 	switchLocations,
 	talkingSounds_1,
-	talkingSounds_2,
 	talkingSounds_3,
 	talkingSounds_4,
-	talkingSounds_5,
-	talkingSounds_6,
-	talkingSounds_7,
 	talkingSounds_8,
 	talkingSounds_9,
 	talkingSounds_10,

@@ -10,22 +10,14 @@ public class GameVars : MonoBehaviour
 {
 	private static GameVars _instance;
 	/// <summary>
-	/// The scene's GameVars. A caller that runs before GameVars' own Awake finds it in the scene; a
-	/// scene without one gets a new GameVars with every debug switch off.
+	/// The scene's GameVars; a caller that runs before GameVars' own Awake finds it in the scene.
 	/// </summary>
 	public static GameVars Instance
 	{
 		get
 		{
 			if (_instance == null)
-			{
 				_instance = FindObjectOfType<GameVars>();
-				if (_instance == null && Application.isPlaying)
-				{
-					Debug.LogWarning("There is no GameVars in this Scene. A default one is created.");
-					_instance = new GameObject("GameVars").AddComponent<GameVars>();
-				}
-			}
 			return _instance;
 		}
 	}
@@ -223,7 +215,7 @@ public class GameVars : MonoBehaviour
 	/// </summary>
 	public static int SS_CoinbaseEnabled = 1;
 	/// <summary>
-	/// Newest app version on the store; a higher one than this build's prompts an update.
+	/// Newest app version on the store; a higher one than the app's own version prompts an update.
 	/// </summary>
 	public static string SS_LatestVersion = "0.0";
 	/// <summary>

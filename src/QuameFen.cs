@@ -204,12 +204,6 @@ public static class QuameFen
 	/// <summary>
 	/// Screen diagonal in inches. A device that reports no dpi is taken as 160 dpi.
 	/// </summary>
-	public static float ScreenInches()
-	{
-		float dpi;
-		return ScreenInches(out dpi);
-	}
-
 	public static float ScreenInches(out float dpi)
 	{
 		dpi = Screen.dpi;

@@ -9,11 +9,6 @@ namespace Google2u
 	/// </summary>
 	public sealed class DB_IAP : IGoogle2uDB
 	{
-
-		public string[] rowNames = new string[] {
-		 "ID_1" , "ID_2" , "ID_3" , "ID_4" , "ID_5" , "ID_6" , "ID_7" , "ID_8" , "ID_9" , "ID_10" , "ID_11" , "ID_12" , "ID_13" , "ID_14" , "ID_15" , "ID_16" , "ID_17" , "ID_18" , "ID_19" , "ID_20" , "ID_21" , "ID_22" , "ID_23" , "ID_24" , "ID_25"
-		};
-
 		public List<DB_IAPRow> Rows = new List<DB_IAPRow>();
 		
 		private DB_IAP()
@@ -48,38 +43,6 @@ namespace Google2u
 		Rows.Add(new DB_IAPRow("ID_25", "25", "False", "Sku_WelcomeBundle1", "Welcome Bundle", "Arcade Room Pack, Winky, 150 Hyperbits and Auto-Miner 1.0", "2.99", "0", "com.zalmevel.bitcoin.bundle1", "", ""));
 	}
 	
-	/// <summary>
-	/// Each member's value is its Rows index: ID_11 is 10, the 150 Hyperbits row.
-	/// </summary>
-	public enum rowIds
-	{
-		ID_1,
-		ID_2,
-		ID_3,
-		ID_4,
-		ID_5,
-		ID_6,
-		ID_7,
-		ID_8,
-		ID_9,
-		ID_10,
-		ID_11,
-		ID_12,
-		ID_13,
-		ID_14,
-		ID_15,
-		ID_16,
-		ID_17,
-		ID_18,
-		ID_19,
-		ID_20,
-		ID_21,
-		ID_22,
-		ID_23,
-		ID_24,
-		ID_25
-	}
-
 	public static DB_IAP Instance {
 		get{ return NestedDB_IAP.instance; }
 	}
@@ -90,68 +53,6 @@ namespace Google2u
 	private class NestedDB_IAP 
 	{
 		internal static readonly DB_IAP instance = new DB_IAP();
-	}
-
-	 
-	/// <summary>
-	/// Takes a case-sensitive member name or numeric text. Unknown or null input is logged, and
-	/// null is returned.
-	/// </summary>
-	public IGoogle2uRow GetGenRow(string in_RowString)
-	{
-		IGoogle2uRow targetRow = null;
-		try
-		{
-			targetRow = Rows[(int)Enum.Parse(typeof(rowIds), in_RowString)];
-		}
-		catch (ArgumentException)
-		{
-			Debug.LogError( in_RowString + " is not a member of the rowIds enumeration.");
-		}
-			return targetRow;
-	}
-	
-	public IGoogle2uRow GetGenRow(rowIds in_RowID)
-	{
-		IGoogle2uRow targetRow = null;
-		try
-		{
-			targetRow = Rows[(int)in_RowID];
-		}
-		catch (KeyNotFoundException ex)
-		{
-			Debug.LogError( in_RowID + " not found: " + ex.Message );
-		}
-		return targetRow;
-	}
-	
-	 
-	public DB_IAPRow GetRow(rowIds in_RowID)
-	{
-		DB_IAPRow targetRow = null;
-		try
-		{
-			targetRow = Rows[(int)in_RowID];
-		}
-		catch (KeyNotFoundException ex)
-		{
-			Debug.LogError( in_RowID + " not found: " + ex.Message );
-		}
-		return targetRow;
-	}
-	
-	public DB_IAPRow GetRow(string in_RowString)
-	{
-		DB_IAPRow targetRow = null;
-		try
-		{
-			targetRow = Rows[(int)Enum.Parse(typeof(rowIds), in_RowString)];
-		}
-		catch (ArgumentException)
-		{
-			Debug.LogError( in_RowString + " is not a member of the rowIds enumeration.");
-		}
-		return targetRow;
 	}
 	}
 }

@@ -10,172 +10,12 @@ namespace Google2u
 	/// </summary>
 	public sealed class DB_Investments : IGoogle2uDB
 	{
-		public enum rowIds
-		{
-			ID_101,
-			ID_102,
-			ID_103,
-			ID_104,
-			ID_105,
-			ID_106,
-			ID_107,
-			ID_108,
-			ID_109,
-			ID_110,
-			ID_111,
-			ID_112,
-			ID_113,
-			ID_114,
-			ID_115,
-			ID_116,
-			ID_117,
-			ID_118,
-			ID_119,
-			ID_120,
-			ID_121,
-			ID_122,
-			ID_123,
-			ID_124,
-			ID_125,
-			ID_201,
-			ID_202,
-			ID_203,
-			ID_204,
-			ID_205,
-			ID_206,
-			ID_207,
-			ID_208,
-			ID_209,
-			ID_210,
-			ID_211,
-			ID_212,
-			ID_213,
-			ID_214,
-			ID_215,
-			ID_216,
-			ID_217,
-			ID_218,
-			ID_219,
-			ID_220,
-			ID_221,
-			ID_222,
-			ID_223,
-			ID_224,
-			ID_225,
-			ID_301,
-			ID_302,
-			ID_303,
-			ID_304,
-			ID_305,
-			ID_306,
-			ID_307,
-			ID_308,
-			ID_309,
-			ID_310,
-			ID_311,
-			ID_312,
-			ID_313,
-			ID_314,
-			ID_315,
-			ID_316,
-			ID_317,
-			ID_318,
-			ID_319,
-			ID_320,
-			ID_321,
-			ID_322,
-			ID_323,
-			ID_324,
-			ID_325,
-			ID_401,
-			ID_402,
-			ID_403,
-			ID_404,
-			ID_405,
-			ID_406,
-			ID_407,
-			ID_408,
-			ID_409,
-			ID_410,
-			ID_411,
-			ID_412,
-			ID_413,
-			ID_414,
-			ID_415,
-			ID_416,
-			ID_417,
-			ID_418,
-			ID_419,
-			ID_420,
-			ID_421,
-			ID_422,
-			ID_423,
-			ID_424,
-			ID_425
-		}
-
 		public static DB_Investments Instance 
 		{ 
 			get 
 			{ 
 				return NestedDB_Investments.instance; 
 			} 
-		}
-
-		public IGoogle2uRow GetGenRow(string in_RowString)
-		{
-			IGoogle2uRow retval = null;
-			try
-			{
-				retval = Rows[(int)(rowIds)Enum.Parse(typeof(rowIds), in_RowString)];
-			}
-			catch (System.ArgumentException)
-			{
-				Debug.LogError(in_RowString + " is not a member of the rowIds enumeration.");
-			}
-			return retval;
-		}
-
-		public IGoogle2uRow GetGenRow(rowIds in_RowID)
-		{
-			IGoogle2uRow retval = null;
-			try
-			{
-				retval = Rows[(int)in_RowID];
-			}
-			catch(System.Collections.Generic.KeyNotFoundException ex)
-			{
-				Debug.LogError(in_RowID + " not found: " + ex.Message);
-			}
-			return retval;
-		}
-
-		public DB_InvestmentsRow GetRow(rowIds in_RowID)
-		{
-			DB_InvestmentsRow retval = null;
-			try
-			{
-				retval = Rows[(int)in_RowID];
-			}
-			catch(System.Collections.Generic.KeyNotFoundException ex)
-			{
-				Debug.LogError(in_RowID + " not found: " + ex.Message);
-			}
-			return retval;
-		}
-
-		public DB_InvestmentsRow GetRow(string in_RowString)
-		{
-			DB_InvestmentsRow retval = null;
-			try
-			{
-				retval = Rows[(int)(rowIds)Enum.Parse(typeof(rowIds), in_RowString)];
-			}
-			catch (System.ArgumentException)
-			{
-				Debug.LogError(in_RowString + " is not a member of the rowIds enumeration.");
-			}
-			return retval;
 		}
 
 		private DB_Investments()
@@ -281,18 +121,6 @@ namespace Google2u
 			Rows.Add(new DB_InvestmentsRow("ID_424", "424", "4", "24", "Kingdom", "IconInv_Era4_Kingdom", "I own a whole kingdom now. Bow, please.", "Kingdom changes hands; new ruler rules from a smartphone"));
 			Rows.Add(new DB_InvestmentsRow("ID_425", "425", "4", "25", "Crown of Ages", "IconInv_Era4_CrownOfAges", "Heavy is the head that wears the bitcoin crown.", "Legendary crown found; wearer gains unlimited tap power"));
 		}
-		public string[] rowNames = new string[] {
-			"ID_101","ID_102","ID_103","ID_104","ID_105","ID_106","ID_107","ID_108","ID_109","ID_110",
-			"ID_111","ID_112","ID_113","ID_114","ID_115","ID_116","ID_117","ID_118","ID_119","ID_120",
-			"ID_121","ID_122","ID_123","ID_124","ID_125","ID_201","ID_202","ID_203","ID_204","ID_205",
-			"ID_206","ID_207","ID_208","ID_209","ID_210","ID_211","ID_212","ID_213","ID_214","ID_215",
-			"ID_216","ID_217","ID_218","ID_219","ID_220","ID_221","ID_222","ID_223","ID_224","ID_225",
-			"ID_301","ID_302","ID_303","ID_304","ID_305","ID_306","ID_307","ID_308","ID_309","ID_310",
-			"ID_311","ID_312","ID_313","ID_314","ID_315","ID_316","ID_317","ID_318","ID_319","ID_320",
-			"ID_321","ID_322","ID_323","ID_324","ID_325","ID_401","ID_402","ID_403","ID_404","ID_405",
-			"ID_406","ID_407","ID_408","ID_409","ID_410","ID_411","ID_412","ID_413","ID_414","ID_415",
-			"ID_416","ID_417","ID_418","ID_419","ID_420","ID_421","ID_422","ID_423","ID_424","ID_425"
-		};
 		public List<DB_InvestmentsRow> Rows = new List<DB_InvestmentsRow>();
 
 		private class NestedDB_Investments

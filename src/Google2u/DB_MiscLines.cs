@@ -11,128 +11,12 @@ namespace Google2u
 	/// </summary>
 	public sealed class DB_MiscLines : IGoogle2uDB
 	{
-		public enum rowIds
-		{
-			ID_1,
-			ID_2,
-			ID_3,
-			ID_4,
-			ID_5,
-			ID_6,
-			ID_7,
-			ID_8,
-			ID_9,
-			ID_10,
-			ID_11,
-			ID_12,
-			ID_13,
-			ID_14,
-			ID_15,
-			ID_16,
-			ID_17,
-			ID_18,
-			ID_19,
-			ID_20,
-			ID_21,
-			ID_22,
-			ID_23,
-			ID_24,
-			ID_25,
-			ID_26,
-			ID_27,
-			ID_28,
-			ID_29,
-			ID_30,
-			ID_31,
-			ID_32,
-			ID_33,
-			ID_34,
-			ID_35,
-			ID_36,
-			ID_37,
-			ID_38,
-			ID_39,
-			ID_40,
-			ID_41,
-			ID_42,
-			ID_43,
-			ID_44,
-			ID_45,
-			ID_46,
-			ID_47,
-			ID_48,
-			ID_49,
-			ID_50,
-			ID_51,
-			ID_52,
-			ID_53,
-			ID_54,
-			ID_55,
-			ID_56
-		}
-
 		public static DB_MiscLines Instance 
 		{ 
 			get 
 			{ 
 				return NestedDB_MiscLines.instance; 
 			} 
-		}
-
-		public IGoogle2uRow GetGenRow(string in_RowString)
-		{
-			IGoogle2uRow retval = null;
-			try
-			{
-				retval = Rows[(int)(rowIds)Enum.Parse(typeof(rowIds), in_RowString)];
-			}
-			catch (System.ArgumentException)
-			{
-				Debug.LogError(in_RowString + " is not a member of the rowIds enumeration.");
-			}
-			return retval;
-		}
-
-		public IGoogle2uRow GetGenRow(rowIds in_RowID)
-		{
-			IGoogle2uRow retval = null;
-			try
-			{
-				retval = Rows[(int)in_RowID];
-			}
-			catch(System.Collections.Generic.KeyNotFoundException ex)
-			{
-				Debug.LogError(in_RowID + " not found: " + ex.Message);
-			}
-			return retval;
-		}
-
-		public DB_MiscLinesRow GetRow(rowIds in_RowID)
-		{
-			DB_MiscLinesRow retval = null;
-			try
-			{
-				retval = Rows[(int)in_RowID];
-			}
-			catch(System.Collections.Generic.KeyNotFoundException ex)
-			{
-				Debug.LogError(in_RowID + " not found: " + ex.Message);
-			}
-			return retval;
-		}
-
-		public DB_MiscLinesRow GetRow(string in_RowString)
-		{
-			DB_MiscLinesRow retval = null;
-			try
-			{
-				retval = Rows[(int)(rowIds)Enum.Parse(typeof(rowIds), in_RowString)];
-			}
-			catch (System.ArgumentException)
-			{
-				Debug.LogError(in_RowString + " is not a member of the rowIds enumeration.");
-			}
-			return retval;
 		}
 
 		private DB_MiscLines()
@@ -194,14 +78,6 @@ namespace Google2u
 			Rows.Add(new DB_MiscLinesRow("ID_55", "55", "4", "EmailReward", "Wizard Guild", "Your enchantment fees are waived this moon. Enjoy this bonus!"));
 			Rows.Add(new DB_MiscLinesRow("ID_56", "56", "4", "EmailReward", "Friendly Goblin", "Me found these coins. Me give to you. Me nice goblin."));
 		}
-		public string[] rowNames = new string[] {
-			"ID_1","ID_2","ID_3","ID_4","ID_5","ID_6","ID_7","ID_8","ID_9","ID_10",
-			"ID_11","ID_12","ID_13","ID_14","ID_15","ID_16","ID_17","ID_18","ID_19","ID_20",
-			"ID_21","ID_22","ID_23","ID_24","ID_25","ID_26","ID_27","ID_28","ID_29","ID_30",
-			"ID_31","ID_32","ID_33","ID_34","ID_35","ID_36","ID_37","ID_38","ID_39","ID_40",
-			"ID_41","ID_42","ID_43","ID_44","ID_45","ID_46","ID_47","ID_48","ID_49","ID_50",
-			"ID_51","ID_52","ID_53","ID_54","ID_55","ID_56"
-		};
 		public List<DB_MiscLinesRow> Rows = new List<DB_MiscLinesRow>();
 
 		private class NestedDB_MiscLines

@@ -9,105 +9,12 @@ namespace Google2u
 	/// </summary>
 	public sealed class DB_NewsTicker : IGoogle2uDB
 	{
-		public enum rowIds
-		{
-			ID_1,
-			ID_2,
-			ID_3,
-			ID_4,
-			ID_5,
-			ID_6,
-			ID_7,
-			ID_8,
-			ID_9,
-			ID_10,
-			ID_11,
-			ID_12,
-			ID_13,
-			ID_14,
-			ID_15,
-			ID_16,
-			ID_17,
-			ID_18,
-			ID_19,
-			ID_20,
-			ID_21,
-			ID_22,
-			ID_23,
-			ID_24,
-			ID_25,
-			ID_26,
-			ID_27,
-			ID_28,
-			ID_29,
-			ID_30,
-			ID_31,
-			ID_32,
-			ID_33
-		}
-
 		public static DB_NewsTicker Instance 
 		{ 
 			get 
 			{ 
 				return NestedDB_NewsTicker.instance; 
 			} 
-		}
-
-		public IGoogle2uRow GetGenRow(string in_RowString)
-		{
-			IGoogle2uRow retval = null;
-			try
-			{
-				retval = Rows[(int)(rowIds)Enum.Parse(typeof(rowIds), in_RowString)];
-			}
-			catch (System.ArgumentException)
-			{
-				Debug.LogError(in_RowString + " is not a member of the rowIds enumeration.");
-			}
-			return retval;
-		}
-
-		public IGoogle2uRow GetGenRow(rowIds in_RowID)
-		{
-			IGoogle2uRow retval = null;
-			try
-			{
-				retval = Rows[(int)in_RowID];
-			}
-			catch(System.Collections.Generic.KeyNotFoundException ex)
-			{
-				Debug.LogError(in_RowID + " not found: " + ex.Message);
-			}
-			return retval;
-		}
-
-		public DB_NewsTickerRow GetRow(rowIds in_RowID)
-		{
-			DB_NewsTickerRow retval = null;
-			try
-			{
-				retval = Rows[(int)in_RowID];
-			}
-			catch(System.Collections.Generic.KeyNotFoundException ex)
-			{
-				Debug.LogError(in_RowID + " not found: " + ex.Message);
-			}
-			return retval;
-		}
-
-		public DB_NewsTickerRow GetRow(string in_RowString)
-		{
-			DB_NewsTickerRow retval = null;
-			try
-			{
-				retval = Rows[(int)(rowIds)Enum.Parse(typeof(rowIds), in_RowString)];
-			}
-			catch (System.ArgumentException)
-			{
-				Debug.LogError(in_RowString + " is not a member of the rowIds enumeration.");
-			}
-			return retval;
 		}
 
 		private DB_NewsTicker()
@@ -146,12 +53,6 @@ namespace Google2u
 			Rows.Add(new DB_NewsTickerRow("ID_32", "32", "4", "4", "Beanstalk heights: best view in the kingdom"));
 			Rows.Add(new DB_NewsTickerRow("ID_33", "33", "4", "4", "Giant complains about noisy new neighbour"));
 		}
-		public string[] rowNames = new string[] {
-			"ID_1","ID_2","ID_3","ID_4","ID_5","ID_6","ID_7","ID_8","ID_9","ID_10",
-			"ID_11","ID_12","ID_13","ID_14","ID_15","ID_16","ID_17","ID_18","ID_19","ID_20",
-			"ID_21","ID_22","ID_23","ID_24","ID_25","ID_26","ID_27","ID_28","ID_29","ID_30",
-			"ID_31","ID_32","ID_33"
-		};
 		public List<DB_NewsTickerRow> Rows = new List<DB_NewsTickerRow>();
 
 		private class NestedDB_NewsTicker

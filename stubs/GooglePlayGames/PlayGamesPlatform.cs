@@ -92,13 +92,13 @@ namespace GooglePlayGames
 
 namespace GooglePlayGames.BasicApi
 {
-	public enum DataSource { ReadCacheOrNetwork, ReadNetworkOnly }
+	public enum DataSource { ReadCacheOrNetwork }
 
-	public enum LeaderboardStart { TopScores, PlayerCentered }
+	public enum LeaderboardStart { PlayerCentered = 1 }
 
-	public enum LeaderboardCollection { Public, Social }
+	public enum LeaderboardCollection { Social = 1 }
 
-	public enum LeaderboardTimeSpan { Daily, Weekly, AllTime }
+	public enum LeaderboardTimeSpan { AllTime = 2 }
 
 	public class PlayGamesClientConfiguration
 	{
@@ -132,9 +132,7 @@ namespace GooglePlayGames.BasicApi
 
 		public string Id { get; }
 		public bool Valid { get; }
-		public string Title => Id;
 		public IScore PlayerScore { get; }
 		public IScore[] Scores { get; }
-		public ulong ApproximateCount => (ulong)Scores.Length;
 	}
 }

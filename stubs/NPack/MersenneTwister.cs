@@ -12,11 +12,9 @@ namespace NPack
 		readonly uint[] mt = new uint[N];
 		int index;
 
-		public MersenneTwister() : this(Environment.TickCount) { }
-
-		public MersenneTwister(int seed)
+		public MersenneTwister()
 		{
-			mt[0] = (uint)seed;
+			mt[0] = (uint)Environment.TickCount;
 			for (int i = 1; i < N; i++)
 				mt[i] = 1812433253u * (mt[i - 1] ^ (mt[i - 1] >> 30)) + (uint)i;
 			index = N;

@@ -24,36 +24,16 @@ public static class OneSignal
 	static readonly Dictionary<string, object> _tags = new Dictionary<string, object>();
 	static readonly string _playerId = Guid.NewGuid().ToString();
 
-	/// <summary>The fluent start: StartInit(appId).Handle...(handler).EndInit().</summary>
+	/// <summary>The fluent start: StartInit(appId).Handle...(handler).EndInit(); no notification
+	/// comes, so the handlers are not kept.</summary>
 	public class UnityBuilder
 	{
-		internal UnityBuilder(string appId) { AppId = appId; }
-
-		internal string AppId { get; }
-		internal Action<OSNotificationOpenedResult> NotificationOpened { get; private set; }
-		internal Action<OSNotification> NotificationReceived { get; private set; }
-
-		public UnityBuilder HandleNotificationOpened(Action<OSNotificationOpenedResult> handler)
-		{
-			NotificationOpened = handler;
-			return this;
-		}
-
-		public UnityBuilder HandleNotificationReceived(Action<OSNotification> handler)
-		{
-			NotificationReceived = handler;
-			return this;
-		}
-
-		public void EndInit()
-		{
-			_builder = this;
-		}
+		public UnityBuilder HandleNotificationOpened(Action<OSNotificationOpenedResult> handler) => this;
+		public UnityBuilder HandleNotificationReceived(Action<OSNotification> handler) => this;
+		public void EndInit() { }
 	}
 
-	static UnityBuilder _builder;
-
-	public static UnityBuilder StartInit(string appId) => new UnityBuilder(appId);
+	public static UnityBuilder StartInit(string appId) => new UnityBuilder();
 
 	public static void SendTag(string key, string value)
 	{

@@ -1,6 +1,6 @@
-// Stand-in for Prime31's Etcetera (Android) and Flurry plug-ins: local notifications are kept in a
-// list (scheduleNotification returns an increasing id, cancel removes them); sharing, review page,
-// prompts and Flurry events are accepted and show nothing; the prompt events are never raised.
+// Stand-in for Prime31's Etcetera (Android) and Flurry plug-ins: a local notification gets an
+// increasing id and is never shown; sharing, review page, prompts and Flurry events are accepted and
+// show nothing; the prompt events are never raised.
 using System;
 using System.Collections.Generic;
 
@@ -29,20 +29,14 @@ namespace Prime31
 
 	public static class EtceteraAndroid
 	{
-		static readonly Dictionary<int, AndroidNotificationConfiguration> _scheduled = new Dictionary<int, AndroidNotificationConfiguration>();
 		static int _lastId;
 
-		/// <summary>Keeps the notification and returns its id (1, 2, 3 ...); nothing is ever shown.</summary>
-		public static int scheduleNotification(AndroidNotificationConfiguration config)
-		{
-			_lastId++;
-			_scheduled[_lastId] = config;
-			return _lastId;
-		}
+		/// <summary>Returns the notification's id (1, 2, 3 ...); nothing is ever shown.</summary>
+		public static int scheduleNotification(AndroidNotificationConfiguration config) => ++_lastId;
 
-		public static void cancelNotification(int notificationId) => _scheduled.Remove(notificationId);
+		public static void cancelNotification(int notificationId) { }
 
-		public static void cancelAllNotifications() => _scheduled.Clear();
+		public static void cancelAllNotifications() { }
 
 		public static void openReviewPageInPlayStore(bool openInBrowser) { }
 

@@ -41,7 +41,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		string userName { get; }
 		string id { get; }
-		bool isFriend { get; }
 	}
 
 	public interface ILocalUser : IUserProfile
@@ -53,18 +52,14 @@ namespace UnityEngine.SocialPlatforms
 	public interface IAchievement
 	{
 		string id { get; }
-		double percentCompleted { get; }
 		bool completed { get; }
-		DateTime lastReportedDate { get; }
 	}
 
 	public interface IScore
 	{
-		string leaderboardID { get; }
 		long value { get; }
 		string formattedValue { get; }
 		string userID { get; }
-		DateTime date { get; }
 		int rank { get; }
 	}
 
@@ -85,7 +80,6 @@ namespace UnityEngine.SocialPlatforms
 		{
 			public string userName => "Player";
 			public string id => "local-player";
-			public bool isFriend => false;
 			public bool authenticated { get; private set; }
 
 			public void Authenticate(Action<bool> callback)
@@ -100,16 +94,13 @@ namespace UnityEngine.SocialPlatforms
 			public string id { get; set; }
 			public double percentCompleted { get; set; }
 			public bool completed => percentCompleted >= 100.0;
-			public DateTime lastReportedDate { get; set; }
 		}
 
 		sealed class Score : IScore
 		{
-			public string leaderboardID { get; set; }
 			public long value { get; set; }
 			public string formattedValue => value.ToString();
 			public string userID { get; set; }
-			public DateTime date { get; set; }
 			public int rank { get; set; }
 		}
 
@@ -117,7 +108,6 @@ namespace UnityEngine.SocialPlatforms
 		{
 			public string userName { get; set; }
 			public string id { get; set; }
-			public bool isFriend => false;
 		}
 
 		readonly LocalUser _user = new LocalUser();
@@ -137,14 +127,11 @@ namespace UnityEngine.SocialPlatforms
 			Score s;
 			if (!_scores.TryGetValue(board, out s))
 			{
-				s = new Score { leaderboardID = board, userID = _user.id, value = score, date = DateTime.Now, rank = 1 };
+				s = new Score { userID = _user.id, value = score, rank = 1 };
 				_scores[board] = s;
 			}
 			else if (score > s.value)
-			{
 				s.value = score;
-				s.date = DateTime.Now;
-			}
 			callback?.Invoke(true);
 		}
 
@@ -163,7 +150,6 @@ namespace UnityEngine.SocialPlatforms
 				_achievements[achievementID] = a;
 			}
 			a.percentCompleted = Math.Max(a.percentCompleted, Math.Min(progress, 100.0));
-			a.lastReportedDate = DateTime.Now;
 			callback?.Invoke(true);
 		}
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Analytics
 {
-	public enum Gender { Male, Female, Unknown }
+	public enum Gender { }
 
 	public static class Analytics
 	{

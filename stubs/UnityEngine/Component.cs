@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: the object a component sits on,
 // look-ups, `enabled` (OnEnable/OnDisable), coroutines and Invoke, run by the player loop.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -21,12 +20,8 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
 	}
 
 	public class Behaviour : Component
@@ -43,20 +38,16 @@ namespace UnityEngine
 				PlayerLoop.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled => enabledField && gameObject != null && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
 		public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopCoroutines(this, routine); }
-		public void StopCoroutine(Coroutine routine) { PlayerLoop.StopCoroutines(this, routine); }
 		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { PlayerLoop.Invoke(this, methodName, time); }
 		public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) => PlayerLoop.IsInvoking(this, methodName);
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -39,8 +39,6 @@ namespace UnityEngine
 			if (obj == null) return;
 			PlayerLoop.ScheduleDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { if (obj != null) PlayerLoop.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
@@ -49,15 +47,10 @@ namespace UnityEngine
 		public static Object[] FindObjectsOfType(Type type) =>
 			PlayerLoop.AllObjects(type, includeInactive: false).ToArray();
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, position);
-		public static Object Instantiate(Object original) => Clone(original, null, false, null);
-		public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null);
+		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null);
+		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent);
 
-		static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position)
+		static Object Clone(Object original, Transform parent)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -67,13 +60,7 @@ namespace UnityEngine
 			GameObject copy = CloneTree(source, map, pairs);
 			copy.name = source.name + "(Clone)";
 			foreach (var p in pairs) CopySerialized(p.from, p.to, map);
-			if (parent != null)
-			{
-				Vector3 world = source.transform.position;
-				copy.transform.SetParent(parent, false);
-				if (worldPositionStays) copy.transform.position = world;
-			}
-			if (position.HasValue) copy.transform.position = position.Value;
+			if (parent != null) copy.transform.SetParent(parent, false);
 			copy.Activated(pairs.Select(p => p.to).ToList());
 			return map[original];
 		}

@@ -42,7 +42,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) => Get(key, 's') ?? defaultValue;
 		public static bool HasKey(string key) => Prefs.ContainsKey(key);
 		public static void DeleteKey(string key) { Prefs.Remove(key); }
-		public static void DeleteAll() { Prefs.Clear(); }
 
 		public static void Save()
 		{

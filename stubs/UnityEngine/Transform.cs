@@ -14,9 +14,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public Vector3 localEulerAngles { get; set; }
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-		public Quaternion localRotation { get; set; } = Quaternion.identity;
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
 		public Vector3 lossyScale => parentTf == null ? localScale : Vector3.Scale(parentTf.lossyScale, localScale);
 		public Vector3 position
@@ -36,12 +33,9 @@ namespace UnityEngine
 			get { return parentTf; }
 			set { SetParent(value, true); }
 		}
-		public Transform root => parentTf == null ? this : parentTf.root;
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
-		public int GetSiblingIndex() => parentTf == null ? 0 : parentTf.children.IndexOf(this);
 
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			if (newParent == parentTf) return;
@@ -65,21 +59,9 @@ namespace UnityEngine
 			parentTf = newParent;
 		}
 
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string part in path.Split('/'))
-			{
-				t = t.children.FirstOrDefault(c => c.name == part);
-				if (t == null) return null;
-			}
-			return t;
-		}
-
 		public void Translate(Vector3 translation) { position += translation; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 		/// <summary>Turning is not simulated: the transform keeps its angles.</summary>
-		public void LookAt(Transform target) { }
 		public void LookAt(Transform target, Vector3 worldUp) { }
 
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();

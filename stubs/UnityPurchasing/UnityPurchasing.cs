@@ -7,30 +7,24 @@ using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable, Subscription }
+	public enum ProductType { Consumable, NonConsumable }
 
-	public enum PurchaseFailureReason
-	{
-		PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
-		UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
-	}
+	public enum PurchaseFailureReason { UserCancelled, PaymentDeclined }
 
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum PurchaseProcessingResult { Complete }
 
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+	public enum InitializationFailureReason { }
 
 	public class ProductDefinition
 	{
-		public ProductDefinition(string id, string storeSpecificId, ProductType type)
+		public ProductDefinition(string id, string storeSpecificId)
 		{
 			this.id = id;
 			this.storeSpecificId = storeSpecificId;
-			this.type = type;
 		}
 
 		public string id { get; }
 		public string storeSpecificId { get; }
-		public ProductType type { get; }
 	}
 
 	/// <summary>What the store tells about a product. The stand-in store knows no prices, so the
@@ -85,7 +79,6 @@ namespace UnityEngine.Purchasing
 	public interface IStoreListener
 	{
 		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-		void OnInitializeFailed(InitializationFailureReason error);
 		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 		void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
 	}
@@ -123,7 +116,7 @@ namespace UnityEngine.Purchasing
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			products.Add(new ProductDefinition(id, id, type));
+			products.Add(new ProductDefinition(id, id));
 			return this;
 		}
 	}
@@ -133,9 +126,6 @@ namespace UnityEngine.Purchasing
 		/// <summary>Set only by a test's own call: when true, a purchase is paid and delivered
 		/// through ProcessPurchase with a receipt; otherwise it ends in OnPurchaseFailed.</summary>
 		public static bool TestPays;
-
-		/// <summary>The reason an unpaid purchase fails with.</summary>
-		public static PurchaseFailureReason DeclineReason = PurchaseFailureReason.PaymentDeclined;
 
 		/// <summary>Lists the builder's products and reports the store as ready at once.</summary>
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
@@ -164,7 +154,7 @@ namespace UnityEngine.Purchasing
 					return;
 				if (!TestPays)
 				{
-					_listener.OnPurchaseFailed(product, DeclineReason);
+					_listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 					return;
 				}
 				_transactions++;

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum DeviceType { Unknown, Handheld }
+	public enum DeviceType { Handheld = 1 }
 
 	public static class Screen
 	{

@@ -2,7 +2,7 @@
 // ever down; a typed command that taps counts as one touch in the next frame.
 namespace UnityEngine
 {
-	public enum KeyCode { None, Escape, F2, F3, F4, F5, F6, F7, F8 }
+	public enum KeyCode { Escape = 1, F2, F3, F4, F5, F6, F7, F8 }
 
 	public struct Touch { }
 

@@ -58,7 +58,6 @@ namespace UnityEngine
 		{
 			public float constant;
 			public MinMaxCurve(float constant) { this.constant = constant; }
-			public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
 		}
 
 		public struct MinMaxGradient
@@ -80,7 +79,5 @@ namespace UnityEngine
 	{
 		/// <summary>Draw order of the material (the game's SetRenderQueue sets it).</summary>
 		public int renderQueue = 2000;
-
-		public Material() { }
 	}
 }

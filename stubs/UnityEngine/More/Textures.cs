@@ -1,6 +1,6 @@
 // Stand-in for Unity's Texture, Texture2D, Sprite, FilterMode and TextureFormat: a texture is an array
-// of pixels (rows from the bottom, as Unity's); PNG files are encoded and decoded for real (8-bit RGB
-// and RGBA); nothing is rendered, so ReadPixels reads a black screen.
+// of pixels (rows from the bottom, as Unity's); EncodeToPNG writes a real PNG file; nothing is rendered
+// or decoded, so ReadPixels reads a black screen and LoadImage keeps the pixels.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -26,29 +26,17 @@ namespace UnityEngine
 		Color[] pixels;
 		readonly TextureFormat format;
 
-		Texture2D() : this(2, 2, TextureFormat.ARGB32, false) { }
-
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain)
 		{
 			this.format = format;
-			Resize(width, height);
-		}
-
-		void Resize(int w, int h)
-		{
-			texWidth = Math.Max(0, w);
-			texHeight = Math.Max(0, h);
+			texWidth = Math.Max(0, width);
+			texHeight = Math.Max(0, height);
 			pixels = new Color[texWidth * texHeight];
 		}
 
 		public Color[] GetPixels() => (Color[])pixels.Clone();
 
-		public void SetPixels(Color[] colors)
-		{
-			if (colors == null || colors.Length != pixels.Length)
-				throw new ArgumentException("SetPixels needs width * height colors.");
-			Array.Copy(colors, pixels, pixels.Length);
-		}
+		public void SetPixels(Color[] colors) => pixels = (Color[])colors.Clone();
 
 		/// <summary>Uploads to the graphics card in Unity; nothing to do here.</summary>
 		public void Apply() { }
@@ -103,102 +91,8 @@ namespace UnityEngine
 			return png.ToArray();
 		}
 
-		/// <summary>Replaces size and pixels with the decoded PNG (8-bit RGB or RGBA, not interlaced);
-		/// false, texture unchanged, for anything else.</summary>
-		public bool LoadImage(byte[] data)
-		{
-			try
-			{
-				return DecodePng(data);
-			}
-			catch (Exception)
-			{
-				return false;
-			}
-		}
-
-		bool DecodePng(byte[] data)
-		{
-			if (data == null || data.Length < 8) return false;
-			for (int i = 0; i < 8; i++) if (data[i] != Signature[i]) return false;
-			int w = 0, h = 0, channels = 0;
-			var idat = new MemoryStream();
-			for (int pos = 8; pos + 8 <= data.Length; )
-			{
-				int len = ReadInt(data, pos);
-				string type = Encoding.ASCII.GetString(data, pos + 4, 4);
-				int body = pos + 8;
-				if (type == "IHDR")
-				{
-					w = ReadInt(data, body);
-					h = ReadInt(data, body + 4);
-					byte depth = data[body + 8], colourType = data[body + 9], interlace = data[body + 12];
-					if (depth != 8 || interlace != 0) return false;
-					if (colourType == 2) channels = 3;
-					else if (colourType == 6) channels = 4;
-					else return false;
-				}
-				else if (type == "IDAT") idat.Write(data, body, len);
-				else if (type == "IEND") break;
-				pos = body + len + 4;
-			}
-			if (channels == 0 || w <= 0 || h <= 0) return false;
-
-			idat.Position = 0;
-			var raw = new MemoryStream();
-			using (var z = new ZLibStream(idat, CompressionMode.Decompress)) z.CopyTo(raw);
-			byte[] bytes = raw.ToArray();
-			int stride = w * channels;
-			if (bytes.Length < h * (stride + 1)) return false;
-
-			var decoded = new Color[w * h];
-			var prev = new byte[stride];
-			var cur = new byte[stride];
-			for (int row = 0; row < h; row++)
-			{
-				int filter = bytes[row * (stride + 1)];
-				Array.Copy(bytes, row * (stride + 1) + 1, cur, 0, stride);
-				Unfilter(filter, cur, prev, channels);
-				int y = h - 1 - row;
-				for (int x = 0; x < w; x++)
-				{
-					int p = x * channels;
-					byte a = channels == 4 ? cur[p + 3] : (byte)255;
-					decoded[y * w + x] = new Color32(cur[p], cur[p + 1], cur[p + 2], a);
-				}
-				byte[] t = prev; prev = cur; cur = t;
-			}
-			texWidth = w;
-			texHeight = h;
-			pixels = decoded;
-			return true;
-		}
-
-		static void Unfilter(int filter, byte[] cur, byte[] prev, int bpp)
-		{
-			for (int i = 0; i < cur.Length; i++)
-			{
-				int left = i >= bpp ? cur[i - bpp] : 0, up = prev[i], upLeft = i >= bpp ? prev[i - bpp] : 0;
-				int add;
-				switch (filter)
-				{
-					case 0: add = 0; break;
-					case 1: add = left; break;
-					case 2: add = up; break;
-					case 3: add = (left + up) / 2; break;
-					case 4: add = Paeth(left, up, upLeft); break;
-					default: throw new InvalidDataException("Unknown PNG filter.");
-				}
-				cur[i] = (byte)(cur[i] + add);
-			}
-		}
-
-		static int Paeth(int a, int b, int c)
-		{
-			int p = a + b - c, pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
-			if (pa <= pb && pa <= pc) return a;
-			return pb <= pc ? b : c;
-		}
+		/// <summary>Nothing is decoded: true for any bytes, texture unchanged.</summary>
+		public bool LoadImage(byte[] data) => data != null && data.Length > 0;
 
 		static void WriteChunk(Stream s, string type, byte[] body)
 		{
@@ -236,20 +130,10 @@ namespace UnityEngine
 		{
 			b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v;
 		}
-
-		static int ReadInt(byte[] b, int at) => b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3];
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; }
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
-		}
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => new Sprite();
 	}
 }
