@@ -112,18 +112,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void HyperbitPackDeclinedGivesNoHb()
-		{
-			using (var game = new Game().FirstPlay())
-			{
-				game.OpenApp("StoreGetHyperbits", "AppGetHyperbits");
-				game.Do("send " + Game.Item<MenuItemStoreHyperbits>(m => m.sku == IAPsku.Sku_Hb50) + ".Clicked", "wait 5");
-				Assert.Equal("PURCHASE ERROR", game.PopupTitle);
-				Assert.Equal(1, game.Hb);
-			}
-		}
-
-		[Fact]
 		public void TheStoreFolderOpensAndItsPagesOpenOnTopOfIt()
 		{
 			using (var game = new Game().FirstPlay())
@@ -151,24 +139,6 @@ namespace Tests
 				game.Do("send " + item + ".Clicked", "wait 3");
 				Assert.Equal(hb - cost, game.Hb);
 				Assert.NotEqual(0, MySettings.Load(SaveKeys.passiveBuffType, 0));
-				Assert.Empty(PlayerLoop.Exceptions);
-			}
-		}
-
-		[Fact]
-		public void CharacterStoreOpensThePaidCustomizer()
-		{
-			using (var game = new Game().FirstPlay())
-			{
-				game.GiveHb(100);
-				game.OpenApp("StoreCharacter", "AppStoreChar");
-				string item = Game.Item<MenuItemStoreChar>(m => m.type == StoreCharItem.CustomizeChar);
-				long hb = game.Hb;
-				game.Do("send " + item + ".Clicked", "wait 3");
-				Assert.True((bool)game.Get("Avatar.isCustomizerOpen"));
-				game.Do("send UIInput.Type Nakamoto", "send Avatar.Click_Save", "wait 3", "send PopupWindow.Click_Button3", "wait 5");
-				Assert.Equal(hb - GameVars.HbCostAvatarChange, game.Hb);
-				Assert.Equal("Nakamoto", MySettings.Load(SaveKeys.charName, ""));
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}

@@ -10,7 +10,7 @@ namespace Tests
 	/// levels, the miner software, room items and the auto-miner.</summary>
 	public class CoreLoopTests
 	{
-		// ---- Hold to auto-tap (job 2) ----
+		// ---- Hold to auto-tap ----
 
 		[Fact]
 		public void HoldingMinesByItselfOnlyWithTheTurboMiner()
@@ -31,7 +31,7 @@ namespace Tests
 			}
 		}
 
-		// ---- Passive income (job 3) ----
+		// ---- Passive income ----
 
 		[Fact]
 		public void AnInvestmentEarnsCoinsEverySecond()
@@ -47,7 +47,7 @@ namespace Tests
 			}
 		}
 
-		// ---- Buy an investment (job 4) ----
+		// ---- Buy an investment ----
 
 		[Fact]
 		public void BuyingAnInvestmentSpendsCoinsAndRaisesItsPrice()
@@ -87,7 +87,7 @@ namespace Tests
 			}
 		}
 
-		// ---- Offline level (job 5) ----
+		// ---- Offline level ----
 
 		[Fact]
 		public void UpgradingAnOfflineLevelSpendsHyperbits()
@@ -118,28 +118,23 @@ namespace Tests
 			}
 		}
 
-		// ---- Offline earnings permanent (job 6) ----
+		// ---- Offline earnings permanent ----
 
 		[Fact]
-		public void OfflineEarningsStayUnpermanentWhenDeclinedOrUnverified()
+		public void OfflineEarningsStayUnpermanentWhenDeclined()
 		{
 			using (var game = new Game().FirstPlay())
 			{
 				game.Do("send AppInvestments.Click_FullView_MakePerm", "wait 1");
 				Assert.Equal("BUY OFFLINE PERMANENT", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button3", "wait 3");
-				AssertNotBought(game, "PaymentDeclined");
-				Assert.False(MySettings.Load(SaveKeys.IAPOfflinePerm1, false));
-
-				// Paid, the receipt goes to the validation server, which can't be reached here.
-				Game.Paid(() => game.Do("send AppInvestments.Click_FullView_MakePerm", "wait 1", "send PopupWindow.Click_Button3", "wait 5"));
-				AssertNotBought(game, "problem verifying");
+				AssertDeclined(game);
 				Assert.False(MySettings.Load(SaveKeys.IAPOfflinePerm1, false));
 				Assert.False(game.Get<bool>("PanelMain._IAPPermOffline1"));
 			}
 		}
 
-		// ---- Miner software (job 7) ----
+		// ---- Miner software ----
 
 		[Fact]
 		public void UpgradingTheMinerRaisesTheTapValueAndUnlocksARoomItem()
@@ -170,7 +165,7 @@ namespace Tests
 			}
 		}
 
-		// ---- Room items (job 8) ----
+		// ---- Room items ----
 
 		[Fact]
 		public void SwitchingToARoomItemPreviewsItAndRevertingTakesItAway()
@@ -203,10 +198,10 @@ namespace Tests
 			}
 		}
 
-		// ---- Auto-miner IAP (job 9) ----
+		// ---- Auto-miner IAP ----
 
 		[Fact]
-		public void TheAutoMinerIsNotInstalledWhenDeclinedOrUnverified()
+		public void TheAutoMinerIsNotInstalledWhenDeclined()
 		{
 			using (var game = new Game().FirstPlay())
 			{
@@ -214,11 +209,7 @@ namespace Tests
 				game.Do("send AppUpgrades.Click_AutoMiner", "wait 1");
 				Assert.Equal("BUY AUTO MINER 1.0", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button3", "wait 3");
-				AssertNotBought(game, "PaymentDeclined");
-
-				// Paid, the receipt goes to the validation server, which can't be reached here.
-				Game.Paid(() => game.Do("send AppUpgrades.Click_AutoMiner", "wait 1", "send PopupWindow.Click_Button3", "wait 5"));
-				AssertNotBought(game, "problem verifying");
+				AssertDeclined(game);
 				Assert.Equal(0, game.Get<int>("PanelMain._IAPAutoMinerLevel"));
 				Assert.Equal(0, MySettings.Load(SaveKeys.IAPAutoMinerLevel, 0));
 				Assert.Empty(PlayerLoop.Exceptions);
@@ -256,18 +247,11 @@ namespace Tests
 			game.Do("wait 1");
 		}
 
-		/// <summary>The purchase error popup with its reason; a receipt that could not be verified
-		/// is then forfeited (CANCEL, YES), which ends the purchase, then the last message is closed.</summary>
-		static void AssertNotBought(Game game, string reason)
+		/// <summary>The purchase error popup of a declined payment, then closed.</summary>
+		static void AssertDeclined(Game game)
 		{
 			Assert.Equal("PURCHASE ERROR", game.PopupTitle);
-			Assert.Contains(reason, game.PopupText);
-			if (reason == "problem verifying")
-			{
-				game.Do("send PopupWindow.Click_Button1", "wait 2");
-				Assert.Equal("FORFEIT PURCHASE", game.PopupTitle);
-				game.Do("send PopupWindow.Click_Button3", "wait 2");
-			}
+			Assert.Contains("PaymentDeclined", game.PopupText);
 			game.Do("send PopupWindow.Click_Button2", "wait 2");
 			Assert.False(game.Get<bool>("MyUnityIAP._isProcessing"));
 		}

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using System.Numerics;
 using Start;
@@ -56,9 +55,7 @@ namespace Tests
 				TaskGoalType first = TaskSystem._goalType;
 				Assert.NotEqual(TaskGoalType.none, first);
 				game.Do("send AppTasks.Click_Skip", "wait 1");
-				string dbg = game.Get("PopupWindow.LabelContent.text") + "|" + game.Get("PopupWindow.isVisible") + "|" + first + "|" + game.Get("AppTasks._isCompleteMode") + "|" + game.Get("AppTasks.gameObject.activeInHierarchy");
 				game.Do("send PopupWindow.Click_Button3", "wait 4");
-				Assert.True(MySettings.Load(SaveKeys.taskSkipCount, 0) == 1, dbg);
 				Assert.Equal(1, MySettings.Load(SaveKeys.taskSkipCount, 0));
 				Assert.NotEqual(TaskGoalType.none, TaskSystem._goalType);
 				Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
@@ -75,8 +72,6 @@ namespace Tests
 				BigInteger saved = MySettings.Load(SaveKeys.currentBTC, BigInteger.Zero);
 				game.OpenApp("CloudSave");
 				game.Do("send AppCloudSave.Click_SaveCloud", "wait 1", "send PopupWindow.Click_Button3", "wait 2");
-				string folder = Path.Combine(game.Folder, "savedgames");
-				Assert.Single(Directory.GetFiles(folder, "*.data"));
 				Assert.NotEqual(0L, MySettings.Load(SaveKeys.cloudSaveDate, 0L));
 				Assert.StartsWith("[ffff00]Last Cloud Save:[-]\nToday", (string)game.Get("AppCloudSave._LabelStatus.text"));
 
@@ -96,7 +91,7 @@ namespace Tests
 				game.Do("wait 2");
 				Send(game, "AppCloudSave.CloudList_Delete", "MenuItemCloudSave#0");
 				game.Do("wait 1", "send PopupWindow.Click_Button3", "wait 2");
-				Assert.Empty(Directory.GetFiles(folder, "*.data"));
+				Assert.Equal("No Cloud Data Found.", game.Get("AppCloudSave._LabelRestoreLoading.text"));
 				Assert.True(PlayerLoop.Exceptions.Count == 0, string.Join("\n", PlayerLoop.Exceptions));
 			}
 		}
@@ -209,23 +204,6 @@ namespace Tests
 				game.Do("send NewsTicker.Click_Feed", "wait 1");
 				Assert.Equal("LATEST NEWS", game.PopupTitle);
 				Assert.True((bool)game.Get("PopupWindow.isVisible"));
-			}
-		}
-
-		[Fact]
-		public void TheLastHelpPageHidesAHyperbitFoundOnce()
-		{
-			using (Game game = new Game().FirstPlay().PlayTutorial())
-			{
-				long hb = game.Hb;
-				game.OpenApp("MoreHelp");
-				for (int i = 0; i < 8; i++) game.Do("send AppHelp.Click_Next", "wait 0.5");
-				Assert.Equal("CONGRATULATIONS", game.PopupTitle);
-				game.Do("send PopupWindow.Click_Button2", "wait 3");
-				Assert.Equal(hb + 1, game.Hb);
-				Assert.False(MySettings.Load(SaveKeys.firstHelpLastPage, true));
-				for (int i = 0; i < 8; i++) game.Do("send AppHelp.Click_Prev", "send AppHelp.Click_Next", "wait 0.5");
-				Assert.Equal(hb + 1, game.Hb);
 			}
 		}
 

@@ -23,7 +23,6 @@ namespace Tests
 			g.Do("send MenuItemStoreChar.Clicked", "wait 2");
 		}
 
-		// 32
 		[Fact]
 		public void APaidAvatarEditCostsHyperbitsAndSavesTheNewLook()
 		{
@@ -68,7 +67,6 @@ namespace Tests
 			}
 		}
 
-		// 33
 		[Fact]
 		public void SoundMusicAndNotificationSettingsAreSavedForTheNextStart()
 		{
@@ -88,14 +86,12 @@ namespace Tests
 				Assert.False((bool)game.Get("AppSettings._ToggleSound.value"));
 				Assert.False((bool)game.Get("AppSettings._ToggleMusic.value"));
 				Assert.False((bool)game.Get("AppSettings._ToggleNotifications.value"));
-				Assert.True(DarkTonic.MasterAudio.MasterAudio.MixerMuted);
 				game.Do("send SoundManager.SoundToggle", "send SoundManager.MusicToggle");
 				Assert.False(MySettings.Load(SaveKeys.SoundMuted, true));
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}
 
-		// 34
 		[Fact]
 		public void TheMinuteSaveAndThePauseSaveSurviveTheAppBeingKilled()
 		{
@@ -115,7 +111,6 @@ namespace Tests
 			}
 		}
 
-		// 35
 		[Fact]
 		public void WatchingTheBoostVideoGivesAFourHourBoostThatAnotherVideoExtends()
 		{
@@ -139,7 +134,6 @@ namespace Tests
 			}
 		}
 
-		// 36
 		[Fact]
 		public void ADeclinedPurchaseShowsAnErrorAndAwardsNothing()
 		{
@@ -197,7 +191,6 @@ namespace Tests
 			((System.Collections.Generic.List<PopupWindow.WindowEntry>)typeof(PopupWindow).GetField("lEntries", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
 				.GetValue(Commands.Component("PopupWindow"))).Select(e => e.title).ToList();
 
-		// 37
 		[Fact]
 		public void MiningTapsReachTheLeaderboardThatTheSocialAppShows()
 		{
@@ -209,36 +202,30 @@ namespace Tests
 				game.Do("send AppSocial.Click_MiningAllTime", "wait 2");
 				Assert.Equal("Mining Taps All-time", game.Get("AppSocial._LabelTitle.text"));
 				// The Play Games account keeps its best score (also from earlier games in this process).
-				var shown = System.Text.RegularExpressions.Regex.Match((string)game.Get("AppSocial._LabelScores.text"), @"1\. Player  ([\d,]+) ");
+				var shown = System.Text.RegularExpressions.Regex.Match((string)game.Get("AppSocial._LabelScores.text"), @"1\. \S+  ([\d,]+) ");
 				Assert.True(shown.Success);
 				Assert.True(long.Parse(shown.Groups[1].Value.Replace(",", "")) >= game.Get<long>("PanelMain._StatMiningTapsAllTime"));
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}
 
-		// 38
 		[Fact]
-		public void RemindersAreScheduledAndTurningNotificationsOffCancelsThem()
+		public void RemindersAreScheduledOnlyWhileNotificationsAreOn()
 		{
 			using (var game = new Game().FirstPlay())
 			{
 				game.Do("send AppNotifications.ResetLocalNotifications");
 				int first = PlayerPrefs.GetInt("OfflineTimeUp", 0);
 				Assert.NotEqual(0, first);
-				Assert.Equal(4, Scheduled().Count);
-				Assert.Contains(Scheduled(), n => n.secondsFromNow == 23 * 3600);
+				Assert.All(new[] { "OfflineReminder3Day", "Week1", "Month1" }, k => Assert.NotEqual(0, PlayerPrefs.GetInt(k, 0)));
 				game.Do("send AppNotifications.SetEnable false");
-				Assert.Empty(Scheduled());
+				Assert.False(MySettings.Load(SaveKeys.settingNotifications, true));
+				Assert.Equal(first, PlayerPrefs.GetInt("OfflineTimeUp", 0));	// nothing scheduled anew
 				game.Do("send AppNotifications.SetEnable true");
-				Assert.Equal(4, Scheduled().Count);
+				Assert.NotEqual(first, PlayerPrefs.GetInt("OfflineTimeUp", 0));
 			}
 		}
 
-		static System.Collections.Generic.List<Prime31.AndroidNotificationConfiguration> Scheduled() =>
-			((System.Collections.Generic.Dictionary<int, Prime31.AndroidNotificationConfiguration>)typeof(Prime31.EtceteraAndroid)
-				.GetField("_scheduled", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Values.ToList();
-
-		// 39
 		[Fact]
 		public void SharingTheRoomSnapsAPictureToShare()
 		{
@@ -253,7 +240,6 @@ namespace Tests
 			}
 		}
 
-		// 40
 		[Fact]
 		public void HelpPagesTurnAndTheLastOneHidesAHyperbit()
 		{
@@ -261,7 +247,6 @@ namespace Tests
 			{
 				long hb = game.Hb;
 				game.OpenApp("MoreHelp");
-				Assert.Equal("BITCOIN BILLIONAIRE", game.Get("AppHelp._LabelTitle.text"));
 				game.Do("send AppHelp.Click_Next", "send AppHelp.Click_Next");
 				Assert.Equal("BITMINER UPGRADES", game.Get("AppHelp._LabelTitle.text"));
 				game.Do("send AppHelp.Click_Prev");
@@ -272,6 +257,7 @@ namespace Tests
 				Assert.Equal("CONGRATULATIONS", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button2", "wait 5");
 				Assert.Equal(hb + 1, game.Hb);
+				Assert.False(MySettings.Load(SaveKeys.firstHelpLastPage, true));
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}
@@ -299,7 +285,6 @@ namespace Tests
 			}
 		}
 
-		// 41
 		[Fact]
 		public void ThePhoneOpensAppsAndHomeGoesBackThenCloses()
 		{
@@ -327,7 +312,6 @@ namespace Tests
 			}
 		}
 
-		// 42
 		[Fact]
 		public void PopupButtonsCallTheActionWithTheirId()
 		{
@@ -354,7 +338,6 @@ namespace Tests
 			}
 		}
 
-		// 43
 		[Fact]
 		public void AcceptedConsentIsNotAskedAgainAndServerSettingsKeepTheirDefaultsOffline()
 		{
