@@ -37,17 +37,18 @@ public class AdBannerManager : MonoBehaviour {
 
     void BannerAdLoadedEvent()
     {
-
+        // IronSource reports no height, so the default offset stays.
+        onAdLoadedEvent(0f);
     }
 
     void BannerAdLoadFailedEvent(IronSourceError error)
     {
-
+        OnHeyzapBannerCallback("error", error.ToString());
     }
 
     void BannerAdClickedEvent()
     {
-
+        onAdClickedEvent();
     }
 
     void BannerAdScreenPresentedEvent()
@@ -95,6 +96,7 @@ public class AdBannerManager : MonoBehaviour {
     public void CreateBanner()
     {
         D.LogD("HeyzapBannerManager: CreateBanner()");
+        IronSource.Agent.loadBanner(IronSourceBannerSize.BANNER, IronSourceBannerPosition.BOTTOM);
     }
 
     public void CloseBannerAd()
@@ -110,6 +112,8 @@ public class AdBannerManager : MonoBehaviour {
         {
             return;
         }
+
+        IronSource.Agent.destroyBanner();
     }
 
     private void Update()

@@ -194,11 +194,9 @@ public class GameVars : MonoBehaviour
 	/// </summary>
 	public static int BannerAdBonusPercent = 10;
 	/// <summary>
-	/// Ad offers in mail: below 0 disables the kind, 0 means no cap, above 0 caps the views. Banner
-	/// mails are off: AdBannerManager.CreateBanner requests no banner in this build, so one would
-	/// never load.
+	/// Ad offers in mail: below 0 disables the kind, 0 means no cap, above 0 caps the views.
 	/// </summary>
-	public static int EmailBannerViewsMax = -1;
+	public static int EmailBannerViewsMax = 5;
 	public static int EmailVideoViewsMax = 10;
 	public static int AdViewsMax = 5;
 	public static int EventVideoViewsMax = 10;

@@ -1,7 +1,7 @@
 // The scene stand-in: the game's scene file is not here, so the start creates its objects with the
 // game's own components, as Unity loads them (every reference filled before the first Awake; see
 // PlayerLoop). It only creates objects, adds the game's components and parents them; it sets no
-// game value.
+// game value but the build's version, as Unity's player settings do.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -29,14 +29,14 @@ namespace Start
 		};
 
 		// The phone's apps, one per BBAppSelection value after none, in that order (SmartPhone maps a
-		// selection to the apps' name order); MoreStats has no class in the game.
+		// selection to the apps' name order).
 		static readonly Type[] apps =
 		{
 			typeof(AppInvestments), typeof(AppUpgrades), typeof(AppStore), typeof(AppAchievements), typeof(AppReinvest),
 			typeof(AppSocial), typeof(AppCasino), typeof(AppTimeTravel), typeof(AppMore), typeof(AppGetHyperbits),
 			typeof(AppSupercharge), typeof(AppExchange), typeof(AppFreeStuff), typeof(AppStoreRoom), typeof(AppStorePets),
 			typeof(AppStoreChar), typeof(AppStoreEvents), typeof(AppStoreSpecial), typeof(AppStoreBundle), typeof(AppSettings),
-			typeof(AppCloudSave), typeof(AppTasks), null, typeof(AppHelp), typeof(AppDebug),
+			typeof(AppCloudSave), typeof(AppTasks), typeof(AppStats), typeof(AppHelp), typeof(AppDebug),
 		};
 
 		/// <summary>Loads the scene (after unloading any earlier one) and runs its first frame.</summary>
@@ -52,6 +52,9 @@ namespace Start
 			camera.AddComponent<UICamera>();
 			foreach (Type t in roots)
 				new GameObject(t.Name).AddComponent(t);
+			// This build's version and version code, which Unity's player settings give PanelMain.
+			Find<PanelMain>()._bundleVersion = "2.8.0";
+			Find<PanelMain>()._bundleCode = 280;
 			// The time-travel sequence and the disclaimer run when their objects are switched on.
 			Find<TimeTravelSequence>().gameObject.SetActive(false);
 			Find<BitcoinDisclaimer>().gameObject.SetActive(false);
@@ -60,7 +63,7 @@ namespace Start
 			{
 				BBAppSelection selection = (BBAppSelection)(i + 1);
 				appObjects[i] = new GameObject(string.Format("App{0:00} {1}", i + 1, selection));
-				if (apps[i] != null) appObjects[i].AddComponent(apps[i]);
+				appObjects[i].AddComponent(apps[i]);
 			}
 			PlayerLoop.FillReferences();
 			foreach (GameObject app in appObjects)

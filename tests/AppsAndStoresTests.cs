@@ -1,6 +1,7 @@
 // The phone's apps and stores: casino, reinvest, time travel, the Hb, supercharge, exchange,
-// character, pet, event, special, bundle and free-stuff stores.
+// character, pet, event, special, bundle and free-stuff stores, and stats.
 using System;
+using System.IO;
 using System.Numerics;
 using Start;
 using UnityEngine;
@@ -169,6 +170,21 @@ namespace Tests
 				game.Do("send UIInput.Type Nakamoto", "send Avatar.Click_Save", "wait 3", "send PopupWindow.Click_Button3", "wait 5");
 				Assert.Equal(hb - GameVars.HbCostAvatarChange, game.Hb);
 				Assert.Equal("Nakamoto", MySettings.Load(SaveKeys.charName, ""));
+				Assert.Empty(PlayerLoop.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void StatsShowsThePlayFiguresAndSharesThem()
+		{
+			using (var game = new Game().FirstPlay())
+			{
+				game.Do("send SpeechBubble.Click_Bubble", "wait 3");
+				game.Mine(3);
+				game.Do("send PanelMain.Click_Stats", "wait 2");
+				Assert.Contains("Mining Taps: 3\n", (string)game.Get("AppStats._LabelStats.text"));
+				game.Do("send AppStats.Click_Share", "wait 2");
+				Assert.Single(Directory.GetFiles(game.Folder, "shareRoom*.png"));
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}

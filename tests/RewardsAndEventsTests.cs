@@ -138,32 +138,50 @@ namespace Tests
 			return condition();
 		}
 
+		/// <summary>Plays on to BitMiner v1.5 (mails come from then on) and opens the mails as they come,
+		/// deleting the first if it asks for another task (the next is of another kind).</summary>
+		static void OpenMailAfterVersionOnePointFive(Game game, string task)
+		{
+			SoftwareEntry next = GameDB.Instance._dbVersions[2];
+			for (int i = 0; i < 200 && game.BTC < next.price; i++) game.Do("wait 10");
+			game.OpenApp("Upgrades");
+			game.Do("send AppUpgrades.Click_Bitminer_Upgrade", "wait 2", "send SmartPhone.ClosePhone", "wait 2");
+			Assert.True(game.Get<float>("PanelMain._softwareVersion.Version") >= 1.5f);
+			for (int mail = 0; ; mail++)
+			{
+				for (int i = 0; i < 60 && game.Get("EmailRewards._emailState").ToString() != "visible"; i++) game.Do("wait 10");
+				game.Do("wait 2", "send EmailRewards.OnPress true", "wait 2");
+				Assert.Equal("NEW EMAIL", game.PopupTitle);
+				if (mail == 1 || (string)game.Get("EmailRewards._LabelTask.text") == task) break;
+				game.Do("send PopupWindow.Click_Button1", "wait 2");	// DELETE
+			}
+			Assert.Equal(task, game.Get("EmailRewards._LabelTask.text"));
+		}
+
+		/// <summary>Opens the reward mail that the task brought and takes its prize.</summary>
+		static void CollectRewardMail(Game game, string title)
+		{
+			game.Do("wait 3", "send EmailRewards.OnPress true", "wait 3");
+			Assert.Equal(title, game.PopupTitle);
+			string prize = game.Get("EmailRewards._currentPrize").ToString();
+			long hb = game.Hb;
+			BigInteger btc = game.BTC, blast = PanelMain.Instance.GetHyperbitBTCConversion();
+			game.Do(prize == "tapbuff" ? "send PopupWindow.Click_Button3" : "send PopupWindow.Click_Button2", "wait 5");
+			if (prize == "tapbuff") Assert.Equal(BuffTapType.Tap, game.Get("PanelMain._currentTapBuff"));
+			else if (prize.StartsWith("hb")) Assert.True(game.Hb > hb);
+			else Assert.True(game.BTC - btc >= blast);
+		}
+
 		[Fact]
 		public void FromVersionOnePointFiveAMailOffersAVideoWhoseRewardMailPays()
 		{
 			using (Game game = new Game().FirstPlay().PlayTutorial())
 			{
-				SoftwareEntry next = GameDB.Instance._dbVersions[2];
-				for (int i = 0; i < 200 && game.BTC < next.price; i++) game.Do("wait 10");
-				game.OpenApp("Upgrades");
-				game.Do("send AppUpgrades.Click_Bitminer_Upgrade", "wait 2", "send SmartPhone.ClosePhone", "wait 2");
-				Assert.True(game.Get<float>("PanelMain._softwareVersion.Version") >= 1.5f);
-				for (int i = 0; i < 60 && game.Get("EmailRewards._emailState").ToString() != "visible"; i++) game.Do("wait 10");
-				game.Do("wait 2", "send EmailRewards.OnPress true", "wait 2");
-				Assert.Equal("NEW EMAIL", game.PopupTitle);
-				Assert.Equal("Watch a Video", game.Get("EmailRewards._LabelTask.text"));
+				OpenMailAfterVersionOnePointFive(game, "Watch a Video");
 				game.Do("send PopupWindow.Click_Button3", "wait 5");	// WATCH!: the video plays to the end
 				Assert.True(game.Get<bool>("EmailRewards._bRewardMode"));
 				Assert.Equal(1, MySettings.Load(SaveKeys.emailVideoCount, 0));
-				game.Do("wait 3", "send EmailRewards.OnPress true", "wait 3");
-				Assert.Equal("VIDEO REWARD", game.PopupTitle);
-				string prize = game.Get("EmailRewards._currentPrize").ToString();
-				long hb = game.Hb;
-				BigInteger btc = game.BTC, blast = PanelMain.Instance.GetHyperbitBTCConversion();
-				game.Do(prize == "tapbuff" ? "send PopupWindow.Click_Button3" : "send PopupWindow.Click_Button2", "wait 5");
-				if (prize == "tapbuff") Assert.Equal(BuffTapType.Tap, game.Get("PanelMain._currentTapBuff"));
-				else if (prize.StartsWith("hb")) Assert.True(game.Hb > hb);
-				else Assert.True(game.BTC - btc >= blast);
+				CollectRewardMail(game, "VIDEO REWARD");
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}
@@ -260,5 +278,21 @@ namespace Tests
 		}
 
 		static GameObject Button(string name) => new GameObject(name);
+
+		[Fact]
+		public void ABannerMailShowsTheAdBarForItsSecondsThenItsRewardMailPays()
+		{
+			using (Game game = new Game().FirstPlay().PlayTutorial())
+			{
+				OpenMailAfterVersionOnePointFive(game, string.Format("Enable Banner Ads for {0} Seconds", GameVars.BannerAdSeconds));
+				game.Do("send PopupWindow.Click_Button3", "wait 2");	// SURE!
+				Assert.True(game.Get<bool>("PanelMain._BottomAdBar.activeSelf"));
+				Assert.Equal(1, MySettings.Load(SaveKeys.emailBannerCount, 0));
+				game.Do("wait " + (GameVars.BannerAdSeconds + 5));
+				Assert.False(game.Get<bool>("PanelMain._BottomAdBar.activeSelf"));
+				CollectRewardMail(game, "BANNER REWARD");
+				Assert.Empty(PlayerLoop.Exceptions);
+			}
+		}
 	}
 }

@@ -136,8 +136,8 @@ namespace Google2u {
 		// removing or reordering one row shifts every later lookup by enum.
 		Rows.Add(new DB_TasksRow("ID_0", "0", "Mine 50 Bitcoins", "", "1", "X", "Tap quickly to 'mine' bitcoins. You can use multiple fingers to go faster!", "", "")); //ID_0
 		Rows.Add(new DB_TasksRow("ID_5", "5", "Buy 1 Investment in Lottery Tickets", "", "1", "X", "Open the Investments app on your smartphone and purchase a Lottery Ticket", "Investments earn you income every second you are playing without having to tap!", "")); //ID_5
-		Rows.Add(new DB_TasksRow("ID_10", "10", "Upgrade Lottery Ticket Investment", "", "1", "X", "Use a Hyperbit (Hb) to upgrade your Lottery Ticket", "Upgrading an Investment allows you to earn bitcoins every time the game is closed!", "")); //ID_10
-		Rows.Add(new DB_TasksRow("ID_15", "15", "Reach 200 Bitcoins", "", "1", "X", "Tap quickly to 'mine' bitcoins. You can use multiple fingers to go faster!", "", "")); //ID_15
+		Rows.Add(new DB_TasksRow("ID_10", "10", "Reach 200 Bitcoins", "", "1", "X", "Tap quickly to 'mine' bitcoins. You can use multiple fingers to go faster!", "", "")); //ID_10
+		Rows.Add(new DB_TasksRow("ID_15", "15", "Upgrade BitMiner to v.1.3", "", "1", "X", "Open the Upgrades app on your smartphone and upgrade your BitMiner", "Upgrading your BitMiner makes each tap worth more bitcoins and unlocks room upgrades!", "")); //ID_15
 		Rows.Add(new DB_TasksRow("ID_20", "20", "Upgrade BitMiner to v.1.3", "", "1", "X", "Open the Upgrades app on your smartphone and upgrade your BitMiner", "Upgrading your BitMiner makes each tap worth more bitcoins and unlocks room upgrades!", "")); //ID_20
 		Rows.Add(new DB_TasksRow("ID_25", "25", "Spawn Random Good Event", "", "", "X", "Lucky! Here's 2 hyperbits, try doubling this!", "You can also watch videos to double these!", "")); //ID_25
 		// Coin rewards are stored as a tier name such as "CoinTier1", while hb holds a count such

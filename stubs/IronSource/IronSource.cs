@@ -1,5 +1,6 @@
 // Stand-in for the IronSource ad mediation SDK: a rewarded video is always available and, when shown,
-// runs its events as a watched-to-the-end video does; banners and interstitials show nothing.
+// runs its events as a watched-to-the-end video does; a banner asked for reports itself loaded and
+// shows nothing; interstitials show nothing.
 using System;
 
 public class IronSourceError
@@ -15,6 +16,13 @@ public class IronSourceError
 
 	public override string ToString() => _code + " : " + _description;
 }
+
+public class IronSourceBannerSize
+{
+	public static readonly IronSourceBannerSize BANNER = new IronSourceBannerSize();
+}
+
+public enum IronSourceBannerPosition { BOTTOM }
 
 public class IronSourcePlacement
 {
@@ -65,6 +73,8 @@ public static class IronSourceEvents
 
 	internal static void RaiseRewardedVideoShowFailed(IronSourceError error) => onRewardedVideoAdShowFailedEvent?.Invoke(error);
 
+	internal static void RaiseBannerLoaded() => onBannerAdLoadedEvent?.Invoke();
+
 	internal static void RaiseInterstitialShowFailed(IronSourceError error) => onInterstitialAdShowFailedEvent?.Invoke(error);
 }
 
@@ -100,6 +110,10 @@ public class IronSource
 		}
 		IronSourceEvents.RaiseRewardedVideoWatched(new IronSourcePlacement("DefaultRewardedVideo"));
 	}
+
+	public void loadBanner(IronSourceBannerSize size, IronSourceBannerPosition position) => IronSourceEvents.RaiseBannerLoaded();
+
+	public void destroyBanner() { }
 
 	public bool isInterstitialReady() => false;
 
