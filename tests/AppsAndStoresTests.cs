@@ -1,6 +1,7 @@
 // The phone's apps and stores: casino, reinvest, time travel, the Hb, supercharge, exchange,
-// character, pet, event, special, bundle and free-stuff stores.
+// character, pet, event, special, bundle and free-stuff stores, and stats.
 using System;
+using System.IO;
 using System.Numerics;
 using Start;
 using UnityEngine;
@@ -139,6 +140,21 @@ namespace Tests
 				game.Do("send " + item + ".Clicked", "wait 3");
 				Assert.Equal(hb - cost, game.Hb);
 				Assert.NotEqual(0, MySettings.Load(SaveKeys.passiveBuffType, 0));
+				Assert.Empty(PlayerLoop.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void StatsShowsThePlayFiguresAndSharesThem()
+		{
+			using (var game = new Game().FirstPlay())
+			{
+				game.Do("send SpeechBubble.Click_Bubble", "wait 3");
+				game.Mine(3);
+				game.Do("send PanelMain.Click_Stats", "wait 2");
+				Assert.Contains("Mining Taps: 3\n", (string)game.Get("AppStats._LabelStats.text"));
+				game.Do("send AppStats.Click_Share", "wait 2");
+				Assert.Single(Directory.GetFiles(game.Folder, "shareRoom*.png"));
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}
