@@ -92,8 +92,7 @@ public class AppSocial : AppBase
 		_LabelTitle.text = string.Empty;
 		_LabelScores.text = "Loading...";
 		// The unit first: the scores may come back before the call below returns
-		Google2u.DB_GameCenterRow lbRow = Google2u.DB_GameCenter.Instance.Rows.Find(r => r._Type == "Leaderboard" && r._GoogleID == _currentID);
-		_currentSuffix = lbRow != null ? lbRow._LBSuffix : string.Empty;
+		_currentSuffix = MySocial.FindGCLeaderboard(lb)?._LBSuffix ?? string.Empty;
 
 		// Asks for the sign-in when needed; the scores arrive through the callbacks below
 		Google2u.DB_GameCenterRow row = MySocial.GetLeaderboardScores(lb, true, false);

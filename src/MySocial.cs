@@ -134,7 +134,7 @@ public class MySocial : MonoBehaviour
 		}
 	}
 
-    static Google2u.DB_GameCenterRow FindGCLeaderboard(MyLeaderboards lb)
+    public static Google2u.DB_GameCenterRow FindGCLeaderboard(MyLeaderboards lb)
     {
         foreach (Google2u.DB_GameCenterRow row in Google2u.DB_GameCenter.Instance.Rows)
         {

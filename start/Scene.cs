@@ -110,8 +110,7 @@ namespace Start
 		// lists it indexes, as the scene holds them.
 		static void AddSceneParts()
 		{
-			// The room's items sit in the room, outside the phone. The pet's sprites are blank ones
-			// (made before the scene's own sprites); its walks animate.
+			// The room's items sit in the room, outside the phone; the pet's walks animate.
 			Find<AppUpgrades>().RoomItemsParent.transform.SetParent(Find<PanelMain>()._goRoomParent.transform, false);
 			PetWalk pet = Find<PetWalk>();
 			Elements(pet, "OtherAnims", 2);
