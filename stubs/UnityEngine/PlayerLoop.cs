@@ -313,7 +313,7 @@ namespace UnityEngine
 				else if (endOfFrame || co.steppedFrame >= Time.frameCount) ready = false;
 				else if (y is WaitForSeconds) ready = Time.time >= co.resumeAt;
 				else if (y is Coroutine inner) ready = inner.done;
-				else if (y is WWW www) ready = www.isDone;
+				else if (y is WWW www) ready = www.Ended();
 				else ready = true;
 				if (ready) Step(co);
 			}

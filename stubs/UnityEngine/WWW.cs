@@ -38,6 +38,14 @@ namespace UnityEngine
 		public byte[] bytes => isDone && error == null ? request.Result : new byte[0];
 		public string text => System.Text.Encoding.UTF8.GetString(bytes);
 		public int bytesDownloaded => bytes.Length;
+
+		/// <summary>Waits for the request to end (the client's timeout bounds it): the loop runs frames faster
+		/// than real time, so a coroutine that yields the request resumes once it has ended, whatever the machine's speed.</summary>
+		internal bool Ended()
+		{
+			((IAsyncResult)request).AsyncWaitHandle.WaitOne();
+			return true;
+		}
 		public void Dispose() { }
 	}
 
