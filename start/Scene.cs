@@ -115,6 +115,8 @@ namespace Start
 			PetWalk pet = Find<PetWalk>();
 			Elements(pet, "OtherAnims", 2);
 			Add<CustomSpriteAnimation>(pet.WalkNorth, pet.WalkSouth);
+			// Mini TM's time-machine sequence: two animations that play once.
+			foreach (UISprite anim in pet.OtherAnims) anim.gameObject.AddComponent<CustomSpriteAnimation>().loop = false;
 			Add<BoxCollider>(Find<AchievementSystem>(), Find<Avatar>(), Find<OfflineRewards>(), Find<EmailRewards>(),
 				Find<RandomCardsIcon>(), Find<ShippingBox>());
 			foreach (Component c in PlayerLoop.Components)

@@ -1,5 +1,6 @@
 // The tutorial, time travel between the eras, the pet, event, special and bundle stores, the
-// free-stuff banner and push rows, and the room store's cat and a pet in the room.
+// free-stuff banner and push rows, the room store's cat, a pet in the room and Mini TM's
+// time-machine sequence.
 using System.Linq;
 using Start;
 using UnityEngine;
@@ -196,6 +197,31 @@ namespace Tests
 				var btc = game.BTC;
 				game.Do("send " + Game.Ref(pet) + ".OnPress true", "send " + Game.Ref(pet) + ".OnPress false", "wait 2");
 				Assert.True(game.BTC > btc);
+				Assert.Empty(PlayerLoop.Exceptions);
+			}
+		}
+
+		[Fact]
+		public void MiniTMPlaysItsSequenceAtNEAndThenWalksOn()
+		{
+			using (var game = new Game().FirstPlay())
+			{
+				game.GiveHb(300);
+				game.OpenApp("StorePets", "AppStorePets");
+				string tm = Game.Item<MenuItemUpgrades>(m => m.AppParent is AppStorePets && m.ue.row._ID2 == (int)AppStorePets.PetIDs.MiniTM);
+				game.Do("send " + tm + ".Clicked", "wait 3", "send " + tm + ".Clicked", "wait 3", "send SmartPhone.ClosePhone", "wait 3");
+				var pet = (PetWalk)Commands.Component(Game.Item<PetWalk>(p => p.petType == PetWalk.PetType.MiniTM));
+				var states = new System.Collections.Generic.List<string>();
+				for (int i = 0; i < 40 && !(states.Contains("anim2") && states.Last() == "normal"); i++)
+				{
+					game.Do("send " + Game.Ref(pet) + ".OnClick", "wait 1");
+					states.Add(game.Get(Game.Ref(pet) + ".animState").ToString());
+				}
+				Assert.Contains("anim2", states);
+				Assert.Equal("normal", states.Last());
+				Vector3 at = pet.transform.localPosition;
+				game.Do("send " + Game.Ref(pet) + ".OnClick", "wait 4");
+				Assert.NotEqual(at, pet.transform.localPosition);
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}
