@@ -184,11 +184,7 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				game.GiveHb(100);
-				game.OpenApp("StorePets", "AppStorePets");
-				string dog = Game.Item<MenuItemUpgrades>(m => m.AppParent is AppStorePets && m.ue.row._ID2 == (int)AppStorePets.PetIDs.Dog);
-				game.Do("send " + dog + ".Clicked", "wait 3", "send " + dog + ".Clicked", "wait 3", "send SmartPhone.ClosePhone", "wait 3");
-				var pet = (PetWalk)Commands.Component(Game.Item<PetWalk>(p => true));	// in the room, the phone closed
+				PetWalk pet = AdoptPet(game, AppStorePets.PetIDs.Dog, 100);
 				Vector3 at = pet.transform.localPosition;
 				game.Do("send " + Game.Ref(pet) + ".OnClick", "wait 0.1");
 				Assert.True(pet.WalkNorth.gameObject.activeSelf || pet.WalkSouth.gameObject.activeSelf);
@@ -206,11 +202,7 @@ namespace Tests
 		{
 			using (var game = new Game().FirstPlay())
 			{
-				game.GiveHb(300);
-				game.OpenApp("StorePets", "AppStorePets");
-				string tm = Game.Item<MenuItemUpgrades>(m => m.AppParent is AppStorePets && m.ue.row._ID2 == (int)AppStorePets.PetIDs.MiniTM);
-				game.Do("send " + tm + ".Clicked", "wait 3", "send " + tm + ".Clicked", "wait 3", "send SmartPhone.ClosePhone", "wait 3");
-				var pet = (PetWalk)Commands.Component(Game.Item<PetWalk>(p => p.petType == PetWalk.PetType.MiniTM));
+				PetWalk pet = AdoptPet(game, AppStorePets.PetIDs.MiniTM, 300);
 				var states = new System.Collections.Generic.List<string>();
 				for (int i = 0; i < 40 && !(states.Contains("anim2") && states.Last() == "normal"); i++)
 				{
@@ -224,6 +216,16 @@ namespace Tests
 				Assert.NotEqual(at, pet.transform.localPosition);
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
+		}
+
+		/// <summary>Buys a pet in the Pets store for its Hb, switches it in and closes the phone: the pet in the room.</summary>
+		static PetWalk AdoptPet(Game game, AppStorePets.PetIDs id, int hb)
+		{
+			game.GiveHb(hb);
+			game.OpenApp("StorePets", "AppStorePets");
+			string item = Game.Item<MenuItemUpgrades>(m => m.AppParent is AppStorePets && m.ue.row._ID2 == (int)id);
+			game.Do("send " + item + ".Clicked", "wait 3", "send " + item + ".Clicked", "wait 3", "send SmartPhone.ClosePhone", "wait 3");
+			return (PetWalk)Commands.Component(Game.Item<PetWalk>(p => true));
 		}
 	}
 }
