@@ -163,7 +163,7 @@ public class AdAdMobManager : MonoBehaviour
         D.LogD("AdMob: failedToReceiveAdEvent: " + error);
         // _retryCount is raised inside ShowBannerAd(true), so with _retryMax 2 the retries run
         // with counts 1 and 2, giving three requests in all before giving up.
-        if (_retryCount < _retryMax)
+        if (_retryCount < _retryMax && !_gotFirstAd)
         {
             D.LogD("AdMob: Retrying {0}", _retryCount);
             ShowBannerAd(true);

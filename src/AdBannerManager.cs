@@ -172,7 +172,7 @@ public class AdBannerManager : MonoBehaviour {
     private void onAdFailedEvent()
     {
         D.LogW("HeyzapBannerManager: onAdFailedEvent");
-        if (_retryCount < _retryMax)
+        if (_retryCount < _retryMax && !_gotFirstAd)
         {
             StartCoroutine(RetryAd());
         }

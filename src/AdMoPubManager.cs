@@ -207,7 +207,7 @@ public class AdMoPubManager : MonoBehaviour
         Debug.Log("MoPub: onAdFailedEvent");
 
         // With a maximum of 2 this allows 3 attempts in all.
-        if (_retryCount < _retryMax)
+        if (_retryCount < _retryMax && !_gotFirstAd)
         {
             StartCoroutine(RetryAd());            
         }
