@@ -204,6 +204,9 @@ public class AppCasino : AppBase
     {
         base.OnEnable();
 
+        // A spin interrupted by closing the phone resumes on its own page.
+        if (_bSpinning) return;
+
         _MainPage.SetActive(true);
         _SpinPage.SetActive(false);
         _InfoPage.SetActive(false);
@@ -254,7 +257,7 @@ public class AppCasino : AppBase
     }
     public void OnDisable()
     {
-        _currentPage = PageName.Main;
+        if (!_bSpinning) _currentPage = PageName.Main;
     }
 
     private void UpdateMainPage()

@@ -24,12 +24,22 @@ namespace Tests
 				BigInteger btc = game.BTC;
 				game.Do("send PopupWindow.Click_Button3", "wait 15");
 				Assert.True(game.Hb == hb - 5 || game.Hb == hb - 5 + GameVars.SpinHb);
-				bool won = (string)game.Get("AppCasino._LabelReward.text") != ""
-					|| (bool)game.Get("PopupWindow.isVisible");	// a buff is told in a popup
-				Assert.True(won);
+				Assert.True(Won(game));
+				// A spin that the phone's closing interrupts goes on when the casino opens again, and pays.
+				game.Do("send PopupWindow.Click_Button1", "send SmartPhone.ClosePhone", "wait 2");
+				game.GiveHb(5);
+				game.OpenApp("Casino", "AppCasino");
+				game.Do("send AppCasino.Click_StandardSpin AppCasino", "wait 1", "send AppCasino.Click_Spin", "wait 1",
+					"send PopupWindow.Click_Button3", "wait 0.5", "send SmartPhone.ClosePhone", "wait 2");
+				game.OpenApp("Casino", "AppCasino");
+				game.Do("wait 15");
+				Assert.True(Won(game));
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}
+
+		// The reward label shows what was won; a buff is told in a popup.
+		static bool Won(Game game) => (string)game.Get("AppCasino._LabelReward.text") != "" || (bool)game.Get("PopupWindow.isVisible");
 
 		[Fact]
 		public void CasinoWithoutHbOffersMoreAndPremiumSpinDeclinedOwnsNothing()
