@@ -387,8 +387,8 @@ public class AppFreeStuff : AppBase
 
 		PanelMain.Instance.EventEnsureTime(10.0f);
 		string msg = "Maximize your earnings by allowing us to notify you when you have lots of bitcoins piled up.\n\nYou can disable in settings at any time.";
-		// Uses _miEnablePush, so Init must have created the EnablePush row first.
-		PopupWindow.Instance.Show(PopupWindowStyle.Phone, "ENABLE PUSH", msg, _miEnablePush.Icon.spriteName, string.Empty, "NEXT >", string.Empty,
+		// Uses the EnablePush row's icon when Init created that row, otherwise no icon.
+		PopupWindow.Instance.Show(PopupWindowStyle.Phone, "ENABLE PUSH", msg, _miEnablePush != null ? _miEnablePush.Icon.spriteName : string.Empty, string.Empty, "NEXT >", string.Empty,
 			(btnId, btnStr) =>
 			{
 				// push request popup!
@@ -442,6 +442,8 @@ public class AppFreeStuff : AppBase
 
     private void AwardPushReward(bool bAlreadyEnabled)
     {
+		// Without the EnablePush row there is no reward to give.
+		if (_miEnablePush == null) return;
 		// Saved before the popup so dismissing it cannot make the reward claimable again.
 		MySettings.Save(_miEnablePush.saveKey, 1);
 		_miEnablePush.gameObject.SetActive(false);
