@@ -22,7 +22,7 @@ public class BoostPanel : MonoBehaviour
     public static bool isActive = false;
     private void Awake()
     {
-        defaultPosition = window.transform.position;
+        defaultPosition = window.transform.localPosition;
     }
     private void Update()
     {
@@ -74,7 +74,7 @@ public class BoostPanel : MonoBehaviour
     }
     private void UpdateIfAd()
     {
-        timeLeftLabel.text = String.Format("{0}H {1}M {2}S", AdBoost.TimeLeft.Hours, AdBoost.TimeLeft.Minutes, AdBoost.TimeLeft.Seconds);
+        timeLeftLabel.text = String.Format("{0}H {1}M {2}S", (int)AdBoost.TimeLeft.TotalHours, AdBoost.TimeLeft.Minutes, AdBoost.TimeLeft.Seconds);
         // The bar is a fraction of 24 hours (86400 s); for example 6 hours left gives 0.25. More
         // than a day left gives a value above 1.
         progressBar.value = (float)AdBoost.TimeLeft.TotalSeconds / 86400.0f;
