@@ -49,7 +49,7 @@ public class FrameTimer {
         if( isFinished)
         {
             isActive = false;
-            onDone();
+            if( onDone != null) onDone();
             Singleton<TimerManager>.instance.RemoveFrameTimer( this);
             onDone = ActionDefault;
         }
