@@ -80,9 +80,13 @@ public class MenuItemInvestments : MenuItemBase
 		{
 			AchievementSystem.Instance.CheckUnlockInvestAchievement(ie);
 		}
-		// Dereferenced without the null check used just above.
-		var _maxQty = AchievementSystem.Instance.IsInvestAtMax(ie);
-		if (_maxQty)
+		// Tier progress needs the achievement system; without it only the quantity is shown.
+		var _maxQty = AchievementSystem.Instance != null && AchievementSystem.Instance.IsInvestAtMax(ie);
+		if (AchievementSystem.Instance == null)
+		{
+			Qty.text = string.Format("{0}", ie.qty);
+		}
+		else if (_maxQty)
 		{
 			Qty.text = string.Format("{0}", ie.qty);
 			FgFill.fillAmount = 1;
