@@ -420,7 +420,7 @@ public class NewsTicker : MonoBehaviour
     {
         isScrolling = false;
         Ticker.gameObject.SetActive(false);
-        PanelMain.Instance.StartCoroutine(crStartNext());
+        StartCoroutine(crStartNext());
     }
 
     public void TickerResume( float delay = 0 )
