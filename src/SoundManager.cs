@@ -461,8 +461,15 @@ public class SoundManager : MonoBehaviour
         {
             // Un-pausing restores the user's mute choice instead of leaving the mixer muted.
             MasterAudio.MixerMuted = !isSoundEnabled;
-            // OnClosePhone is reused here to resume or start the main music under the same rules.
-            Instance.OnClosePhone();
+            // OnOpenPhone or OnClosePhone is reused here to resume the music that matches the phone state.
+            if (SmartPhone.Instance.isPhoneOpen)
+            {
+                Instance.OnOpenPhone();
+            }
+            else
+            {
+                Instance.OnClosePhone();
+            }
             if (isSoundEnabled)
             {
                 Instance.SoundAmbient.Play();
