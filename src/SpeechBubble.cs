@@ -44,6 +44,12 @@ public class SpeechBubble : MonoBehaviour
         we.action = action;
         we.delay = delay;
 
+        if (Instance.crCurrent != null)
+        {
+            Instance.StopCoroutine(Instance.crCurrent);
+            Instance.crCurrent = null;
+        }
+
         // A new message always replaces the open bubble and clears anything waiting, so the queue
         // holds at most this entry.
         if (Instance.lEntries.Count > 0 || Instance.isVisible)
@@ -73,11 +79,12 @@ public class SpeechBubble : MonoBehaviour
         // coroutine puts it back at the front.
         lEntries.Remove(we);
 
-        StartCoroutine(crPopupWindowAnimate(we));
+        crCurrent = StartCoroutine(crPopupWindowAnimate(we));
     }
 
     //only one coroutine can ever run. To show multiples we'll forcefully close the first
     System.Action<int, string> aDone;
+    Coroutine crCurrent;
 
     IEnumerator crPopupWindowAnimate(SpeechEntry we)
     {

@@ -44,6 +44,7 @@ namespace UnityEngine
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
 		public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopCoroutines(this, routine); }
+		public void StopCoroutine(Coroutine routine) { PlayerLoop.StopCoroutines(this, routine); }
 		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { PlayerLoop.Invoke(this, methodName, time); }
