@@ -18,7 +18,7 @@ public static class TTSpriteLoader {
         }
         // Premultiplied here after LoadImage has replaced the pixels, so this pass affects the
         // decoded image.
-        texture.PremultiplyAlpha();
+        texture.PremultiplyAlpha().Apply();
         Sprite sprite = Sprite.Create(texture, 
             new Rect(0,0,texture.width,texture.height),
             v2Pivot, fPixelsPerUnit);
