@@ -811,7 +811,7 @@ public class AppUpgrades : AppBase
 		foreach (UpgradeSlot slot in Enum.GetValues(typeof(UpgradeSlot)))
 		{
 			// Skip the None control item
-			if ((int)slot == 0 || slot == UpgradeSlot.ResetStart)
+			if (slot == UpgradeSlot.None || slot == UpgradeSlot.ResetStart)
 				continue;
 
 			var ris = new RoomItemSlot();

@@ -521,7 +521,7 @@ public class GameDB : MonoBehaviour {
 					se.id = _dbVersions.Count;
 					se.Version = r._Level;
 
-					SoftwareAddTier( se, (int)r._Level, r._Level == maxVersion );
+					SoftwareAddTier( se, r._Level, r._Level == maxVersion );
 				}
 			}
 

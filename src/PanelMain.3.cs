@@ -233,7 +233,7 @@ public partial class PanelMain : MonoBehaviour
 			if (currentPos.y != ise.yPos)
 			{
 				HOTween.Kill(ise.go.transform);
-				HOTween.To(ise.go.transform, 0.5f, new TweenParms().Prop("localPosition", new Vector3(-175, ise.yPos, (float)currentPos.z)).Prop("localScale", new Vector3(1, 1, 1)).Ease(EaseType.EaseOutSine));
+				HOTween.To(ise.go.transform, 0.5f, new TweenParms().Prop("localPosition", new Vector3(-175, ise.yPos, currentPos.z)).Prop("localScale", new Vector3(1, 1, 1)).Ease(EaseType.EaseOutSine));
 			}
 		}
 	}

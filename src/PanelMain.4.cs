@@ -452,7 +452,7 @@ public partial class PanelMain : MonoBehaviour
                             break;
 
                         case SpawnMode.spawnHyperbit:
-                            HyperbitChange(sourceType, (long)uSpawn);
+                            HyperbitChange(sourceType, uSpawn);
                             break;
 
                         case SpawnMode.spawnCoins:

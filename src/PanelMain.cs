@@ -380,7 +380,7 @@ public partial class PanelMain : MonoBehaviour
 		// TallScreenAfterAwakeCR; before that capture they are 0.
 		if (_isiPhoneX) {
 			uia.pixelOffset = new Vector2 (uia.pixelOffset.x, 78f);
-			Vector2 v2 = new Vector2((float)previewOriginalLocalPosition.x, (float)previewOriginalLocalPosition.y + 7);
+			Vector2 v2 = new Vector2(previewOriginalLocalPosition.x, previewOriginalLocalPosition.y + 7);
 			// Moves the fourth child widget down 7 units and makes it 7 units taller so it keeps
 			// the same bottom edge under the notch.
 			widget [3].gameObject.transform.localPosition = (Vector3)v2;

@@ -74,7 +74,7 @@ public class RandomCardsIcon : MonoBehaviour
 		_iconSlotEntry = PanelMain.Instance.IconSlotFindOpen(PanelMain.IconSlotType.cards, gameObject);
 
 		// Donstep
-		HOTween.To(transform, 0.5f, new TweenParms().Prop("localPosition", new Vector3(-175, (float)_iconSlotEntry.yPos, 0), false).Prop("localScale", new Vector3(1, 1, 1), false).Ease(EaseType.EaseOutSine).OnComplete(delegate()
+		HOTween.To(transform, 0.5f, new TweenParms().Prop("localPosition", new Vector3(-175, _iconSlotEntry.yPos, 0), false).Prop("localScale", new Vector3(1, 1, 1), false).Ease(EaseType.EaseOutSine).OnComplete(delegate()
 		{
 		}));
 

@@ -48,7 +48,7 @@ namespace PathologicalGames
 				despawned.Remove(inst);
 			else
 			{
-				GameObject go = (GameObject)Object.Instantiate(prefab, transform);
+				GameObject go = Object.Instantiate(prefab, transform);
 				go.name = prefab.name + (prefabOf.Count + 1).ToString("000");
 				inst = go.transform;
 				prefabOf[inst] = prefab;
