@@ -570,7 +570,6 @@ public class AchievementSystem : MonoBehaviour
         if ((mi.type == AchievementType.NUM) || (mi.type == AchievementType.INV))
             return;
         string sTypeEra    = string.Format("{0}_{1}", EraManager.currentEra.ToString(), mi.type.ToString());
-        string sTypeLevel  = string.Format("{0}_{1}_{2}", EraManager.currentEra, mi.type, mi.tierUnlocked);
         // The type is sent as era and type, for example "Modern_BOXES", along with the new tier
         // number.
         MyFlurry.LogEvent(FlurryEvent.Achievement, FlurryParams.Type, sTypeEra, FlurryParams.Tier, mi.tierUnlocked.ToString());

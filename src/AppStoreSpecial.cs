@@ -189,7 +189,6 @@ public class AppStoreSpecial : AppBase
 
 		List<UpgradeEntry> tempEntries = new List<UpgradeEntry>();
 		List<int> eventIDsAssigned = new List<int>();
-		bool specialEventHB40WWBAssigned = false;
 
 		foreach (UpgradeEntry entry in lEntries)
 		{
