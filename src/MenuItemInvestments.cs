@@ -81,12 +81,11 @@ public class MenuItemInvestments : MenuItemBase
 			AchievementSystem.Instance.CheckUnlockInvestAchievement(ie);
 		}
 		// Tier progress needs the achievement system; without it only the quantity is shown.
-		var _maxQty = AchievementSystem.Instance != null && AchievementSystem.Instance.IsInvestAtMax(ie);
 		if (AchievementSystem.Instance == null)
 		{
 			Qty.text = string.Format("{0}", ie.qty);
 		}
-		else if (_maxQty)
+		else if (AchievementSystem.Instance.IsInvestAtMax(ie))
 		{
 			Qty.text = string.Format("{0}", ie.qty);
 			FgFill.fillAmount = 1;
