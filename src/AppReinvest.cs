@@ -235,9 +235,6 @@ public class AppReinvest : AppBase
             break;
         }
 
-        // Opening the screen also resets the stored last-reinvest time to now.
-        MySettings.Save(SaveKeys.lastReinvestTime, UnixTimeCalculator.ToUnixTime(DateTime.Now));
-
         //Hyperbit Unlock
         int tb = gm._StatReinvests;
         int tc = 0;
@@ -644,6 +641,7 @@ public class AppReinvest : AppBase
                 if (btnID == 3)
                 {
                     PanelMain.Instance.ResetGame(true);
+                    MySettings.Save(SaveKeys.lastReinvestTime, UnixTimeCalculator.ToUnixTime(DateTime.Now));
                     UpdateReinvest();
                 }
                 return;

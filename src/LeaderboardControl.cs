@@ -39,14 +39,15 @@ public class PlayFabLogin : Singleton<PlayFabLogin>
 public class PlayFabManager : Singleton<PlayFabManager>
 {
     DateTime dt;
+    float dtReceived;
 
     //called by other scripts
     public DateTime GetOfflineTime()
     {
-        // The request is asynchronous; this returns the dt from an earlier reply, or DateTime's
-        // default if none has come yet.
+        // The request is asynchronous; this returns the dt from an earlier reply, moved on by the
+        // time since it came, or DateTime's default if none has come yet.
         GetOfflineTime(GetTimeRequestSuccess, GetTimeRequestFailure);
-        return dt;
+        return dt == DateTime.MinValue ? dt : dt.AddSeconds(Time.realtimeSinceStartup - dtReceived);
     }
     //gets the time from playfab server and relays success or failure messages
     void GetOfflineTime(Action<GetTimeResult> success, Action<PlayFabError> failure)
@@ -61,6 +62,7 @@ public class PlayFabManager : Singleton<PlayFabManager>
         dt = result.Time;
         // Kept in device local time.
         dt = dt.ToLocalTime();
+        dtReceived = Time.realtimeSinceStartup;
     }
     //if there is an error we can get and log it here
     void GetTimeRequestFailure(PlayFabError error)

@@ -23,6 +23,7 @@ public class QuamefenAnalytics : Singleton<QuamefenAnalytics> {
 
     public float loadingTime;
     private bool isLoading;
+    private float lastTrackTime;
 
     // Methods
 
@@ -32,15 +33,18 @@ public class QuamefenAnalytics : Singleton<QuamefenAnalytics> {
         {
             this.isLoading = true;
             this.loadingTime = 0f;
-        }
-        else
-        {
-            this.isLoading = false;
+            this.lastTrackTime = UnityEngine.Time.realtimeSinceStartup;
         }
 
         if (this.isLoading)
         {
-            this.loadingTime = this.loadingTime + UnityEngine.Time.deltaTime;
+            this.loadingTime = this.loadingTime + UnityEngine.Time.realtimeSinceStartup - this.lastTrackTime;
+            this.lastTrackTime = UnityEngine.Time.realtimeSinceStartup;
+        }
+
+        if (state != QuamefenLoadingState.Start)
+        {
+            this.isLoading = false;
         }
 
         return this.loadingTime;

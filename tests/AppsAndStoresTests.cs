@@ -65,12 +65,16 @@ namespace Tests
 				game.Mine(5);
 				Assert.True(game.BTC > 0);
 				int resets = MySettings.Load(SaveKeys.statResets, 0);
+				int hourAgo = UnixTimeCalculator.ToUnixTime(DateTime.Now.AddHours(-1));
+				MySettings.Save(SaveKeys.lastReinvestTime, hourAgo);
 				game.OpenApp("Reinvest", "AppReinvest");
+				Assert.Equal(hourAgo, MySettings.Load(SaveKeys.lastReinvestTime, 0));	// opening is no reinvest
 				game.Do("send AppReinvest.Click_Reinvest", "wait 1");
 				Assert.Equal("CONFIRM REINVEST", game.PopupTitle);
 				game.Do("send PopupWindow.Click_Button3", "wait 3");
 				Assert.Equal(BigInteger.Zero, game.BTC);
 				Assert.Equal(resets + 1, MySettings.Load(SaveKeys.statResets, 0));
+				Assert.True(AppReinvest.GetTimeSinceLastReinvest().TotalMinutes < 1);
 				Assert.Empty(PlayerLoop.Exceptions);
 			}
 		}

@@ -13,6 +13,8 @@ namespace Tests
 			{
 				game.Do("wait 1", "send GDPRAccept.Click_Accept", "wait 20");
 				Assert.Equal("WELCOME NEW PLAYER", game.PopupTitle);
+				// Loading is timed from the consent to the disclaimer's end, which closes after seconds.
+				Assert.True(QuamefenAnalytics.instance.loadingTime > 1f);
 				game.Do("send PopupWindow.Click_Button2", "wait 3");
 				Assert.True((bool)game.Get("Avatar.isCustomizerOpen"));
 				game.Do("send UIInput.Type Satoshi", "send Avatar.Click_Save", "wait 10");
