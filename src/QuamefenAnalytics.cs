@@ -23,7 +23,7 @@ public class QuamefenAnalytics : Singleton<QuamefenAnalytics> {
 
     public float loadingTime;
     private bool isLoading;
-    private float lastTrackTime;
+    private float loadingStartTime;
 
     // Methods
 
@@ -33,13 +33,12 @@ public class QuamefenAnalytics : Singleton<QuamefenAnalytics> {
         {
             this.isLoading = true;
             this.loadingTime = 0f;
-            this.lastTrackTime = UnityEngine.Time.realtimeSinceStartup;
+            this.loadingStartTime = UnityEngine.Time.realtimeSinceStartup;
         }
 
         if (this.isLoading)
         {
-            this.loadingTime = this.loadingTime + UnityEngine.Time.realtimeSinceStartup - this.lastTrackTime;
-            this.lastTrackTime = UnityEngine.Time.realtimeSinceStartup;
+            this.loadingTime = UnityEngine.Time.realtimeSinceStartup - this.loadingStartTime;
         }
 
         if (state != QuamefenLoadingState.Start)
